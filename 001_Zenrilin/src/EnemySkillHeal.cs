@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no Action override, so it only shakes the background as the base does.
+/// </summary>
+public class EnemySkillHeal : SkillBase
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

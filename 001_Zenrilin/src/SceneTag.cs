@@ -1,0 +1,9 @@
+/// <summary>
+/// None marks the absence of a scene tag.
+/// </summary>
+public enum SceneTag
+{
+    None,
+    GameTag,
+    ShopTag,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UserAgentPlugin;
+/// <summary>
+/// Declares no members of its own.
+/// </summary>
+public class UserAgentDebugUtil {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UserAgentPlugin;
+
+/// <summary>
+/// Overrides nothing, so every UI event reaches the UIPanelManager base.
+/// </summary>
+public class UserAgentInfomationPanelManager : UIPanelManager{
+}
