@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class ActionListener
 {
     // コンストラクタ
-    public ActionListener(string apiName, Dictionary<string, object> param, Action<string, string> success, Action<string, string> failed, bool isSecret = false)
+    public ActionListener(string apiName, Dictionary<string, object> param, Action<string, string> success, Action<string, string> failed = null, bool isSecret = false)
     {
         // 引数のセット
         this.IsSingleParam = true;

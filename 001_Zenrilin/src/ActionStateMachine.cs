@@ -18,7 +18,7 @@ public sealed class ActionStateMachine<TLabel>
         this.stateDictionary = new Dictionary<TLabel, State>();
     }
 
-    public void AddState(TLabel label, Action OnStart, Action OnAction, Action OnUpdate, Action OnStop)
+    public void AddState(TLabel label, Action OnStart, Action OnAction = null, Action OnUpdate = null, Action OnStop = null)
     {
         this.stateDictionary[label] = new State(OnStart, OnAction, OnUpdate, OnStop);
     }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using MasterData;
 
 
 public class AnimationClipOverrides : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zenrilin.Core.ViewModel.Party;
 using System.Linq;
 using Zenrilin.Core.ViewModel.Master;
 

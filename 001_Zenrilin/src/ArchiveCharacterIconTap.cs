@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenrilin.Core.ViewModel.Master;
-using GameButton;
 
 /// <summary>
 /// Base icon: shows the character texture when owned and a dark sprite when not, and records press

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Collections;
-using Assets.Common.Scripts.Consts;
-using SRNetwork;
 using UnityEngine;
 
 /// <summary>

@@ -73,12 +73,12 @@ public class BackgroundManager : Singleton<BackgroundManager> {
 
 	public void ShakeBackGround (ShakeType shakeType)
 	{
-		// none and finishBlow share one shake; regular is shorter and weaker with more vibrato.
+		// skill and finishBlow share one shake; regular is shorter and weaker with more vibrato.
 		if(shakeType == ShakeType.regular)
 		{
 			transform.DOShakePosition (0.2f, 0.2f, 20, 90).OnComplete(CompleteShake);
 		}
-		else if (shakeType == ShakeType.none)
+		else if (shakeType == ShakeType.skill)
 		{
 			transform.DOShakePosition (0.4f, 0.3f, 10, 90, false).OnComplete(CompleteShake);
 		}

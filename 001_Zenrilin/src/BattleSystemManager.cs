@@ -2,11 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zenrilin.Core.ViewModel.Master;
-using Zenrilin.Common.Client.Define.Common;
 using JsonFx.Json;
-using ICSharpCode.SharpZipLib.Zip;
-using Zenrilin.Core.Models;
-using Zenrilin.Core.ViewModel.Data;
 
 
 /// <summary>

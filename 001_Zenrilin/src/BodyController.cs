@@ -32,7 +32,7 @@ public class BodyController : MonoBehaviour
         animationClipOverrides = gameObject.GetComponentInChildren<AnimationClipOverrides>();
         _characterSpriteManager = gameObject.GetComponentInChildren<CharacterSpriteManager>();
         
-        if(bodyType == BodyType.puppet)
+        if(bodyType == BodyType.puppetBody)
         {
             // Only puppet bodies look up the Puppet2D control, so PuppetFlip relies on bodyType
             // being puppet.
@@ -67,7 +67,7 @@ public class BodyController : MonoBehaviour
         }
 
         // Non-puppet bodies always hide the dark sprite whatever aura type is passed.
-        if (bodyType != BodyType.puppet)
+        if (bodyType != BodyType.puppetBody)
         {
             if (darkSprite != null)
                 darkSprite.SetActive(false);
@@ -98,7 +98,7 @@ public class BodyController : MonoBehaviour
 
     public void BodyFlip(DirectionBody direction)
     {
-        if (bodyType == BodyType.puppet)
+        if (bodyType == BodyType.puppetBody)
             PuppetFlip(direction);
         else
             SpriteFlip(direction);
@@ -106,7 +106,7 @@ public class BodyController : MonoBehaviour
 
     private void SpriteFlip(DirectionBody direction)
     {
-        if (direction == DirectionBody.LEFT)
+        if (direction == DirectionBody.left)
         {
             // Flipping is done by mirroring local X scale; puppets use the Puppet2D flip flag
             // instead.
@@ -120,7 +120,7 @@ public class BodyController : MonoBehaviour
 
     private void PuppetFlip(DirectionBody direction)
     {
-        if (direction == DirectionBody.LEFT)
+        if (direction == DirectionBody.left)
         {
             puppet2D_GlobalControl.flip = true;
         }

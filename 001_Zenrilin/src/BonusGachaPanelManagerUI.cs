@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Linq;
-using ZenrilinCode;
+using static ZenrilinCode;
 using Zenrilin.Core.ViewModel.Gacha;
 using Zenrilin.Core.ViewModel.Master;
 using Assets.Common.Scripts.Util;

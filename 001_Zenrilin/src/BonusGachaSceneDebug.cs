@@ -13,7 +13,7 @@ public class BonusGachaSceneDebug : MonoBehaviour {
 		Singleton<ServerDataController>.Instance.InitConnectionList();
 		Singleton<ServerDataController>.Instance.AddActionListener(new MasterConnection().GetActionListenerGachaMaster(), () => {
 			// First throws if the master holds no bonus draw.
-			GachaMasterViewModel gachaMaster = Singleton<SystemManager>.Instance.masterData.GachaMaster.First(x=>x.GachaType == (int)ZenrilinCode.GachaType.ボーナスガチャ);
+			GachaMasterViewModel gachaMaster = Singleton<SystemManager>.Instance.masterData.GachaMaster.First(x=>x.GachaType == (int)ZenrilinCode.GachaType.パネルガチャ);
 			BonusGachaPanelManagerUI panel = Singleton<DebugScene>.Instance.sceneUI.Push<BonusGachaPanelManagerUI>("UI_Panel_BonusGacha");
 			panel.Init(gachaMaster);
 		}, null);

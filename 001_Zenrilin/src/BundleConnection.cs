@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Assets.Common.Scripts.Util;
-using ZenrilinCode;
+using static ZenrilinCode;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Linq;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.Core.ViewModel.Master.Extension;
 
 
 public class ButtonSongList : MonoBehaviour 

@@ -159,7 +159,7 @@ public class CharacterIconBase : CharacterIconTap {
     /// </summary>
     /// <param name="isActive">If set to <c>true</c> is active.</param>
     /// <param name="isLocked">If set to <c>true</c> is locked.</param>
-    public void SetStatus(bool isActive, bool isLocked)
+    public void SetStatus(bool isActive, bool isLocked = false)
     {
         // Only an active, unlocked character keeps full colour; every other combination is drawn
         // at half grey.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.ServiceClient.Util;
 using UnityEngine;
 
 public class CharacterListBase : PoolManagerScrollView<CharacterIconBase>

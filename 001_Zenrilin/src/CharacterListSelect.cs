@@ -1,6 +1,5 @@
 using System.Linq;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.ServiceClient.Util;
 using UnityEngine;
 
 public class CharacterListSelect : CharacterListBase

@@ -1,4 +1,3 @@
-using Zenrilin.Core.Logic.Common;
 using Zenrilin.Core.ViewModel.User;
 
 /// <summary>

@@ -3,8 +3,6 @@ using System.Linq;
 using Assets.Common.Scripts.Util;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.User;
-using Assets.Scripts.Network.Requests;
-using Assets.Scripts.Common.Sound;
 using System;
 
 

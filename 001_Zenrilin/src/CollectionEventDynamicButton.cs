@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zenrilin.Core.ViewModel.CollectionEvent;
 
 public class CollectionEventDynamicButton : MonoBehaviour
 {

@@ -1,10 +1,7 @@
 using UnityEngine;
 using Zenrilin.Core.ViewModel.Menu;
 using Zenrilin.Core.ViewModel.Quest;
-using Zenrilin.Core.Request.Menu;
-using ZenrilinCode;
-using Zenrilin.Core.ViewModel.Inventory;
-using Zenrilin.Core.ViewModel.CollectionEvent;
+using static ZenrilinCode;
 using System.Linq;
 using Assets.Common.Scripts.Util;
 

@@ -9,7 +9,8 @@ public class ComboAnimController : MonoBehaviour {
 		upStand,
 		down,
 		bounce,
-		floor
+		floor,
+		die
 	}
 	public ActionStateMachine<ComboAnimStates> stateMachine;
 	EntityBase _entity;

@@ -33,6 +33,12 @@ public static class  Debug  {
 			UnityEngine.Debug.Log("<color=#5050F0>" + MessageLengthCheck(message) + "</color>");
 		}
 	}
+	public static void LogKitakuni(object message){
+		if (debug) {
+			LogTextWriter (message, "Info");
+			UnityEngine.Debug.Log("<color=#30A050>" + MessageLengthCheck(message) + "</color>");
+		}
+	}
 	public static void Log(object message, Object context){
 		if (debug) {
 			LogTextWriter (message,"Info");

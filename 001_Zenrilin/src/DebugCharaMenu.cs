@@ -167,7 +167,7 @@ public class DebugCharaMenu : MonoBehaviour
 		
 		GUI.EndGroup ();
 		
-		if (showDetailEntity.myGroupController.entityType == EntityBase.EntityType.Chara) {
+		if (showDetailEntity.myGroupController.entityType == EntityType.ENEMY) {
 			GUI.BeginGroup (new Rect (5, 190, 500, 150));
 			GUI.Box (new Rect (0, 0, 500, 500), "other");			
 			GUI.Label (new Rect (5, 10, 500, 20), "GrowthPoint" + showDetailEntity.entityData.GrowthPoint + " BonusGrowthPoint:" + showDetailEntity.entityData.BonusGrowthPoint);

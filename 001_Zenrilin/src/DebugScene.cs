@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Zenrilin.Core.ViewModel.Master;
+using Zenrilin.Core.ViewModel.Quest;
 
 /// <summary>
 /// Inspector flags choose which server data to request before the onEvent delegates run.
@@ -44,6 +46,7 @@ public class DebugScene : Singleton<DebugScene> {
 	public bool isGameStandardMaster;
 	public bool isEventCollectionMaster;
 	public bool isEventMaster;
+	public int eventId; // isEventCollectionMaster, isEventMaster で取得するイベントID
 	public bool isBannersMaster;
 	public bool isGachaMaster;
 	public bool isGachaBonusSheetMaster;
@@ -142,8 +145,8 @@ public class DebugScene : Singleton<DebugScene> {
 			if (isMediaRevisionMaster) actionListenerList.Add(new BundleConnection().GetActionListenerCriwareRevisionByNeedSection(1, ZenrilinCode.SoundDlSection.Initialize));
 			if (isTransfer) actionListenerList.Add (new InitialConnection ().TransferGetInfoActionListener ());
 			if (isGameStandardMaster) actionListenerList.Add(new MasterConnection().GetActionListenerGameStandardMaster());
-			if (isEventCollectionMaster) actionListenerList.Add(new EventCollectionConnection().GetActionListenerGetEventCollection());
-			if (isEventMaster) actionListenerList.Add(new EventConnection().GetActionListenerGetEvent());
+			if (isEventCollectionMaster) actionListenerList.Add(new EventCollectionConnection().GetActionListenerGetEventCollection(eventId));
+			if (isEventMaster) actionListenerList.Add(new EventConnection().GetActionListenerGetEvent(eventId));
 			if (isBannersMaster) actionListenerList.Add(new BannerConnection().GetActionListenerGetBanner());
 			if (isGachaMaster) actionListenerList.Add(new MasterConnection().GetActionListenerGachaMaster());
 			if (isGachaBonusSheetMaster) actionListenerList.Add(new GachaConnection().GetActionGetGachaSheet(1, 1));

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq; //LINQ使うため
 using DG.Tweening;
-using Gameplay;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using JsonFx.Json;
-using ZenrilinCode;
+using static ZenrilinCode;
 using Zenrilin.Core.ViewModel.Gacha;
 using Zenrilin.Core.ViewModel.Master;
 using Assets.Common.Scripts.Util;
@@ -217,7 +217,7 @@ public class DefaultGachaPanelManagerUI : UIPanelManager {
 		case (int)CurrencyType.虹の結晶 :
 			CrystalGacha(gachaMaster, num);
 			break;
-		case (int)CurrencyType.ガチャP :
+		case (int)CurrencyType.ガチャポイント :
 			NormalGacha(gachaMaster, num);
 			break;
 		}

@@ -1,6 +1,5 @@
 using System.Linq;
 using Zenrilin.Core.ViewModel.Master;
-using CyroRo;
 using UnityEngine;
 
 /// <summary>

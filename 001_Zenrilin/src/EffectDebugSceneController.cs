@@ -1,5 +1,4 @@
 using UnityEngine;
-using CyroRo;
 using Zenrilin.Core.ViewModel.Master;
 
 /// <summary>

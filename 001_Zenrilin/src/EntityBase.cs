@@ -249,7 +249,7 @@ public class EntityBase : MonoBehaviour
         // Players are on the other side, so the offset is mirrored. Melee (atk_type 1) stops 1.7
         // units from the target body.
         float adjust = 1.7f;
-        if (_myGroupController.entityType == EntityType.Player)
+        if (_myGroupController.entityType == EntityType.PLAYER)
             adjust = -1.7f;
 
         Vector3 positionPeek;
@@ -261,7 +261,7 @@ public class EntityBase : MonoBehaviour
         {
             // Non-melee attackers stop farther back: 2.8 for enemies and 4.8 for players.
             adjust = 2.8f;
-            if (_myGroupController.entityType == EntityType.Player)
+            if (_myGroupController.entityType == EntityType.PLAYER)
                 adjust = -4.8f;
 
             positionPeek = _myGroupController.target.transform.position + Vector3.left * adjust; ;

@@ -44,7 +44,7 @@ public class EventBannerController : MonoBehaviour {
         }
 
         Singleton<SoundController>.Instance.Effect.Play_System(SoundConst.SoundEffectDetail_System.ButtonPush);
-        var connection = new Zenrilin.Server.EventConnection();
+        var connection = new EventConnection();
         // Fresh connection list so only the event request runs.
         Singleton<ServerDataController>.Instance.InitConnectionList();
         Singleton<ServerDataController>.Instance.AddActionListener(

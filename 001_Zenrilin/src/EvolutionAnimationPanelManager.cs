@@ -1,6 +1,5 @@
 using System.Linq;
 using DG.Tweening;
-using ICSharpCode.SharpZipLib.Zip.Compression;
 using UnityEngine;
 
 /// <summary>

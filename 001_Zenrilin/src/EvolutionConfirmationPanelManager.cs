@@ -1,5 +1,4 @@
 using UnityEngine;
-using UniSmart.Msgpack.Master;
 using Zenrilin.Core.ViewModel.Master;
 using System.Linq;
 
@@ -86,7 +85,7 @@ public class EvolutionConfirmationPanelManager : UIPanelManager {
 					ConnectionEvolution();
 				}, "キャンセル", () => {
 					SceneController.sharedUI.Pop(2);
-				}, null);
+				});
 			}
 			break;
 		default:

@@ -2,7 +2,6 @@ using System.Linq;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.User;
 using UnityEngine;
-using UniSmart.Msgpack.User;
 
 public class EvolutionMaterial {
 	public UserEquipCharacterViewModel[] equipCharas;

@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using SpicyPixel.Threading;
 using JsonFx.Json;
-using eldedor;
 
 /// <summary>
 /// Sound hooks for the upgrade animation; each method plays one party sound effect.

@@ -34,7 +34,7 @@ public class FriendIndexPanelManager : UIPanelManager
 			// ExecuteThread starts.
 			Singleton<ServerDataController>.Instance.InitConnectionList();
 			FriendConnection friendConnection = new FriendConnection();
-			ServerDataController.ActionListener actionListenerFriendIndex = friendConnection.GetActionListenerGetUserFriends();
+			ActionListener actionListenerFriendIndex = friendConnection.GetActionListenerGetUserFriends();
 			Singleton<ServerDataController>.Instance.AddActionListener(actionListenerFriendIndex , () => {
 				// A null friend array counts as zero, so the empty-list dialog shows instead of
 				// the list panel.
@@ -71,7 +71,7 @@ public class FriendIndexPanelManager : UIPanelManager
 			Singleton<SoundController>.Instance.Effect.Play_System(SoundConst.SoundEffectDetail_System.ButtonPush);
 			Singleton<ServerDataController>.Instance.InitConnectionList();
 			FriendConnection approvalConnection = new FriendConnection();
-			ServerDataController.ActionListener actionListenerFriendApproval = approvalConnection.GetActionListenerGetFriendRequests();
+			ActionListener actionListenerFriendApproval = approvalConnection.GetActionListenerGetFriendRequests();
 			Singleton<ServerDataController>.Instance.AddActionListener(actionListenerFriendApproval , () => {
 				// Same flow as the list button: a null or empty request array shows a dialog
 				// instead of the approval panel.

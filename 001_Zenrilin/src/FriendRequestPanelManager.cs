@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Linq;
 using System;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.Core.Entity.User;
-using Zenrilin.Core.Log;
 
 
 /// <summary>

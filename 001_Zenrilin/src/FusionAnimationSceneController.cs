@@ -1,7 +1,4 @@
 using System;
-using UnityCore.Scene.Controller;
-using UnityCore.SceneSystem;
-using UnityCore.Sound;
 using Object = UnityEngine.Object;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UniSmart.Msgpack.Master;
 using Zenrilin.Core.ViewModel.Master;
 using System.Collections.Generic;
 

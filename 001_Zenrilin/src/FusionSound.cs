@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using SpicyPixel.Threading;
 using JsonFx.Json;
-using eldedor;
 
 /// <summary>
 /// The same hooks for the merge animation; only the last method differs, playing the fusion result

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Linq;
-using Assets.Common.Scripts.Chara;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.Api;
 using PathologicalGames;
-using Assets.Commmon.Scripts.GameMaster;
-using EnumResultType = ZenrilinCode.ResultType;
 using GachaType = ZenrilinCode.GachaType;
 
 /// <summary>

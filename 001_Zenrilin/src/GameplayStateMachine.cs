@@ -15,7 +15,7 @@ public class GameplayStateMachine<TLabel> {
 
 	public TLabel CurrentState { get; private set; }
 
-	public void AddState(TLabel label, Action OnStart, Action OnUpdate, Action OnStop) {
+	public void AddState(TLabel label, Action OnStart, Action OnUpdate = null, Action OnStop = null) {
 		// Adding the same label again replaces the earlier state.
 		stateDictionary[label] = new State(OnStart, OnUpdate, OnStop);
 	}

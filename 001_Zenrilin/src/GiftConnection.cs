@@ -3,15 +3,12 @@ using System.Collections.Generic;
 
 using JsonFx.Json;
 
-using ZenrilinCode;
+using static ZenrilinCode;
 
 using Zenrilin.Core.Common.Enums;
 using Zenrilin.Core.Common.Consts;
 using Zenrilin.Core.ViewModel.Common;
-using Zenrilin.Core.ViewModel.Deck;
 using Zenrilin.Core.ViewModel.Master;
-using Zenrilin.Core.ViewModel.Rumble;
-using Zenrilin.Core.ViewModel.Stage;
 using Zenrilin.Core.ViewModel.User;
 
 using Assets.Common.Scripts.Util;

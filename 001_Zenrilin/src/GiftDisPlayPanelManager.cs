@@ -1,9 +1,6 @@
 using UnityEngine;
 using Zenrilin.Core;
-using Zenrilin.Core.ApiQuery;
-using Zenrilin.Core.ViewModel.Gift;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.Core.TypeDefinition.Gift;
 using System;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Zenrilin.Core.ViewModel.Gacha;
-using Zenrilin.Core.ApiQuery;
 
 /// <summary>
 /// Panel manager that handles no controls itself; every input goes to the base class.

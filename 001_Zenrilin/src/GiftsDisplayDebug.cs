@@ -1,7 +1,6 @@
 using Zenrilin.Core.ViewModel.User;
 using UnityEngine;
 
-using Zenrilin.Core.ApiQuery;
 using Zenrilin.Core.ViewModel.Gacha;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using Telletix;
 using UnityEngine;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.Core.ViewModel.GameStandardMaster;
 
 /// <summary>
 /// Confirmation window for a crystal purchase. Init picks the message, the enter action and the

@@ -254,11 +254,11 @@ public class GroupController : MonoBehaviour  {
 	}
 
 	/// <summary>
-	/// Returns "Enemy" only for EntityType.Enemy. Every other type maps to "Player".
+	/// Returns "Enemy" only for EntityType.ENEMY. Every other type maps to "Player".
 	/// </summary>
 	public string GetSortingLayerSUffix()
 	{
-		if (entityType == EntityType.Enemy)
+		if (entityType == EntityType.ENEMY)
 			return "Enemy";
 		return "Player";
 	}

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Zenrilin.Core.ViewModel.Inventory;
-using Zenrilin.Core.ViewModel.Character;
 using Zenrilin.Core.ViewModel.Quest;
-using ZenrilinCode;
+using static ZenrilinCode;
 using Zenrilin.Core.ViewModel.User;
 
 /// <summary>

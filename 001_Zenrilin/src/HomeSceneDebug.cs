@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Linq;
-using Zenrilin.Core.TypeDefinition.Common;
 
 /// <summary>
 /// Debug screen for stepping through the full-size character images found in the saved asset bundle
@@ -60,9 +59,6 @@ public class HomeSceneDebug : MonoBehaviour
                 (failed, reason) =>
                 {
                     UnityEngine.Debug.LogError(failed + ":" + reason + " AsssetBundleError");
-                },
-                (resource) =>
-                {
                 }));
 		}
 		if (GUI.Button(new Rect(120, 30, 60, 30), "→")) {AddIndex(1);}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using JsonFx.Json;
 
-using ZenrilinCode;
+using static ZenrilinCode;
 
 using Zenrilin.Core.Common.Enums;
 using Zenrilin.Core.Common.Consts;

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using Assets.Common.Scripts.FusionMessage;
-using UIB.Fusion;
 
 /// <summary>
 /// 招待一覧画面マネージャ

@@ -4,10 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using p31;
 using JsonFx.Json;
-using P31RestKit.Domain;
-using EventTriggerLocalPath;
 
 public class MansionAreaPanelManager : UIPanelManager {
 	[SerializeField]

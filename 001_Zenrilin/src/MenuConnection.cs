@@ -4,7 +4,6 @@ using Zenrilin.Core.ViewModel.UserArchive;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Common.Scripts;
-using P31RestKit;
 
 /// <summary>
 /// Unlike the master and quest classes, this class does not derive from DefaultConnection, so it

@@ -1,6 +1,4 @@
-using SM;
 using UnityEngine;
-using SM.Extension;
 using Object = UnityEngine.Object;
 
 public class NewsBannersPanelManager : UIPanelManager {

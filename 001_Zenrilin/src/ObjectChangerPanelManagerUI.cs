@@ -1,5 +1,4 @@
 using UnityEngine;
-using CyroRo;
 
 public class ObjectChangerPanelManagerUI : UIPanelManager
 {

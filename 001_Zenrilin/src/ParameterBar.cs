@@ -11,7 +11,7 @@ public class ParameterBar : MonoBehaviour
 
 
 
-	public void Action(float fromValue, float toValue, float time)
+	public void Action(float fromValue, float toValue, float time = 1.0f)
 	{
         // Stopping any running tween first keeps two animations from writing the bar at once.
         iTween.Stop(this.gameObject);

@@ -1,5 +1,4 @@
 using System.Linq;
-using Zenrilin.Core.Logic.Common;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.User;
 using UnityEngine;

@@ -1,4 +1,4 @@
-using ZenrilinCode;
+using static ZenrilinCode;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.User;
 using System.Linq;
@@ -15,7 +15,7 @@ public class PartyCharactersIconBase : MonoBehaviour {
 
 	public UserEquipCharacterViewModel equipCharacter {get; private set;}
 
-	public Element element {get; private set;}
+	public ZenrilinCode.Element element {get; private set;}
 
 	/// <summary>
 	/// Throws if the character id is missing from CharacterMaster, because First is used rather
@@ -24,7 +24,7 @@ public class PartyCharactersIconBase : MonoBehaviour {
 	public virtual void Init(UserEquipCharacterViewModel equipCharacter){
 		this.equipCharacter = equipCharacter;
 
-		element = 
+		element = (ZenrilinCode.Element)
 		(
 			Singleton<SystemManager>.Instance.masterData.CharacterMaster
 			.First(x => x.CharacterId == equipCharacter.CharacterId)
@@ -38,17 +38,17 @@ public class PartyCharactersIconBase : MonoBehaviour {
 	/// </summary>
 	public Color GetLvColor() {
 		switch(element) {
-		case Element.赤:
+		case ZenrilinCode.Element.赤:
 			return new Color32(224, 89, 171, 255);
-		case Element.緑:
+		case ZenrilinCode.Element.緑:
 			return new Color32(38, 131, 29, 255);
-		case Element.黄:
+		case ZenrilinCode.Element.黄:
 			return new Color32(179, 112, 6, 255);
-		case Element.青:
+		case ZenrilinCode.Element.青:
 			return new Color32(32, 141, 171, 255);
-		case Element.白:
+		case ZenrilinCode.Element.白:
 			return new Color32(111, 106, 67, 255);
-		case Element.黒:
+		case ZenrilinCode.Element.黒:
 			return new Color32(78, 30, 80, 255);
 		}
 		return new Color32(224, 89, 171, 255);
@@ -59,17 +59,17 @@ public class PartyCharactersIconBase : MonoBehaviour {
 	/// </summary>
 	public Color GetLvColor2() {
 		switch(element) {
-		case Element.赤:
+		case ZenrilinCode.Element.赤:
 			return new Color32(252, 157, 195, 255);
-		case Element.緑:
+		case ZenrilinCode.Element.緑:
 			return new Color32(176, 239, 148, 255);
-		case Element.黄:
+		case ZenrilinCode.Element.黄:
 			return new Color32(247, 192, 105, 255);
-		case Element.青:
+		case ZenrilinCode.Element.青:
 			return new Color32(186, 234, 232, 255);
-		case Element.白:
+		case ZenrilinCode.Element.白:
 			return new Color32(255, 251, 183, 255);
-		case Element.黒:
+		case ZenrilinCode.Element.黒:
 			return new Color32(228, 186, 234, 255);
 		}
 		return new Color32(252, 157, 195, 255);
@@ -78,17 +78,17 @@ public class PartyCharactersIconBase : MonoBehaviour {
 
 	public Color GetFinishBlowColor() {
 		switch(element) {
-		case Element.赤:
+		case ZenrilinCode.Element.赤:
 			return new Color32(252, 157, 195, 255);
-		case Element.緑:
+		case ZenrilinCode.Element.緑:
 			return new Color32(176, 239, 148, 255);
-		case Element.黄:
+		case ZenrilinCode.Element.黄:
 			return new Color32(247, 192, 105, 255);
-		case Element.青:
+		case ZenrilinCode.Element.青:
 			return new Color32(186, 234, 232, 255);
-		case Element.白:
+		case ZenrilinCode.Element.白:
 			return new Color32(255, 251, 183, 255);
-		case Element.黒:
+		case ZenrilinCode.Element.黒:
 			return new Color32(228, 186, 234, 255);
 		}
 		return new Color32(252, 157, 195, 255);

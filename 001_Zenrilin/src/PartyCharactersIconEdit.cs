@@ -1,4 +1,4 @@
-using ZenrilinCode;
+using static ZenrilinCode;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.User;
 using System.Linq;

@@ -1,6 +1,4 @@
-using P31RestKit;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.Core.ViewModel.Party;
 using Assets.Common.Scripts.Util;
 using System.Linq;
 

@@ -1,9 +1,6 @@
 using UnityEngine;
 using Assets.Common.Scripts.Util;
 using Zenrilin.Core.ViewModel.User;
-using Assets.Scripts.Network.Requests;
-using Assets.Scripts.Common.Sound;
-using Assets.Scripts.Common.Battle.DataSource;
 
 /// <summary>
 /// Debug scene that opens the web view dialog on the news path.

@@ -14,7 +14,7 @@ public class ProjectileDropEffect : ProjectileEffect
 
 	override protected void MoveToTargetComplete ()
 	{
-		if (_dropType == DropType.Score) {			
+		if (_dropType == DropType.Character) {			
 			Singleton<GameplayController>.Instance.AddDrop (_param);
 		} else if (_dropType == DropType.Milk) {
 			Singleton<GameplayController>.Instance.AddMilk (_param);

@@ -1,8 +1,7 @@
 using UnityEngine;
 using Zenrilin.Core.ViewModel.Menu;
 using Zenrilin.Core.ViewModel.Quest;
-using Zenrilin.Core.Request.Menu;
-using ZenrilinCode;
+using static ZenrilinCode;
 
 /// <summary>
 /// Dialog shown after all quests are cleared; OK plays the push sound and closes it with Pop(2).

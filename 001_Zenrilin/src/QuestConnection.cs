@@ -1,4 +1,3 @@
-using P31RestKit;
 using Zenrilin.Core.ViewModel.Quest;
 using Assets.Common.Scripts.Util;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Zenrilin.Core.ViewModel.Quest;
 using Zenrilin.Core.ViewModel.User;
 using System.Linq;
-using ZenrilinCode;
+using static ZenrilinCode;
 
 /// <summary>
 /// Departure confirmation panel; owns one instantiated party deck world object while enabled and

@@ -1,4 +1,3 @@
-using Assets.Script.scene.UI.UI_Entity;
 using Zenrilin.Core.ViewModel.User;
 using System.Linq;
 using System.Collections;

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using Zenrilin.Core.ViewModel;
-using ZenrilinCode;
-using Lanlalix.GUI;
+using static ZenrilinCode;
 
 public class ResultCounterSceneDebug : MonoBehaviour {
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using Assets.Common.Scripts.Core;
-using Zenrilin.Core.ZenrilinCode;
+using static ZenrilinCode;
 using Zenrilin.Core.ViewModel;
 using Zenrilin.Core.ViewModel.Quest;
 using UnityEngine;

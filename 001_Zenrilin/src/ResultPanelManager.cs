@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using eldedor;
 
 public class ResultPanelManager : UIPanelManager {
 	protected override void Awake () {

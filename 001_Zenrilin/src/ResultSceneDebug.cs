@@ -1,6 +1,7 @@
 using UnityEngine;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.User;
+using Zenrilin.Core.ViewModel.Quest;
 using System.Linq;
 
 public class ResultSceneDebug : MonoBehaviour

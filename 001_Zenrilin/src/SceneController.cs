@@ -5,6 +5,11 @@ public class SceneController : ExtendedMonoBehaviour
 {
 	public static UIManager sharedUI;
 
+	// Tween groups of the panels a scene shows: Window pushes in, Sheet pops out.
+	public static class Order { public const int Window = 1; public const int Sheet = 2; }
+	// Tween group of the panels pushed when a UIManager starts.
+	public static class PlayMode { public const int Single = 1; }
+
 	[HideInInspector]
 	public bool isActive = false;
 	[HideInInspector]

@@ -5,6 +5,9 @@ public class SceneManager:Singleton<SceneManager>
 	[HideInInspector]
 	public SceneController currentSceneController;
 
+	// Scene names for ChangeScene.
+	public static class SceneList { public const string GachaScene = "GachaScene", GachaResultScene = "GachaResultScene", NormalGachaAnimationScene = "NormalGachaAnimationScene", PremiumGachaAnimationScene = "PremiumGachaAnimationScene", StoryScene = "StoryScene"; }
+
 	public delegate void SceneEvent();
 	public event SceneEvent OnSceneChange;
 	

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.Core.ViewModel.Character;
 using Zenrilin.Core.MasterData;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Common.Scripts.Util;
-using P31Utils.Analytics;
 using UnityEngine;
 using System;
 using Zenrilin.Core.ViewModel.Fusion;

@@ -1,11 +1,4 @@
-using Zenrilin.Core.ViewModel.AssetBundle;
-using Zenrilin.Core.ViewModel.Character;
-using Zenrilin.Core.ViewModel.Chat;
-using Zenrilin.Core.ViewModel.Item;
-using Zenrilin.Core.ViewModel.Massage;
-using Zenrilin.Core.ViewModel.News;
 using Zenrilin.Core.ViewModel.Quest;
-using Zenrilin.Core.ViewModel.PvP;
 using UnityEngine;
 using Zenrilin.Core.ViewModel.User;
 

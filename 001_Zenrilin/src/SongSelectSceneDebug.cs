@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using SpicyPixel.Threading;
 using JsonFx.Json;
-using eldedor;
 
 public class SongSelectSceneDebug : UnityEngine.MonoBehaviour {
 	public void EventStart(){

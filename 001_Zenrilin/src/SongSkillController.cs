@@ -13,7 +13,7 @@ public class SongSkillController : Singleton<SongSkillController>
     public ParticleSystem effectChangeColor;
     private List<Material> effectMaterial;
 
-    private int _currentSongElement = (int)Element.Fire;
+    private int _currentSongElement = (int)ZenrilinCode.Element.赤;
     public int currentSongElement
     {
         get { return _currentSongElement; }
@@ -42,7 +42,7 @@ public class SongSkillController : Singleton<SongSkillController>
 
     private void Start()
     {
-        if (_currentSongElement == (int)Element.None)
+        if (_currentSongElement == (int)ZenrilinCode.Element.None)
         {
             effectElementTypeSong.Hide();
         }
@@ -60,7 +60,7 @@ public class SongSkillController : Singleton<SongSkillController>
             // overwritten.
             _currentSongElement = int.Parse(eventParams[4]);
 
-            if (_currentSongElement != (int)Element.None)
+            if (_currentSongElement != (int)ZenrilinCode.Element.None)
             {
                 // Elements are 1-based against effectColor, so element 1 uses effectColor[0]; Max
                 // keeps a 0 from indexing -1.
@@ -99,7 +99,7 @@ public class SongSkillController : Singleton<SongSkillController>
     public void EffectChangeColor()
     {
         // The change burst plays unless both the new and the previous element are None.
-        if (_currentSongElement == (int)Element.None && _previousSongElement == (int)Element.None) return;
+        if (_currentSongElement == (int)ZenrilinCode.Element.None && _previousSongElement == (int)ZenrilinCode.Element.None) return;
         effectChangeColor.gameObject.SetActive(true);
         effectChangeColor.Play();
     }

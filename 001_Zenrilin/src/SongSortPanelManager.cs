@@ -2,7 +2,6 @@ using System.Security.Cryptography;
 using SpicyPixel.Threading;
 using JsonFx.Json;
 using System;
-using eldedor;
 
 public class SongSortPanelManager : UIPanelManager {
 	public SortWindow sortWindow;

@@ -164,9 +164,9 @@ public class SoundTestPanelManager : UIPanelManager
 					// icon stays empty.
 					TextureCharacterIcon.mainTexture = null;
 					StartCoroutine (AssetBundleResourceLoader.ResourceLoadFromCache<Texture> (
-						assetName: "Character_Icon_" + keyId,
-						onSucceeded: (succeeded, tex) => { TextureCharacterIcon.mainTexture = tex; },
-						onFailed: (failed, reason) => {
+						"Character_Icon_" + keyId,
+						(succeeded, tex) => { TextureCharacterIcon.mainTexture = tex; },
+						(failed, reason) => {
 							Debug.LogError (failed + ":" + reason + " AsssetBundleError Icon " + keyId);
 						})
 					);

@@ -20,7 +20,7 @@ public sealed class StateMachine<TLabel>
         this.stateDictionary = new Dictionary<TLabel, State>();
     }
 
-    public void AddState(TLabel label, Action OnStart, Action OnUpdate, Action OnStop)
+    public void AddState(TLabel label, Action OnStart = null, Action OnUpdate = null, Action OnStop = null)
     {
         // Re-adding a label replaces its callbacks.
         this.stateDictionary[label] = new State(OnStart, OnUpdate, OnStop);

@@ -1,4 +1,4 @@
-using Assets.Common.Scripts.WebApi.Entity;
+using System;
 using Zenrilin.Core.ViewModel.Gacha;
 using Zenrilin.Core.ViewModel.Master;
 using UnityEngine;
@@ -58,7 +58,7 @@ public class StoryMainPanelManager : UIPanelManager {
 	public void EndAction(){
 		Singleton<SoundController>.Instance.Voice.Initialize();
 		
-		ZenrilinStoryVoice storyVoice = new ZenrilinStoryVoice(Singleton<SystemManager>.Instance.selectStoryId);
+		ZenrilinStoryVoice storyVoice = new ZenrilinStoryVoice(Singleton<SystemManager>.Instance.selectStoryId, 0);
 		// The downloaded ACB and AWB cue sheet files for this story's voice are deleted after
 		// playback, so they must be fetched again on a replay.
 		Singleton<DownloadController>.Instance.DeleteFiles(new string[] {
@@ -72,7 +72,7 @@ public class StoryMainPanelManager : UIPanelManager {
 				Singleton<SceneManager>.Instance.ChangeScene("GameScene", true, true);
 				break;
 			case StorySceneController.Next.Quest:
-				Singleton<SceneManager>.Instance.ChangeScene("QuestScene", isActiveIndicator: true, destroyResource: true);
+				Singleton<SceneManager>.Instance.ChangeScene("QuestScene", true, true);
 				break;
 			// The tutorial draw first runs the gacha call, then reloads the user's equipment,
 			// skills and party, preloads the icon and full art of the drawn characters, and only
@@ -102,7 +102,7 @@ public class StoryMainPanelManager : UIPanelManager {
 					assetBundleList.AddRange(AssetBundleNameSelecter.GetAssetBundleName(AssetBundleNameSelecter.AssetBundleCategory.CharacterFull, characters));
 					Singleton<SystemManager>.Instance.AssetBundlePreLoad(assetBundleList.ToArray(), () => {
 						Singleton<SystemManager>.Instance.GachaMode = GachaIndexPanelManager.Mode.Tutorial;
-						Singleton<SceneManager>.Instance.ChangeScene("NormalGachaAnimationScene", isActiveIndicator: true);
+						Singleton<SceneManager>.Instance.ChangeScene("NormalGachaAnimationScene", true);
 					});
 				}, () => {
 					Debug.LogError("Connection Error");

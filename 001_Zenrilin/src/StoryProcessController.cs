@@ -108,7 +108,7 @@ public class StoryProcessController : MonoBehaviour
 			}
 			
 			if (storyMaster.BgmId > 0) {
-				Singleton<SoundController>.Instance.Music.ChangeMusic(storyMaster.BgmId, isSelect: true);
+				Singleton<SoundController>.Instance.Music.ChangeMusic(storyMaster.BgmId, true);
 			}
 			bg.Set(storyMaster,imageBgCache);
 			SetCharacter(leftCharacter, storyMaster.LeftImageId, storyMaster.LeftFeelingId, storyMaster.LeftEffect);

@@ -1,4 +1,3 @@
-using CyroRo;
 using UnityEngine;
 
 public class SwitchObjectPanelManagerUI : UIPanelManager

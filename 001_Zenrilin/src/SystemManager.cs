@@ -9,7 +9,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using Boo.Lang.Runtime;
 using JsonFx.Json;
 using SpicyPixel.Threading;
 using SpicyPixel.Threading.Unity;

@@ -49,7 +49,7 @@ public class TimeDebugPanelManager : UIPanelManager
         // below are still filled.
         if (Singleton<SystemManager>.Instance.masterData.UserBase == null)
         {
-            var simpleStrongPanelManagerUI = sharedUI.Insert<SimpleStrongPanelManagerUI>("UI_Panel_SimpleStrongPanel", 220, 1);
+            var simpleStrongPanelManagerUI = SceneController.sharedUI.Insert<SimpleStrongPanelManagerUI>("UI_Panel_SimpleStrongPanel", 220, 1);
             simpleStrongPanelManagerUI.Init("先にログインをしてください。", "タイトルへ", () =>
             {
                 Singleton<SoundController>.Instance.Effect.Play_System(SoundConst.SoundEffectDetail_System.ButtonPush);

@@ -6,7 +6,7 @@ using System;
 using Zenrilin.Server.ViewModel.Base;
 using Zenrilin.Server.ViewModel;
 using Zenrilin.Server;
-using ZenrilinCode;
+using static ZenrilinCode;
 
 /// <summary>
 /// Title screen flow: login or registration, then asset bundle list, game data, bundle download and

@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using Zenrilin.Core.ViewModel.Master;
-using P31Utils.Analytics;
 using UnityEngine;
 using Assets.Common.Scripts.Core;
-using Assets.Common.Scripts.Core.Scene;
-using Assets.Common.Scripts.Core.Scene.GlobalMenu;
-using Assets.Common.Scripts.Master.ViewModel.UserInfo;
 using Assets.Common.Scripts.Util;
 using Zenrilin.Core.ViewModel.Gacha;
-using Assets.Common.Scripts.Master.ViewModel.Tutorial;
 
 /// <summary>
 /// コネクション情報

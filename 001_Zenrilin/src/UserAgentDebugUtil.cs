@@ -1,5 +1,4 @@
 using UnityEngine;
-using UserAgentPlugin;
 /// <summary>
 /// Declares no members of its own.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UserAgentPlugin;
 
 /// <summary>
 /// Overrides nothing, so every UI event reaches the UIPanelManager base.

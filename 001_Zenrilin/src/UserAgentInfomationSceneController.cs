@@ -1,5 +1,4 @@
 using UnityEngine;
-using UserAgentPlugin;
 public class UserAgentInfomationSceneController : SceneController {
     /// <summary>
     /// Only forwards to the base; no panel is pushed here, unlike the time debug scene.

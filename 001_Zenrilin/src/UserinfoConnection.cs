@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Common.Scripts.Core;
-using Assets.Common.Scripts.Core.Scene.GlobalMenu;
-using Assets.Common.Scripts.Master.ViewModel.BeginnerLogin;
-using Assets.Common.Scripts.Master.ViewModel.UserInfo;
 using Assets.Common.Scripts.Util;
 using Zenrilin.Core.ViewModel.User;
 using UnityEngine;

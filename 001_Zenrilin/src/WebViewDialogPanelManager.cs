@@ -1,11 +1,7 @@
 using UnityEngine;
-using Utage;
 using System.Collections.Generic;
 using Assets.Common.Scripts.Util;
 using Zenrilin.Core.ViewModel.User;
-using Assets.Scripts.Common.Sound;
-using Assets.Scripts.Network.Requests;
-using Assets.Scripts.Network;
 
 /// <summary>
 /// Dialog showing a web page in UniWebView, framed with title and close button or full screen.
@@ -27,6 +23,8 @@ public class WebViewDialogPanelManager : UIPanelManager
     const int bottomWebViewMargin = 220;
 
     const string BUTTON_CLOSE = "Button_Close";
+    // Depth the dialog is inserted at, above the other dialogs (210).
+    public const int UI_ORDER = 211;
 
     [SerializeField]
     private UILabel titleLabel;

@@ -1,3 +1,4 @@
+using System;
 // ===============================================
 // 概要
 // -----------------------------------------------
@@ -53,6 +54,7 @@ public class ZenrilinCode
         青,
         白,
         黒,
+        None = 0,  // 属性なし（曲の属性が無い時）
     }
 
     public enum Rarity
@@ -332,6 +334,12 @@ public class ZenrilinCode
         AllDownloadMode,   //一括
         PriorityMode,      //優先順
         OnDemandMode,      //オンデマンド
+    }
+
+    // パネルの描画順（UIManager.Insertの深度）
+    public enum DrawOrder
+    {
+        NaviDescription = 99,  // キャラ詳細、他の呼び出しと同じ深度
     }
 
     //-------------------------------------------------------

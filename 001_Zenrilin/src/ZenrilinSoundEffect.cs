@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// SE：戦闘
 /// </summary>

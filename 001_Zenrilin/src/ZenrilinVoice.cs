@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// 音声の親
 /// </summary>

@@ -1,6 +1,4 @@
-using Assets.Common.Scripts.Model.Debug;
 using Assets.Common.Scripts.Util;
-using Zenrilin.Core.Const;
 
 namespace Assets.Common.Scripts.Master.ConnectionControllers
 {

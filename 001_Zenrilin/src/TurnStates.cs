@@ -1,0 +1,8 @@
+/// <summary>
+/// バトルのターン（TurnStateMachineのラベル）
+/// </summary>
+public enum TurnStates
+{
+    PlayerTurn,
+    EnemyTurn,
+}
