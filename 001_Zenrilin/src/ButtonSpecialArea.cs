@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Linq;
-using ValraLix;
 using Zenrilin.Core.ViewModel;
 using Assets.Common.Scripts.Util;
 

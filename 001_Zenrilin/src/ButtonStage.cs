@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ValraLix;
 using Zenrilin.Core.ViewModel;
 using Assets.Common.Scripts.Util;
 

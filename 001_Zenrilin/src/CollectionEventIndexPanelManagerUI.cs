@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zenrilin.Core.ViewModel.Menu;
 using Zenrilin.Core.ViewModel.Quest;
 using static ZenrilinCode;
 using System.Linq;

@@ -5,8 +5,6 @@ using JsonFx.Json;
 
 using static ZenrilinCode;
 
-using Zenrilin.Core.Common.Enums;
-using Zenrilin.Core.Common.Consts;
 using Zenrilin.Core.ViewModel.Common;
 using Zenrilin.Core.ViewModel.Master;
 using Zenrilin.Core.ViewModel.User;

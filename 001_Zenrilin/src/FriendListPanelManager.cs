@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zenrilin.Core.MasterData;
 using System.Linq;
 
 /// <summary>

@@ -6,8 +6,6 @@ using JsonFx.Json;
 
 using static ZenrilinCode;
 
-using Zenrilin.Core.Common.Enums;
-using Zenrilin.Core.Common.Consts;
 using Zenrilin.Core.ViewModel.Common;
 
 using Assets.Common.Scripts.Util;

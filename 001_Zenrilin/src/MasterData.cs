@@ -6,7 +6,6 @@ using Zenrilin.Core.ViewModel.Quest;
 using Zenrilin.Core.ViewModel.Shop;
 using Zenrilin.Core.ViewModel.User;
 using System.Linq;
-using State = UILoadingState;
 using UnityEngine;
 
 public class MasterData

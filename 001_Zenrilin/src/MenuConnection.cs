@@ -1,5 +1,4 @@
 using Assets.Common.Scripts.Util;
-using Zenrilin.Core.ViewModel.Menu;
 using Zenrilin.Core.ViewModel.UserArchive;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zenrilin.Core.ViewModel.Banner;
-using ValraLix;
 
 public class QuestEventBannerController : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Zenrilin.Core.ViewModel.User;
-using Zenrilin.Core.MasterData;
 
 /// <summary>
 /// Pooled scroll view of friend buttons that sorts them by the saved sort type.

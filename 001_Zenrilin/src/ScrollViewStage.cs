@@ -1,5 +1,4 @@
 using System.Linq;
-using ValraLix;
 using Zenrilin.Core.ViewModel;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Zenrilin.Core.ViewModel;
 using System.Linq;
-using ValraLix;
 
 public class StageSceneDebug : MonoBehaviour {
 

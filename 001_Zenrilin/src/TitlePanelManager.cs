@@ -1,11 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Zenrilin.Server.Setting;
 using System;
-using Zenrilin.Server.ViewModel.Base;
-using Zenrilin.Server.ViewModel;
-using Zenrilin.Server;
 using static ZenrilinCode;
 
 /// <summary>

@@ -9,8 +9,9 @@ using UnityEngine;
 ///   /auth         the sign-in calls (Base64 bodies), GetDomainAuthentication
 ///   /web          the pages shown in the web view, GetWebViewDomain
 ///   /assetbundle  the asset bundle list and the bundles, GetAssetBundleListDomain and
-///                 GetAssetBundleFileDomain
-///   /sound        the sound files, GetSoundBundleDomain
+///                 GetAssetBundleFileDomain: /assetbundle/Android/&lt;name&gt;?revision=&lt;list version&gt;
+///   /sound        the sound files, GetSoundBundleDomain: /sound/&lt;file name&gt;?revision=&lt;sound
+///                 revision&gt;
 /// The keys and passwords here are local placeholders, not values of any real service.
 /// </summary>
 public class sydazaProjectSettings : ScriptableObject

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: runs it on its own, `GameServer [port]` (default 8080, the settings' port).
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace GameServer
@@ -12,10 +13,14 @@ namespace GameServer
             using (var server = new StandInServer())
             {
                 port = server.Start(port);
-                Console.WriteLine("Game server stand-in on http://127.0.0.1:" + port + "/ (Ctrl+C stops it)");
+                Console.WriteLine("Game server stand-in on http://127.0.0.1:" + port + "/ (Ctrl+C or SIGTERM stops it)");
                 var stop = new ManualResetEvent(false);
-                Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-                stop.WaitOne();
+                Action<PosixSignalContext> onSignal = context => { context.Cancel = true; stop.Set(); };
+                using (PosixSignalRegistration.Create(PosixSignal.SIGINT, onSignal))
+                using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, onSignal))
+                {
+                    stop.WaitOne();
+                }
             }
             return 0;
         }

@@ -17,7 +17,7 @@ public class UniWebView : MonoBehaviour
 	public UniWebViewMessageEvent OnReceivedMessage { get; set; }
 
 	public object insets;
-	public string url;
+	string url;
 	bool showSpinnerWhenLoading = true;
 
 	public void Load(string url)

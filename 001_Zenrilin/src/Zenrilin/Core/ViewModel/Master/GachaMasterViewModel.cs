@@ -1,7 +1,8 @@
 namespace Zenrilin.Core.ViewModel.Master
 {
     /// <summary>
-    /// One gacha offer. CurrencyType and GachaType hold the values of ZenrilinCode.CurrencyType and ZenrilinCode.GachaType.
+    /// One gacha offer. CurrencyType and GachaType hold the values of ZenrilinCode.CurrencyType
+    /// and ZenrilinCode.GachaType.
     /// </summary>
     public class GachaMasterViewModel
     {

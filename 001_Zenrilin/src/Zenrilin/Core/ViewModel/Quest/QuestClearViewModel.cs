@@ -1,7 +1,8 @@
 namespace Zenrilin.Core.ViewModel.Quest
 {
     /// <summary>
-    /// The reply of a quest clear: experience and rank, growth points, drops and rewards, what opens next, and the battle and event results.
+    /// The reply of a quest clear: experience and rank, growth points, drops and rewards, what opens
+    /// next, and the battle and event results.
     /// </summary>
     public class QuestClearViewModel
     {
