@@ -13,7 +13,7 @@ public class CharacterDetailInfoSceneDebug : MonoBehaviour
 		GlobalMenuSceneController sceneController = Singleton<SceneManager>.Instance.GetSceneController<GlobalMenuSceneController>();
 		sceneController.SetHeader();
 		sceneController.SetFooter(false);
-		CharacterDetailInfoSceneManager characterDetailInfoSceneManager = Singleton<DebugScene>.Instance.sceneUI.Push<CharacterDetailInfoSceneManager>("UI_Panel_CharacterDetailInfo", UISceneController.PanelType.Upper1);
+		CharacterDetailInfoSceneManager characterDetailInfoSceneManager = Singleton<DebugScene>.Instance.sceneUI.Push<CharacterDetailInfoSceneManager>("UI_Panel_CharacterDetailInfo", SceneController.PanelType.Upper1);
 		characterDetailInfoSceneManager.Init(Singleton<SystemManager>.Instance.masterData.UserEquipCharacter[0], delegate
 		{
 			UnityEngine.Debug.Log("CharacterDetailInfoSceneDebug End");

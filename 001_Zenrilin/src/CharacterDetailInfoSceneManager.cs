@@ -240,7 +240,7 @@ public class CharacterDetailInfoSceneManager : UIPanelManager
 		GlobalMenuSceneController sceneController = Singleton<SceneManager>.Instance.GetSceneController<GlobalMenuSceneController>();
 		sceneController.SetTitleBar(titleName, delegate
 		{
-			SceneController.sharedUI.Pop(UISceneController.PopType.Fast);
+			SceneController.sharedUI.Pop(SceneController.PopType.Fast);
 			// The panel is popped before backAction runs, so backAction sees the previous panel on
 			// top.
 			backAction.Invoke();

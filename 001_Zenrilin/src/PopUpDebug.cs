@@ -10,7 +10,7 @@ public class PopUpDebug : MonoBehaviour
 
 	public void EventStart()
 	{
-		this.panel = Singleton<DebugScene>.Instance.sceneUI.Insert<SimplePanelManager>("UI_Panel_Simple", 211, UISceneController.PanelType.Upper1);
+		this.panel = Singleton<DebugScene>.Instance.sceneUI.Insert<SimplePanelManager>("UI_Panel_Simple", 211, SceneController.PanelType.Upper1);
 	}
 
 	private void OnGUI()

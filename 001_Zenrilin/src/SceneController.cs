@@ -9,6 +9,9 @@ public class SceneController : ExtendedMonoBehaviour
 	public static class Order { public const int Window = 1; public const int Sheet = 2; }
 	// Tween group of the panels pushed when a UIManager starts.
 	public static class PlayMode { public const int Single = 1; }
+	// Tween groups a panel enters (PanelType) and leaves (PopType) with.
+	public static class PanelType { public const int Upper1 = 1; }
+	public static class PopType { public const int Fast = 2; }
 
 	[HideInInspector]
 	public bool isActive = false;

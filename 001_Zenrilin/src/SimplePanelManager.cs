@@ -89,7 +89,7 @@ public class SimplePanelManager : UIPanelManager
 	{
 		this.Init(message, "OK", delegate
 		{
-			SceneController.sharedUI.Remove<SimplePanelManager>(UISceneController.PopType.Fast);
+			SceneController.sharedUI.Remove<SimplePanelManager>(SceneController.PopType.Fast);
 		}, null, null, true, null);
 	}
 

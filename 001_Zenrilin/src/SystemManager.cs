@@ -390,7 +390,7 @@ public class SystemManager : Singleton<SystemManager>
 			Action action3 = delegate
 			{
 				this.buttonPartyChange = null;
-				SceneController.sharedUI.Remove<SimplePanelManager>(UISceneController.PopType.Fast);
+				SceneController.sharedUI.Remove<SimplePanelManager>(SceneController.PopType.Fast);
 				Singleton<SoundController>.Instance.Effect.Play_System(SoundConst.SoundEffectDetail_System.ButtonPush);
 			};
 			// The cleanup runs before action1, so the dialog is already closed and
@@ -404,10 +404,10 @@ public class SystemManager : Singleton<SystemManager>
 			// after it; a null action2 ends up as only that step.
 			action2 += delegate
 			{
-				SceneController.sharedUI.Remove<SimplePanelManager>(UISceneController.PopType.Fast);
+				SceneController.sharedUI.Remove<SimplePanelManager>(SceneController.PopType.Fast);
 				Singleton<SoundController>.Instance.Effect.Play_System(SoundConst.SoundEffectDetail_System.ButtonBack);
 			};
-			SimplePanelManager simplePanelManager = SceneController.sharedUI.Insert<SimplePanelManager>("UI_Panel_Simple", 210, UISceneController.PanelType.Upper1);
+			SimplePanelManager simplePanelManager = SceneController.sharedUI.Insert<SimplePanelManager>("UI_Panel_Simple", 210, SceneController.PanelType.Upper1);
 			simplePanelManager.Init("パーティの切り替え\nまたは変更がされています。\n変更を破棄して移動しますか？", "はい", action3, "いいえ", action2, true, null);
 		}
 		else
@@ -515,12 +515,12 @@ public class SystemManager : Singleton<SystemManager>
 			SimpleStrongPanelManagerUI simpleStrongPanelManagerUI = SceneController.sharedUI.Find<SimpleStrongPanelManagerUI>("UI_Panel_SimpleStrongPanel");
 			if (!simpleStrongPanelManagerUI.isActive)
 			{
-				simpleStrongPanelManagerUI = SceneController.sharedUI.Insert<SimpleStrongPanelManagerUI>("UI_Panel_SimpleStrongPanel", 20000, UISceneController.PanelType.Upper1);
+				simpleStrongPanelManagerUI = SceneController.sharedUI.Insert<SimpleStrongPanelManagerUI>("UI_Panel_SimpleStrongPanel", 20000, SceneController.PanelType.Upper1);
 				simpleStrongPanelManagerUI.Init("画像の読み込みに失敗しました", "タイトルへ", delegate
 				{
 					Singleton<SoundController>.Instance.Effect.Play_System(SoundConst.SoundEffectDetail_System.ButtonPush);
-					SceneController.sharedUI.Remove<SimpleStrongPanelManagerUI>(UISceneController.PopType.Fast);
-					SceneController.sharedUI.Remove<WebViewDialogPanelManager>(UISceneController.PopType.Fast);
+					SceneController.sharedUI.Remove<SimpleStrongPanelManagerUI>(SceneController.PopType.Fast);
+					SceneController.sharedUI.Remove<WebViewDialogPanelManager>(SceneController.PopType.Fast);
 					// The only way out of the failure dialog is returning to the title scene,
 					// after the dialog and any web view panel are closed.
 					Singleton<SceneManager>.Instance.ChangeScene("TitleScene", true, true, null, null, false);
