@@ -20,15 +20,15 @@ public class BackgroundManager : Singleton<BackgroundManager> {
 
 
 	/// <summary>
-	/// Loads three layers for the current wave's StageBgId3 in order, then splits each into tiles;
-	/// the sprite must be set before Init copies it.
+	/// Loads the three layers for the current wave's StageBgId1, 2 and 3 in order, then splits each
+	/// into tiles; the sprite must be set before Init copies it.
 	/// </summary>
 	public IEnumerator Init()
 	{
 		var currentWave = Singleton<WaveController>.Instance.GetCurrentWave();
 
-		yield return StartCoroutine(LoadBackGround(_bgControllerList[0],"Bg_BattleBg1_" + Singleton<BattleSystemManager>.Instance.waveInfo[currentWave].StageBgId3));
-		yield return StartCoroutine(LoadBackGround(_bgControllerList[1],"Bg_BattleBg2_" + Singleton<BattleSystemManager>.Instance.waveInfo[currentWave].StageBgId3));
+		yield return StartCoroutine(LoadBackGround(_bgControllerList[0],"Bg_BattleBg1_" + Singleton<BattleSystemManager>.Instance.waveInfo[currentWave].StageBgId1));
+		yield return StartCoroutine(LoadBackGround(_bgControllerList[1],"Bg_BattleBg2_" + Singleton<BattleSystemManager>.Instance.waveInfo[currentWave].StageBgId2));
 		yield return StartCoroutine(LoadBackGround(_bgControllerList[2],"Bg_BattleBg3_" + Singleton<BattleSystemManager>.Instance.waveInfo[currentWave].StageBgId3));
 
 		foreach(BackGroundController bgcontroller in _bgControllerList)

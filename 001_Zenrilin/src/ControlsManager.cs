@@ -3,9 +3,9 @@ using UnityEngine;
 public class ControlsManager : MonoBehaviour {
     public LayerMask maskTocheck;
     void OnTap(TapGesture gesture) {
-        // Taps only count during the player's formation phase while the game is not paused, so
-        // taps made mid-combo are ignored here.
-        if (Singleton<TurnManager>.Instance.GetTurnState() == TurnStates.PlayerTurn && Singleton<PlayerTurnController>.Instance.GetState() == PlayerStates.Formation && !Singleton<GameplayController>.Instance.pauseState) {
+        // Taps only count while the player waits for input or changes formation, and the game is
+        // not paused, so taps made mid-combo are ignored here.
+        if (Singleton<TurnManager>.Instance.GetTurnState() == TurnStates.PlayerTurn && (Singleton<PlayerTurnController>.Instance.GetState() == PlayerStates.Wait || Singleton<PlayerTurnController>.Instance.GetState() == PlayerStates.Formation) && !Singleton<GameplayController>.Instance.pauseState) {
             // A zero-length cast from the tap point hits only the collider under the finger on the
             // masked layers.
             RaycastHit2D ray = Physics2D.Raycast((Vector2)Singleton<CameraManager>.Instance.deckCamera.ScreenToWorldPoint(gesture.StartPosition), new Vector2(0, 0), 100f, maskTocheck);

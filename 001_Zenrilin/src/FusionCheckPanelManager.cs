@@ -179,7 +179,7 @@ public class FusionCheckPanelManager : UIPanelManager {
         }
 
         // ☆3気を付けて欲しい表示 ☆4気を付けて欲しい表示の切り分け
-        cautionRerity_3.SetActive(selectIcons.FirstOrDefault(x => x.charaMaster.Rarity > 3 && x.charaMaster.Rarity < 4) != null);
+        cautionRerity_3.SetActive(selectIcons.FirstOrDefault(x => x.charaMaster.Rarity >= 3 && x.charaMaster.Rarity < 4) != null);
         // The rarity 4 warning appears only when the rarity 3 warning is hidden, so at most one of
         // the two shows.
         cautionRerity_4.SetActive(!cautionRerity_3.activeSelf && selectIcons.FirstOrDefault(x => x.charaMaster.Rarity >= 4) != null);

@@ -113,8 +113,8 @@ public class GachaGetChactersPanelManager : UIPanelManager
         }
 		getCharacterLabel.text = title;
 		naviMessageLabel.text = new ConvertItem().ConvertSymbol(gachaResults.ResultText);
-		// Starts the reveal chain at getCount. That value is only ever increased, so a second Init
-		// continues from the old count.
+		// Starts the reveal chain at the first icon.
+		getCount = 0;
 		SetCharacterIconAction();
 		SetGlobalMenu();
 	}

@@ -60,11 +60,12 @@ public class PlayerButton : MonoBehaviour
 
 	/// <summary>
 	/// The confirmation panel tells a skill that is not ready yet from one that is, so a tap opens
-	/// it whatever the counter says.
+	/// it whatever the counter says. The player is waiting for input while the player turn is in
+	/// its Wait state.
 	/// </summary>
 	void OnClick()
 	{
-		if (DeckGroupManager.Instance.CanDoActionOnDeck() && Singleton<PlayerTurnController>.Instance.GetState() == PlayerStates.Wait)
+		if (Singleton<TurnManager>.Instance.GetTurnState() == TurnStates.PlayerTurn && Singleton<PlayerTurnController>.Instance.GetState() == PlayerStates.Wait)
 		{
 			Singleton<SoundController>.Instance.Effect.Play_System(SoundConst.SoundEffectDetail_System.ButtonPush);
 			_entity.SkillVerification();

@@ -21,11 +21,13 @@ public class WaveController : Singleton<WaveController>
 	}
 
 	/// <summary>
-	/// Clearing the last wave wins the battle; any other wave leads to the next one through the
-	/// gameplay state machine, whose Wave state starts the wave motion again.
+	/// Clearing a wave closes its damage total for the battle figures. Clearing the last wave wins
+	/// the battle; any other wave leads to the next one through the gameplay state machine, whose
+	/// Wave state starts the wave motion again.
 	/// </summary>
 	public void NextWave()
 	{
+		Singleton<BattleDataMining>.Instance.WaveDamege();
 		if (_currentWave + 1 >= Singleton<BattleSystemManager>.Instance.waveInfo.Length)
 		{
 			Singleton<GameplayController>.Instance.Win();
@@ -73,7 +75,11 @@ public class WaveController : Singleton<WaveController>
 			OnWaveMotionStop();
 		}
 
+		// The last wave's enemies were taken out of the group as they died; ResetAll finds them
+		// again and clears their bodies and skills before they are set up for this wave.
+		EnemiesGroupManager.Instance.ResetAll();
 		EnemiesGroupManager.Instance.Init(_currentWave);
+		DeckGroupManager.Instance.SetDefaultTarget();
 
 		int leaderCharacterId = DeckGroupManager.Instance.formationController.GetFormationLeader().entityData.character_id;
 		if (waves[_currentWave].WaveType != 0)

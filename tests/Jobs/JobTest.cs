@@ -1,0 +1,191 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Tests.Server;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Jobs
+{
+	/// <summary>
+	/// A player's job against the server stand-in: ServerTest plus what the scene files would hold
+	/// for the panels a job goes through (their widgets) and a tap on a panel's button.
+	/// </summary>
+	public abstract class JobTest : ServerTest
+	{
+		protected JobTest()
+		{
+			// The engine finds 001_Zenrilin/Resources above the test's folder; a build outside the
+			// tree (BUILD_ROOT) is pointed at the one beside this source file.
+			if (EngineHost.ResourcesRoot == null)
+			{
+				EngineHost.ResourcesRoot = Path.GetFullPath(Path.Combine(SourceFolder(), "..", "..", "001_Zenrilin", "Resources"));
+			}
+		}
+
+		static string SourceFolder([CallerFilePath] string path = "")
+		{
+			return Path.GetDirectoryName(path);
+		}
+
+		/// <summary>
+		/// Runs the listeners as ServerTest.Execute does and fails the test when a batch fails.
+		/// </summary>
+		protected static void Load(params ActionListener[] listeners)
+		{
+			Assert.True(Execute(listeners), "a request failed");
+		}
+
+		/// <summary>
+		/// An object as a scene holds it, built inactive under parent (so Awake has not run yet) with
+		/// the component T and its widget fields filled (see <see cref="Wire"/>).
+		/// </summary>
+		protected static T Build<T>(GameObject parent, string name) where T : Component
+		{
+			GameObject go = new GameObject(name);
+			go.SetActive(false);
+			if (parent != null)
+			{
+				go.transform.parent = parent.transform;
+			}
+			T component = go.AddComponent<T>();
+			Wire(component);
+			return component;
+		}
+
+		/// <summary>
+		/// Fills each empty inspector field (public or [SerializeField]) of type GameObject,
+		/// Transform, UILabel, UISprite or UITexture with a child object named after the field; a
+		/// GameObject gets a UISprite and a UILabel child, as buttons and rows have, or is itself the
+		/// UILabel when its name says it is a label.
+		/// </summary>
+		protected static void Wire(Component component)
+		{
+			for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(component) != null)
+					{
+						continue;
+					}
+					if (f.FieldType == typeof(GameObject))
+					{
+						GameObject child = Child(component.gameObject, f.Name);
+						if (f.Name.ToLowerInvariant().Contains("label"))
+						{
+							child.AddComponent<UILabel>();
+						}
+						else
+						{
+							Child(child, "Sprite").AddComponent<UISprite>();
+							Child(child, "Label").AddComponent<UILabel>();
+						}
+						f.SetValue(component, child);
+					}
+					else if (f.FieldType == typeof(Transform))
+					{
+						f.SetValue(component, Child(component.gameObject, f.Name).transform);
+					}
+					else if (f.FieldType == typeof(UILabel) || f.FieldType == typeof(UISprite) || f.FieldType == typeof(UITexture))
+					{
+						f.SetValue(component, Child(component.gameObject, f.Name).AddComponent(f.FieldType));
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Taps the panel's button of that name as NGUI does: OnClick on a widget registered to
+		/// the panel.
+		/// </summary>
+		protected static void Press(UIPanelManager panel, string buttonName)
+		{
+			Press(panel, Child(panel.gameObject, buttonName));
+		}
+
+		/// <summary>
+		/// Taps a button object under the panel (a row carrying ButtonStage, ButtonGuest, ...).
+		/// </summary>
+		protected static void Press(UIPanelManager panel, GameObject button)
+		{
+			UIWidgetActionButton widget = button.GetComponent<UIWidgetActionButton>() ?? button.AddComponent<UIWidgetActionButton>();
+			widget.muted = true;
+			widget.RegisterToPanel(panel);
+			button.SendMessage("OnClick");
+		}
+
+		/// <summary>
+		/// Sets an inspector field or a property the code keeps private or protected.
+		/// </summary>
+		protected static void Set(object target, string name, object value)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+				FieldInfo f = t.GetField(name, flags);
+				if (f != null)
+				{
+					f.SetValue(target, value);
+					return;
+				}
+				PropertyInfo p = t.GetProperty(name, flags);
+				if (p != null)
+				{
+					p.SetValue(target, value);
+					return;
+				}
+			}
+			throw new MissingMemberException(target.GetType().Name, name);
+		}
+
+		/// <summary>
+		/// Loads a scene as the engine does (BaseScene.LoadScene) and runs the frame in which its
+		/// controller registers with SceneManager.
+		/// </summary>
+		protected static T Scene<T>(string sceneName) where T : SceneController
+		{
+			Assert.True(BaseScene.LoadScene(sceneName));
+			EngineHost.RunFrame();
+			return Singleton<SceneManager>.Instance.GetSceneController<T>();
+		}
+
+		/// <summary>
+		/// A panel of the scene's UI (Build, then UIManager.RegisterPanel), shown by the code's own
+		/// Push or Insert.
+		/// </summary>
+		protected static T Register<T>(UIManager ui, string name) where T : UIPanelManager
+		{
+			T panel = Build<T>(ui.gameObject, name);
+			ui.RegisterPanel(panel);
+			return panel;
+		}
+
+		/// <summary>
+		/// The global menu scene with the footer and title bar the panels set.
+		/// </summary>
+		protected static GlobalMenuSceneController Menu()
+		{
+			GlobalMenuSceneController menu = Scene<GlobalMenuSceneController>("GlobalMenuScene");
+			Register<FooterPanelManager>(menu.sceneUI, "UI_Panel_Footer");
+			Register<TitleBarPanelManager>(menu.sceneUI, "UI_Panel_TitleBar");
+			return menu;
+		}
+
+		/// <summary>
+		/// The text of a wired label (a child named after its field).
+		/// </summary>
+		protected static string Text(Component owner, string field)
+		{
+			return owner.transform.Find(field).GetComponent<UILabel>().text;
+		}
+
+		protected static GameObject Child(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+	}
+}
