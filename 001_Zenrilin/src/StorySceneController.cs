@@ -133,11 +133,12 @@ public class StorySceneController : SceneController
                 },
                 (string failed, string reason) =>
                 {
-                    // On failure, null placeholders fileName_0..fileName_4 fill the count so the
-                    // wait in LoadCacheData can still finish.
+                    // On failure, null placeholders under the names StoryCharacterController looks
+                    // up (assetBundleName_0..assetBundleName_4) fill the count so the wait in
+                    // LoadCacheData can still finish.
                     for (int i = 0; i < maxType; i++)
                     {
-                        imageCache[fileName + "_" + i] = null;
+                        imageCache[assetBundleName + "_" + i] = null;
                     }
                     Debug.LogError(failed + ":" + reason + " " + assetBundleName);
                 }));

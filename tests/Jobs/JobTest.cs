@@ -22,6 +22,7 @@ namespace Tests.Jobs
 			{
 				EngineHost.ResourcesRoot = Path.GetFullPath(Path.Combine(SourceFolder(), "..", "..", "001_Zenrilin", "Resources"));
 			}
+			if (Environment.GetEnvironmentVariable("JOBLOG") != null) { EngineHost.LogSink = m => File.AppendAllText(Environment.GetEnvironmentVariable("JOBLOG"), m + "\n"); } // DEBUG
 		}
 
 		static string SourceFolder([CallerFilePath] string path = "")

@@ -2,20 +2,16 @@ using UnityEngine;
 using Xunit;
 namespace Tests.Server
 {
-	public class ZzDebugTests : Tests.Support.TestEngine
+	public class ZzDebugTests : ServerTest
 	{
 		[Fact]
 		public void Dbg()
 		{
-			var log = new System.Text.StringBuilder();
-			EngineHost.LogSink = m => log.AppendLine(m);
-			var server = new GameServer.StandInServer();
-			BaseScene.Start(server.Start(0));
-			log.AppendLine("=== built, count=" + Object.FindObjectsOfType<SystemManager>().Length);
-			EngineHost.RunFrame();
-			log.AppendLine("=== frame, count=" + Object.FindObjectsOfType<SystemManager>().Length);
-			server.Dispose();
-			System.IO.File.WriteAllText("/tmp/tserver1-dbg.txt", log.ToString());
+			var all = Object.FindObjectsOfType<SystemManager>();
+			string s = "count=" + all.Length;
+			foreach (var m in all) s += " [" + m.gameObject.name + " dl=" + (m.AssetBundleDownloader == null) + " id=" + m.GetInstanceID() + "]";
+			s += " inst=" + System.GetInstanceID();
+			Assert.Fail(s);
 		}
 	}
 }
