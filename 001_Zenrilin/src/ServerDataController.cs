@@ -429,7 +429,7 @@ public class ServerDataController : Singleton<ServerDataController>
         {
             //ここに来た時は通信中にログインに失敗したケース
             //ログインをしてからの再度リトライを実装する
-            var lostList = ThreadConnection.ToArray();
+            var lostList = ThreadConnection.Where(x => !x.ThreadAllEnd).ToArray();
             ThreadConnection.Clear();
             AddActionListener(new LoginConnection().ApplicationStartLogin(Singleton<SystemManager>.Instance.UserSetting));
             foreach (var action in lostList)

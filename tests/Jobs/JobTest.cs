@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using PathologicalGames;
 using Tests.Server;
 using UnityEngine;
 using Xunit;
@@ -59,7 +62,7 @@ namespace Tests.Jobs
 		/// Fills each empty inspector field (public or [SerializeField]) of type GameObject,
 		/// Transform, UILabel, UISprite or UITexture with a child object named after the field; a
 		/// GameObject gets a UISprite and a UILabel child, as buttons and rows have, or is itself the
-		/// UILabel when its name says it is a label.
+		/// UILabel or UISprite its name says it is.
 		/// </summary>
 		protected static void Wire(Component component)
 		{
@@ -78,6 +81,10 @@ namespace Tests.Jobs
 						{
 							child.AddComponent<UILabel>();
 						}
+						else if (f.Name.ToLowerInvariant().Contains("sprite"))
+						{
+							child.AddComponent<UISprite>();
+						}
 						else
 						{
 							Child(child, "Sprite").AddComponent<UISprite>();
@@ -95,6 +102,18 @@ namespace Tests.Jobs
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Frames until the loading cover, which keeps taps from the screen while requests run, is
+		/// off and ServerDataController has no batch left to run (a success callback that starts
+		/// the next requests drops the cover early, e.g. GiftsList.GridRefrash).
+		/// </summary>
+		protected static void WaitForLoading()
+		{
+			LoadingController loading = Singleton<LoadingController>.Instance;
+			PropertyInfo queue = typeof(ServerDataController).GetProperty("ThreadConnection", BindingFlags.Instance | BindingFlags.NonPublic);
+			Assert.True(RunUntil(() => !loading.isLoadingOn && !loading.forcerLoading && ((List<ThreadAction>)queue.GetValue(DataController)).All(x => x.ThreadAllEnd)), "still loading");
 		}
 
 		/// <summary>
@@ -153,24 +172,73 @@ namespace Tests.Jobs
 		}
 
 		/// <summary>
-		/// A panel of the scene's UI (Build, then UIManager.RegisterPanel), shown by the code's own
-		/// Push or Insert.
+		/// A panel of the scene's UI (Build, then UIManager.RegisterPanel with the sceneUI that
+		/// UIManager.Init gives it), shown by the code's own Push or Insert.
 		/// </summary>
 		protected static T Register<T>(UIManager ui, string name) where T : UIPanelManager
 		{
 			T panel = Build<T>(ui.gameObject, name);
+			panel.sceneUI = ui;
 			ui.RegisterPanel(panel);
 			return panel;
 		}
 
 		/// <summary>
-		/// The global menu scene with the footer and title bar the panels set.
+		/// A pooled list as a scene holds it, built inactive: its scroll view and grid, and a spawn
+		/// pool under it whose prefab is a wired TIcon (with what prefabSetup adds to it). A
+		/// PoolManagerScrollView names them scrollView, grid and pool; the lists that name their
+		/// prefab in a field (itemField) name them ScrollView, Grid and Pool.
+		/// </summary>
+		protected static TList PooledList<TList, TIcon>(GameObject parent, string name, Action<TIcon> prefabSetup = null, string itemField = null) where TList : Component where TIcon : Component
+		{
+			TList list = Build<TList>(parent, name);
+			GameObject scroll = Child(list.gameObject, "ScrollView");
+			Set(list, itemField == null ? "scrollView" : "ScrollView", scroll.AddComponent<UIScrollView>());
+			Set(list, itemField == null ? "grid" : "Grid", Child(scroll, "Grid").AddComponent<UIGrid>());
+			GameObject prefab = EngineHost.CreatePrefab(typeof(TIcon).Name);
+			TIcon icon = prefab.AddComponent<TIcon>();
+			Wire(icon);
+			if (prefabSetup != null)
+			{
+				prefabSetup(icon);
+			}
+			if (itemField != null)
+			{
+				Set(list, itemField, icon);
+			}
+			SpawnPool pool = Build<SpawnPool>(list.gameObject, name + "Pool");
+			pool.poolName = name + "Pool";
+			pool._perPrefabPoolOptions.Add(new PrefabPool(prefab.transform));
+			pool.gameObject.SetActive(true);
+			Set(list, itemField == null ? "pool" : "Pool", pool);
+			return list;
+		}
+
+		/// <summary>
+		/// A button greyed by ButtonActiveController: its collider, sprite and label.
+		/// </summary>
+		protected static ButtonActiveController ActiveButton(GameObject parent, string name)
+		{
+			ButtonActiveController button = Build<ButtonActiveController>(parent, name);
+			button.gameObject.AddComponent<BoxCollider>();
+			Child(button.gameObject, "Sprite").AddComponent<UISprite>();
+			Child(button.gameObject, "Label").AddComponent<UILabel>();
+			button.gameObject.SetActive(true);
+			return button;
+		}
+
+		/// <summary>
+		/// The global menu scene, enabled as SceneManager.AddAsynchronusScene leaves it, showing the
+		/// header and footer of the user base loaded before, and the title bar the panels set.
 		/// </summary>
 		protected static GlobalMenuSceneController Menu()
 		{
 			GlobalMenuSceneController menu = Scene<GlobalMenuSceneController>("GlobalMenuScene");
 			Register<FooterPanelManager>(menu.sceneUI, "UI_Panel_Footer");
 			Register<TitleBarPanelManager>(menu.sceneUI, "UI_Panel_TitleBar");
+			Register<HeaderPanelManager>(menu.sceneUI, "UI_Panel_Header");
+			menu.EnableScene();
+			menu.SetHeaderFooter();
 			return menu;
 		}
 

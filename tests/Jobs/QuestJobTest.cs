@@ -101,7 +101,6 @@ namespace Tests.Jobs
 			Load(new MasterConnection().GetActionListenerGameStandardMaster(), new UserinfoConnection().GetActionListenerUserBaseData(), new FriendConnection().GetActionListenerGetUserFriends());
 
 			GlobalMenuSceneController menu = Menu();
-			menu.SetFooter();
 			EngineHost.RunFrame();
 			Assert.Equal(stamina, menu.footerPanel.dispStamina);
 			return Scene<QuestSceneController>("QuestScene").sceneUI;

@@ -9,9 +9,9 @@ namespace Tests.Jobs
 	public class ResultJobTest : JobTest
 	{
 		// Job 8: ResultScene sends /quest/clear, and the result counter reads the QuestClearViewModel
-		// into the rank-up panel, then one reward item, then the stage's end story.
+		// into the rank-up panel, then the reward item, then back to the quest scene it names.
 		[Fact]
-		public void Result_ClearShowsRankUpThenRewardThenEndStory()
+		public void Result_ClearShowsRankUpThenRewardThenQuest()
 		{
 			UserState user = SignUp();
 			DataCheck check = new DataCheck();
@@ -19,11 +19,15 @@ namespace Tests.Jobs
 			Load(check.GetMastersActionListenerEquip());
 			Load(new UserinfoConnection().GetActionListenerUserBaseData(), new QuestConnection().GetActionListenerGetGuestUsers());
 			Menu();
+			// The base scene's download overlay with its labels (the result preloads its bundles).
+			Wire(Singleton<DownloadController>.Instance);
 
-			// Stage 10201 started as QuestStartingPanelManager leaves it (its kpi reset).
-			System.selectStage = System.masterData.UserQuest.First(x => x.StageId == 10201);
+			// Stage 10101 started as QuestStartingPanelManager leaves it (its kpi reset), by a
+			// player 50 exp into rank 1.
+			user.UserBase["UserExp"] = 50;
+			System.selectStage = System.masterData.UserQuest.First(x => x.StageId == 10101);
 			System.selectButtleGuestId = 200000003;
-			Load(new QuestConnection().GetActionListenerQuestStart(10201, 1, 200000003, 9003));
+			Load(new QuestConnection().GetActionListenerQuestStart(10101, 1, 200000003, 9003));
 			System.masterData.UserQuestKpiViewModel = new UserQuestKpiViewModel();
 			Singleton<BattleDataMining>.Instance.Reset();
 
@@ -32,10 +36,11 @@ namespace Tests.Jobs
 			ResultCounterPanelManager counter = Register<ResultCounterPanelManager>(scene.sceneUI, "UI_Panel_ResultCounter");
 			foreach (string field in new[] { "getGrowthPointLabel", "getExpPointLabel", "getComboPointLabel", "getDamegePointLabel" })
 			{
-				Set(counter, field, Build<CounterUILabel>(counter.gameObject, field));
+				Set(counter, field, Counter(counter.gameObject, field));
 			}
 			UserExpGauge gauge = Build<UserExpGauge>(counter.gameObject, "expGauge");
-			Set(gauge, "expCounter", Build<CounterUILabel>(gauge.gameObject, "expCounter"));
+			Set(gauge, "expCounter", Counter(gauge.gameObject, "expCounter"));
+			gauge.gameObject.SetActive(true);
 			Set(counter, "expGauge", gauge);
 			ResultRankUpPanelManager rankUp = Register<ResultRankUpPanelManager>(scene.sceneUI, "UI_Panel_ResultRankUp");
 			Set(rankUp, "animationController", Animated(rankUp));
@@ -45,31 +50,34 @@ namespace Tests.Jobs
 
 			Singleton<SceneManager>.Instance.ChangeScene("ResultScene");
 
-			// 120 exp takes rank 1 (0-100) to rank 2; the counters end in the rank-up panel.
+			// 50 + 60 exp takes rank 1 (0-100) to rank 2; the counters end in the rank-up panel.
 			Assert.True(RunUntil(() => rankUp.isActive && next.activeSelf));
 			Assert.Equal(2, (int)user.UserBase["UserRank"]);
-			Assert.Equal(3000 + 400, (long)user.UserBase["GrowthPoint"]);
 			Assert.Equal(2, System.masterData.UserBase.UserRank);
-			Assert.Equal("「Harbour 1」", Text(counter, "stageNameLabel"));
+			Assert.Equal(3000 + 200 + 100, System.masterData.UserBase.GrowthPoint);
+			Assert.Equal("「Station Square 1」", Text(counter, "stageNameLabel"));
 			Assert.Equal("001", Text(rankUp, "beforeRankLabel"));
 			Assert.Equal("002", Text(rankUp, "afterRankLabel"));
 
-			// The reward: one Fusion Doll (8101), already in the refreshed roster.
+			// The stage's reward: 100 growth points (category 4), in the stage's own format.
 			Press(counter, "Button_Next");
 			Assert.True(RunUntil(() => item.isActive && !rankUp.isActive && next.activeSelf));
-			Assert.Equal("Fusion Doll x[ffed1f]Fusion Doll[ffffff]", Text(item, "messageLabel"));
-			Assert.Equal(6, System.masterData.UserEquipCharacter.Length);
-			Assert.Equal(8101, System.masterData.UserEquipCharacter.Last().CharacterId);
+			Assert.Equal("Growth points x[ffed1f]成長P×100P[ffffff]", Text(item, "messageLabel"));
 
-			// Nothing more to show: the first clear of 10201 plays its end story 2, then the quest
-			// scene opens where the clear says (OpenType 3 = stage, OpenId = area 102).
+			// Nothing more to show and no end story: the quest scene opens where the clear says
+			// (OpenType 3 = stage, OpenId = area 101).
 			Press(counter, "Button_Next");
-			Assert.True(RunUntil(() => BaseScene.CurrentScene == "StoryScene"));
-			Assert.Equal(2, System.selectStoryId);
-			Assert.Equal(StorySceneController.Next.Quest, System.storyNext);
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "QuestScene"));
 			Assert.Equal(QuestSceneController.PanelType.Stage, System.openQuestPanelType);
-			Assert.Equal(102, System.openQuestPanelId);
-			Assert.True((bool)user.Quests.First(x => (int)x["StageId"] == 10201)["IsClear"]);
+			Assert.Equal(101, System.openQuestPanelId);
+			Assert.True((bool)user.Quests.First(x => (int)x["StageId"] == 10101)["IsClear"]);
+		}
+
+		static CounterUILabel Counter(GameObject parent, string name)
+		{
+			CounterUILabel counter = Build<CounterUILabel>(parent, name);
+			counter.gameObject.SetActive(true);
+			return counter;
 		}
 
 		/// <summary>

@@ -26,7 +26,10 @@ namespace Tests.Server
 			EngineHost.RunFrame();
 		}
 
-		/// <summary>The base scene's SystemManager (UserSetting, masterData, connector).</summary>
+		/// <summary>
+		/// The base scene's SystemManager (UserSetting, masterData, connector). In a derived class
+		/// this name hides the System namespace: write global::System.IO... for the latter.
+		/// </summary>
 		protected static SystemManager System
 		{
 			get { return Singleton<SystemManager>.Instance; }

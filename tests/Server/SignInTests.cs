@@ -58,5 +58,27 @@ namespace Tests.Server
 			Assert.Equal(user.Secret, System.UserSetting.SecretKey);
 			Assert.Equal((int)user.UserBase["GachaPoint"], System.masterData.UserBase.GachaPoint);
 		}
+
+		// Issue 10: after a lost session the retry signs in and resumes at the lost batch; a batch
+		// that had already succeeded (here a paid draw) is not sent again.
+		[Fact]
+		public void SignIn_StaleSessionRetryDoesNotRepeatFinishedBatches()
+		{
+			UserState user = SignUp();
+			int draws = 0, refreshed = 0, failures = 0;
+			DataController.InitConnectionList();
+			// Gacha 1 costs 5 of the new user's 10 crystals; the session is lost right after it.
+			DataController.AddActionListener(new GachaConnection().GetActionListenerExecute(1, 1, 1), () => { if (++draws == 1) Server.ExpireSessions(); });
+			DataController.AddActionListener(new UserinfoConnection().GetActionListenerUserBaseData(), () => refreshed++, () => failures++);
+			DataController.StartCoroutine(DataController.ExecuteThread());
+			Assert.True(RunUntil(() => failures == 1));
+
+			DataController.Retry();
+			Assert.True(RunUntil(() => refreshed == 1 || failures > 1));
+			Assert.Equal(1, refreshed);
+			Assert.Equal(1, draws);
+			Assert.Equal(5, user.Crystals);
+			Assert.Equal(5, System.masterData.UserBase.GetTotalCrystal());
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Tests.Server.SceneParts;
 
 namespace Tests.Server
 {
@@ -11,28 +12,55 @@ namespace Tests.Server
 		[Fact]
 		public void Title_InitialRegistersLoadsDataAndStartsTutorial()
 		{
-			global::System.IO.File.WriteAllText("/tmp/tserver1-log.txt", ""); EngineHost.LogSink = m => global::System.IO.File.AppendAllText("/tmp/tserver1-log.txt", m + "\n");
-			GameObject button = TitlePanelWithButton("Button_Initial");
+			GameObject button;
+			TitlePanelManager title = TitlePanelWithButton("Button_Initial", out button);
 			EngineHost.RunFrame();
+			Assert.True(title.InitialButton.activeSelf);
+			Assert.False(title.LoginButton.activeSelf);
 
 			button.SendMessage("OnClick");
-			bool reached = RunUntil(() => BaseScene.CurrentScene == "TutorialStartScene", 4000);
-			Debug.Log("DBG downloader null=" + (System.AssetBundleDownloader == null) + " count=" + Object.FindObjectsOfType<SystemManager>().Length + " gs=" + (System.masterData.GameStandardMaster == null) + " saved=" + (AssetBundleSettings.SavedAssetBundleList == null));
-			Assert.True(reached);
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "TutorialStartScene", 4000));
 
 			UserState user = Server.FindUser(System.UserSetting.UserId);
 			Assert.NotNull(user);
 			Assert.Equal(user.GameId, System.UserSetting.GameId);
 			Assert.Equal((long)user.UserBase["GachaPoint"], System.masterData.UserBase.GachaPoint);
 			Assert.NotNull(System.masterData.UserDeviceToken);
-			Assert.NotNull(System.masterData.GameStandardMaster);
+			// Data/gamestandard.json: AssetBundleRevision 1.
+			Assert.Equal(1, System.masterData.GameStandardMaster.AssetBundleRevision);
+		}
+
+		// Job 1 (title): a player past the tutorial starts the app again; the title offers Login,
+		// which signs in with the saved ids, takes the day's login gift and ends at home.
+		[Fact]
+		public void Title_LoginTakesLoginGiftAndGoesHome()
+		{
+			UserState user = SignUp();
+			Assert.True(Execute(new TutorialConnection().GetActionListenerEnd()));
+			string oldSession = user.SessionToken;
+			int gifts = user.Gifts.Count;
+			RestartClient();
+
+			GameObject button;
+			TitlePanelManager title = TitlePanelWithButton("Button_Login", out button);
+			EngineHost.RunFrame();
+			Assert.True(title.LoginButton.activeSelf);
+			Assert.False(title.InitialButton.activeSelf);
+			button.SendMessage("OnClick");
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "HomeScene", 4000));
+
+			Assert.NotEqual(oldSession, System.UserSetting.SessionToken);
+			Assert.Equal(user.SessionToken, System.UserSetting.SessionToken);
+			// Data/logingifts.json: one login gift a day, which arrives as a gift.
+			Assert.Single(System.masterData.LoginGift);
+			Assert.Equal(gifts + 1, user.Gifts.Count);
 		}
 
 		/// <summary>
 		/// The title panel as the title scene holds it: TitlePanelManager with its labels and buttons,
-		/// and one button widget with the given name. Returns the button.
+		/// and one button widget with the given name.
 		/// </summary>
-		static GameObject TitlePanelWithButton(string buttonName)
+		static TitlePanelManager TitlePanelWithButton(string buttonName, out GameObject button)
 		{
 			GameObject root = new GameObject("UI_Panel_Title");
 			root.SetActive(false);
@@ -45,17 +73,11 @@ namespace Tests.Server
 			title.Label_Version_Value = Child<UILabel>(root, "Label_Version_Value").gameObject;
 			title.Label_GameID_Base = Child<UILabel>(root, "Label_GameID_Base").gameObject;
 			title.Label_GameID_Value = Child<UILabel>(root, "Label_GameID_Value").gameObject;
-			UIWidgetActionButton button = Child<UIWidgetActionButton>(root, buttonName);
-			button.muted = true;
+			UIWidgetActionButton widget = Child<UIWidgetActionButton>(root, buttonName);
+			widget.muted = true;
 			root.SetActive(true);
-			return button.gameObject;
-		}
-
-		static T Child<T>(GameObject parent, string name) where T : Component
-		{
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go.AddComponent<T>();
+			button = widget.gameObject;
+			return title;
 		}
 	}
 }

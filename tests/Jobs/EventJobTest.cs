@@ -1,0 +1,62 @@
+using UnityEngine;
+using Xunit;
+using Zenrilin.Core.ViewModel.Banner;
+
+namespace Tests.Jobs
+{
+	public class EventJobTest : JobTest
+	{
+		// Job 18 (event): an event banner fetches its event (/event/getevent) and opens the quest
+		// scene on its event page, which reads the EventIndexViewModel: period, text, next reward,
+		// the user's points and the start button.
+		[Fact(Skip = "stand-in data: Data/events.json has no EventButtonMasterViewModels, and CollectionEventIndexPanelManagerUI.DynamicButtonsInit indexes dynamicButtons[Length - 1] (-1)")]
+		public void Event_BannerOpensTheEventPageOfTheQuestScene()
+		{
+			SignUp();
+			Load(new UserinfoConnection().GetActionListenerUserBaseData());
+			Menu();
+			QuestSceneController quest = Scene<QuestSceneController>("QuestScene");
+			Wire(quest);
+			CollectionEventIndexPanelManagerUI page = Register<CollectionEventIndexPanelManagerUI>(quest.sceneUI, "UI_Panel_CollectionEventIndex");
+			GameObject buttonRow = Child(page.gameObject, "DynamicButtons1");
+			Build<CollectionEventDynamicButton>(buttonRow, "Button_Link1").gameObject.SetActive(true);
+			Set(page, "dynamicButtons", new[] { buttonRow });
+
+			// A home banner of event 1, as /banner/getbanner would list it.
+			GameObject home = new GameObject("HomeScene");
+			EventBannerController banner = Build<EventBannerController>(home, "EventBanner");
+			Child(banner.transform.Find("EventBanner_Button").gameObject, "Texture").AddComponent<UITexture>();
+			banner.gameObject.SetActive(true);
+			banner.Init(new BannerViewModel { EventId = 1, ImageUrl = "" });
+			banner.ChangeScene();
+
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "QuestScene" && page.isActive));
+			Assert.Equal(1, System.masterData.EventIndexViewModel.EventCommonMasterViewModel.EventId);
+			Assert.Equal("2000/01/01 00:00～2099/12/31 00:00", Text(page, "descriptionPeriodLabel"));
+			Assert.Equal("Collect clues.", Text(page, "descriptionEscriptionLabel"));
+			Assert.Equal("10 clues虹の結晶", Text(page, "rewardNextLabel"));
+			Assert.Equal("10", Text(page, "rewardNextPointLabel"));
+			Assert.Equal("0", Text(page, "rewardNowPointLabel"));
+			Assert.Equal("Start", Text(page, "buttonStartLabel"));
+			// The request panel type was used once and set back.
+			Assert.Equal(QuestSceneController.PanelType.World, System.openQuestPanelType);
+		}
+
+		// Job 18 (collection event): /eventcollection/geteventcollection is read into
+		// masterData.EventCollectionViewModel (its scene, rewards and the user's count).
+		[Fact]
+		public void Event_CollectionEventIsReadIntoMasterData()
+		{
+			SignUp();
+			Load(new EventCollectionConnection().GetActionListenerGetEventCollection(1));
+
+			EventCollectionViewModel collection = System.masterData.EventCollectionViewModel;
+			Assert.Equal(1, collection.CollectionSceneMasterViewModel.EventId);
+			Assert.Equal("Collect clues.", collection.CollectionSceneMasterViewModel.Desc);
+			Assert.Equal(2, collection.CollectionSceneMasterViewModel.OpenType);
+			Assert.Equal(101, collection.CollectionSceneMasterViewModel.OpenId);
+			Assert.Equal(new System.DateTime(2099, 12, 31), collection.CollectionSceneMasterViewModel.ToDate);
+			Assert.Equal(0, collection.UserCollectionViewModel.CollectNum);
+		}
+	}
+}

@@ -1,0 +1,162 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using Zenrilin.Core.ViewModel.Master;
+using static Tests.Server.SceneParts;
+
+namespace Tests.Server
+{
+	public class GachaTests : ServerTest
+	{
+		SimplePanelManager notice;
+		GachaConfirmationPanelManager confirmation;
+		GameObject drawButton;
+
+		// Job 5 (gacha): a single draw of the premium gacha is confirmed and sent through
+		// GachaConnection; the server spends 5 of the 10 crystals and adds the featured character,
+		// and the refreshed user data holds both before the premium animation starts.
+		[Fact]
+		public void Gacha_DrawSpendsCrystalsAndAddsCharacter()
+		{
+			UserState user = SignUp();
+			DefaultGachaPanelManagerUI gacha = GachaPanel(1);
+			int before = user.EquipCharacters.Count;
+
+			gacha.ButtonGacha1();
+			EngineHost.RunFrames(2);
+			Assert.True(confirmation.isActive);
+			drawButton.SendMessage("OnClick");
+			// The confirmation hands on to the premium animation once the user data is refreshed
+			// (the animation's bundle preload needs the scene contents, which are not built here).
+			Assert.True(RunUntil(() => System.GachaMode == GachaIndexPanelManager.Mode.Premium));
+
+			Assert.Equal(5, user.Crystals);
+			Assert.Equal(before + 1, user.EquipCharacters.Count);
+			Assert.Equal(5, System.masterData.UserBase.GetTotalCrystal());
+			long equipId = System.GachaResult.GachaResults.Single().EquipId;
+			// Data/gachas.json: gacha 1 features character 1004 first.
+			Assert.Equal(1004, System.masterData.UserEquipCharacter.Single(x => x.EquipId == equipId).CharacterId);
+		}
+
+		// Rule (gacha check): a draw is offered only when the crystals (free and paid together) or
+		// the gacha points cover the price; otherwise the shortage notice shows instead.
+		// Data/gachas.json: gacha 1 costs 5 crystals, gacha 2 costs 200 points.
+		[Theory]
+		[InlineData(1, 5, 0, 0, true)]
+		[InlineData(1, 3, 2, 0, true)]
+		[InlineData(1, 4, 0, 1000, false)]
+		[InlineData(2, 0, 0, 200, true)]
+		[InlineData(2, 100, 0, 199, false)]
+		public void Gacha_DrawOfferedOnlyWhenCrystalsOrPointsCoverThePrice(int gachaId, int freeCrystals, int paidCrystals, long points, bool offered)
+		{
+			SignUp();
+			DefaultGachaPanelManagerUI gacha = GachaPanel(gachaId);
+			System.masterData.UserBase.CrystalFreeNum = freeCrystals;
+			System.masterData.UserBase.CrystalPayNum = paidCrystals;
+			System.masterData.UserBase.GachaPoint = points;
+
+			gacha.ButtonGacha1();
+			EngineHost.RunFrames(2);
+
+			Assert.Equal(offered, confirmation.isActive);
+			Assert.Equal(!offered, notice.isActive);
+			if (!offered)
+			{
+				string shortage = gachaId == 1 ? "虹の結晶が足りません\n虹の結晶を購入しますか？" : "所持Pが足りません";
+				Assert.Equal(shortage, ((UILabel)Get(notice, "messageLabel")).text);
+			}
+		}
+
+		// Job 5 (panel gacha): the sheet is fetched, a panel-gacha draw gets the sheet's first
+		// panel, and skipping the sheet (SkipGachaSheet then GetGachaSheet, as BonusSheetPanelManagerUI
+		// does) moves on to sheet 2.
+		[Fact]
+		public void Gacha_PanelSheetDrawGetsPanelAndSkipMovesToNextSheet()
+		{
+			SignUp();
+			GachaConnection connection = new GachaConnection();
+			Assert.True(Execute(connection.GetActionGetGachaSheet(3, 1)));
+			Assert.Equal(1, System.PanelGachaView.CurrentSheetNumber);
+
+			Assert.True(Execute(connection.GetActionListenerExecute(3, 1, 1), connection.GetActionGetGachaSheet(3, 1)));
+			Assert.Equal(1, System.GachaResult.PanelResults.Single().Number);
+			Assert.True(System.PanelGachaView.PanelGachaSheetViewModels.First(x => x.SheetNumber == 1).PanelGachaContentViewModels.First(x => x.PanelNumber == 1).IsAcquired);
+
+			Assert.True(Execute(connection.GetActionSkipGachaSheet(3, 1), connection.GetActionGetGachaSheet(3, 1)));
+			Assert.Equal(2, System.PanelGachaView.CurrentSheetNumber);
+		}
+
+		/// <summary>
+		/// Loads the user, characters and masters (as home has), then builds what GachaScene holds for the given gacha: the
+		/// DefaultGachaPanelManagerUI showing it (its 3D world loaded empty), the confirmation panel
+		/// with its draw button and the shared notice dialog, both registered in the shared UI.
+		/// </summary>
+		DefaultGachaPanelManagerUI GachaPanel(int gachaId)
+		{
+			UserinfoConnection info = new UserinfoConnection();
+			Assert.True(Execute(info.GetActionListenerUserBaseData(), info.GetActionListenerUserEquipCharacterData(), new MasterConnection().GetActionListenerGachaMaster(), new MasterConnection().GetActionListenerCharacterMaster()));
+			GachaMasterViewModel master = System.masterData.GachaMaster.Single(x => x.GachaId == gachaId);
+			UIManager ui = SceneController.sharedUI;
+
+			GameObject camera = new GameObject("BottomUICamera");
+			camera.tag = "BottomUICamera";
+			camera.AddComponent<Camera>();
+			GameObject world = EngineHost.CreatePrefab("GachaCharactersWorld");
+			world.AddComponent<GachaCharaManager>();
+
+			GameObject root = Panel("UI_Panel_DefaultGacha", ui);
+			DefaultGachaPanelManagerUI gacha = root.AddComponent<DefaultGachaPanelManagerUI>();
+			gacha.gacha_characters_world = world;
+			gacha.gachaController = Child<GachaInfoChangeController>(root, "GachaInfo");
+			SpecialGachaInformation shown = Child<SpecialGachaInformation>(root, "Information");
+			shown.Init(master);
+			Set(gacha.gachaController, "specialGachasInfo", new[] { shown });
+			root.SetActive(true);
+			GachaCharaManager characters = (GachaCharaManager)Get(gacha, "gacha_chara");
+			FieldInfo loaded = typeof(GachaCharaManager).GetField("_gacha_entity_list_all", BindingFlags.Instance | BindingFlags.NonPublic);
+			loaded.SetValue(characters, Activator.CreateInstance(loaded.FieldType));
+			gacha.gachaController.gacha_chara_manager = characters;
+
+			GameObject confirm = Panel("UI_Panel_GachaConfirmation", ui);
+			confirmation = confirm.AddComponent<GachaConfirmationPanelManager>();
+			foreach (string label in new[] { "titleLabel", "messageLabel", "gachaLabel" })
+			{
+				Set(confirmation, label, Child<UILabel>(confirm, label));
+			}
+			Set(confirmation, "crystalSprite", Child<UISprite>(confirm, "Sprite_Crystal").gameObject);
+			Set(confirmation, "gachaSprite", Child<UISprite>(confirm, "Sprite_Gacha").gameObject);
+			UIWidgetActionButton button = Child<UIWidgetActionButton>(confirm, "Button_Gacha");
+			button.muted = true;
+			drawButton = button.gameObject;
+			Register(ui, confirmation);
+
+			GameObject simple = Panel("UI_Panel_Simple", ui);
+			notice = simple.AddComponent<SimplePanelManager>();
+			Set(notice, "messageLabel", Child<UILabel>(simple, "Label_Message"));
+			Set(notice, "backGroundSprite", Child<UISprite>(simple, "Sprite_Background"));
+			Set(notice, "filterSprite", Child<UISprite>(simple, "Sprite_Filter"));
+			notice.singleButton = Child<UISprite>(simple, "Button_Single").gameObject;
+			notice.doubleButton = Child<UISprite>(simple, "Button_Double").gameObject;
+			Set(notice, "notesObject", Child<UISprite>(simple, "Notes").gameObject);
+			Register(ui, notice);
+			return gacha;
+		}
+
+		static GameObject Panel(string name, UIManager ui)
+		{
+			GameObject root = new GameObject(name);
+			root.SetActive(false);
+			root.transform.parent = ui.transform;
+			root.AddComponent<UIPanel>();
+			return root;
+		}
+
+		static object Get(object target, string name)
+		{
+			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+	}
+}
