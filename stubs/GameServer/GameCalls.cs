@@ -659,7 +659,7 @@ namespace GameServer
                     GiveItem(user, (int)item["ItemCategory"], (int)item["ItemId"], (int)item["ItemNum"]);
                     user.GiftHistory.Add(new JObject { ["ItemCategory"] = item["ItemCategory"], ["ItemId"] = item["ItemId"], ["ItemNum"] = item["ItemNum"], ["OpenTime"] = DateTime.Now });
                 }
-                gift.Remove();
+                gift["ReadFlg"] = true;
             }
             return null;
         }

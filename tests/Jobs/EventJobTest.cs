@@ -9,7 +9,7 @@ namespace Tests.Jobs
 		// Job 18 (event): an event banner fetches its event (/event/getevent) and opens the quest
 		// scene on its event page, which reads the EventIndexViewModel: period, text, next reward,
 		// the user's points and the start button.
-		[Fact(Skip = "stand-in data: Data/events.json has no EventButtonMasterViewModels, and CollectionEventIndexPanelManagerUI.DynamicButtonsInit indexes dynamicButtons[Length - 1] (-1)")]
+		[Fact]
 		public void Event_BannerOpensTheEventPageOfTheQuestScene()
 		{
 			SignUp();

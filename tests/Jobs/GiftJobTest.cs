@@ -35,7 +35,7 @@ namespace Tests.Jobs
 
 		// Job 14 (lock and delete): an opened gift stays in the list as read; its panel locks it
 		// (/gift/changelockstatus), and a locked gift's delete only says it is protected.
-		[Fact(Skip = "stand-in: /gift/usergiftopen removes the gift instead of marking it read (stubs/GameServer/GameCalls.cs OpenGifts), so GiftDisPlayPanelManager.RedButton's ProtectedPanelManager.Init finds no gift")]
+		[Fact]
 		public void Gift_OpenedGiftLockedFromItsPanelIsNotDeleted()
 		{
 			UserState user = SignUp();

@@ -25,7 +25,6 @@ namespace Tests.Jobs
 			{
 				EngineHost.ResourcesRoot = Path.GetFullPath(Path.Combine(SourceFolder(), "..", "..", "001_Zenrilin", "Resources"));
 			}
-			if (Environment.GetEnvironmentVariable("JOBLOG") != null) { EngineHost.LogSink = m => File.AppendAllText(Environment.GetEnvironmentVariable("JOBLOG"), m + "\n"); } // DEBUG
 		}
 
 		static string SourceFolder([CallerFilePath] string path = "")
@@ -250,6 +249,9 @@ namespace Tests.Jobs
 			return owner.transform.Find(field).GetComponent<UILabel>().text;
 		}
 
+		/// <summary>
+		/// An empty child object, active as its parent is.
+		/// </summary>
 		protected static GameObject Child(GameObject parent, string name)
 		{
 			GameObject go = new GameObject(name);

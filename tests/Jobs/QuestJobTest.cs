@@ -2,8 +2,6 @@ using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
-using Zenrilin.Core.ViewModel;
-using Zenrilin.Core.ViewModel.Quest;
 
 namespace Tests.Jobs
 {
