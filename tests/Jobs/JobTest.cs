@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using PathologicalGames;
 using Tests.Server;
 using UnityEngine;
@@ -17,21 +15,6 @@ namespace Tests.Jobs
 	/// </summary>
 	public abstract class JobTest : ServerTest
 	{
-		protected JobTest()
-		{
-			// The engine finds 001_Zenrilin/Resources above the test's folder; a build outside the
-			// tree (BUILD_ROOT) is pointed at the one beside this source file.
-			if (EngineHost.ResourcesRoot == null)
-			{
-				EngineHost.ResourcesRoot = Path.GetFullPath(Path.Combine(SourceFolder(), "..", "..", "001_Zenrilin", "Resources"));
-			}
-		}
-
-		static string SourceFolder([CallerFilePath] string path = "")
-		{
-			return Path.GetDirectoryName(path);
-		}
-
 		/// <summary>
 		/// Runs the listeners as ServerTest.Execute does and fails the test when a batch fails.
 		/// </summary>

@@ -54,9 +54,10 @@ namespace Tests.Jobs
 			Assert.Equal("7", Text(menu.headePanel, "crystalLabel"));
 		}
 
-		// Job 12 (purchase): on the unpaid store (BillingStore.TestPaid false) the age check's
+		// Job 12 (purchase), issue 8: on the unpaid store (BillingStore.TestPaid false) the age check's
 		// "20 and over" leads to CrystalBuy, whose Button_Buy opens a purchase on the server
-		// (/shop/openpurchase) that the store declines: the failure dialog shows, no crystal is added.
+		// (/shop/openpurchase) that the store declines: OnPlatformPurchaseFailed shows the failure
+		// dialog, no crystal is added.
 		[Fact]
 		public void Shop_CrystalPurchaseOnTheUnpaidStoreAddsNoCrystals()
 		{
@@ -64,6 +65,8 @@ namespace Tests.Jobs
 			Load(new MasterConnection().GetActionListenerGetPurchaseCrystalMaster(), new UserinfoConnection().GetActionListenerUserBaseData());
 			// As HomeSceneController.InitPurchase sets it up.
 			System.InitPurchaseController(System.masterData.PurchaseCristalMaster.Select(x => x.ItemId).ToArray());
+			string failure = null;
+			System.purchaseCont.OnPlatformPurchaseFailed += message => failure = message;
 			Menu();
 			UIManager shopUI = Scene<ShopSceneController>("ShopScene").sceneUI;
 			ShopIndexPanelManager index = Register<ShopIndexPanelManager>(shopUI, "UI_Panel_ShopIndex");
@@ -82,6 +85,7 @@ namespace Tests.Jobs
 			Press(buy, "Button_Buy");
 
 			Assert.True(RunUntil(() => dialog.isActive));
+			Assert.NotNull(failure);
 			Assert.Equal("購入に失敗しました", Text(dialog, "messageLabel"));
 			Assert.Equal("crystal_012", user.Purchases.Values.Single());
 			Assert.Equal(10, user.Crystals);

@@ -41,12 +41,11 @@ namespace Tests.UI
 			SignUp();
 			Load(new UserinfoConnection().GetActionListenerUserBaseData());
 			UIManager ui = Scene<TimeDebugSceneController>(SceneName.TIME_DEBUG_SCENE).sceneUI;
-			TimeDebugPanelManager panel = Build<TimeDebugPanelManager>(ui.gameObject, "UI_Panel_TimeDebug");
+			TimeDebugPanelManager panel = Register<TimeDebugPanelManager>(ui, "UI_Panel_TimeDebug");
 			foreach (string input in new[] { "yearInput", "monthInput", "dayInput", "hourInput", "minuteInput", "secondInput" })
 			{
 				Set(panel, input, Child(panel.gameObject, input).AddComponent<UIInput>());
 			}
-			ui.RegisterPanel(panel);
 			ChangeTo(SceneName.TIME_DEBUG_SCENE);
 			return panel;
 		}

@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 namespace Tests.UI
@@ -17,12 +16,11 @@ namespace Tests.UI
 		/// </summary>
 		static TestPanel Panel(UIManager ui, string name)
 		{
-			TestPanel panel = Build<TestPanel>(ui.gameObject, name);
+			TestPanel panel = Register<TestPanel>(ui, name);
 			TweenAlpha push = panel.gameObject.AddComponent<TweenAlpha>();
 			push.from = 0f;
 			push.tweenGroup = SceneController.Order.Window;
 			panel.gameObject.AddComponent<TweenAlpha>().tweenGroup = SceneController.Order.Sheet;
-			ui.RegisterPanel(panel);
 			return panel;
 		}
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using Zenrilin.Core.ViewModel.User;
 
@@ -12,8 +11,8 @@ namespace Tests.UI
 		SimplePanelManager dialog;
 
 		/// <summary>
-		/// The user's party data and masters as the party scene loads them, the discard dialog
-		/// registered in the shared UI as its Init leaves it, and the party edit panel pushed with its deck (ButtonPartyChange, its dots
+		/// The user's party data and masters as the party scene loads them, the discard dialog in
+		/// the shared UI, and the party edit panel pushed with its deck (ButtonPartyChange, its dots
 		/// and four character icons) set up from the party in use.
 		/// </summary>
 		ButtonPartyChange EditParty()
@@ -21,12 +20,10 @@ namespace Tests.UI
 			SignUp();
 			Load(new DataCheck().GetMastersActionListenerEquip());
 			Load(new UserinfoConnection().GetActionListenerUserBaseData());
-			dialog = Build<SimplePanelManager>(SceneController.sharedUI.gameObject, "UI_Panel_Simple");
-			dialog.sceneUI = SceneController.sharedUI;
-			SceneController.sharedUI.RegisterPanel(dialog);
+			dialog = Register<SimplePanelManager>(SceneController.sharedUI, "UI_Panel_Simple");
 
 			UIManager ui = Scene<PartySceneController>(SceneName.PARTY_SCENE).sceneUI;
-			PartyEditPanelManager panel = Build<PartyEditPanelManager>(ui.gameObject, "UI_Panel_PartyEdit");
+			PartyEditPanelManager panel = Register<PartyEditPanelManager>(ui, "UI_Panel_PartyEdit");
 			ButtonPartyChange deck = panel.buttonPartyChange = Build<ButtonPartyChange>(panel.gameObject, "Deck");
 			PartyCharacters characters = Build<PartyCharacters>(deck.gameObject, "Characters");
 			for (int i = 1; i <= 4; i++)
@@ -39,7 +36,6 @@ namespace Tests.UI
 			Set(deck, "dotSprites", Enumerable.Range(1, 3).Select(i => Child(deck.gameObject, "Dot" + i).AddComponent<UISprite>()).ToArray());
 			characters.gameObject.SetActive(true);
 			deck.gameObject.SetActive(true);
-			ui.RegisterPanel(panel);
 			ui.Init(SceneName.PARTY_SCENE);
 			ui.Push("UI_Panel_PartyEdit");
 			deck.Init();
