@@ -44,30 +44,6 @@ public class BeginnerLoginPanelManagerUI : UIPanelManager
 		}
 	}
 
-	protected override void HandleSlider(UIWidgetActionSlider caller)
-	{
-		switch (caller.name)
-		{
-		case "":
-			break;
-		default:
-			base.HandleSlider(caller);
-			break;
-		}
-	}
-
-	protected override void HandleToggle(UIWidgetActionToggle caller)
-	{
-		switch (caller.name)
-		{
-		case "":
-			break;
-		default:
-			base.HandleToggle(caller);
-			break;
-		}
-	}
-
 	public void Init(BeginnerLoginGiftViewModel beginnerLoginGift, Action endAction)
 	{
 		this.beginnerLoginGift = beginnerLoginGift;

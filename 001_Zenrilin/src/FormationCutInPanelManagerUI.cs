@@ -33,14 +33,4 @@ public class FormationCutInPanelManagerUI : UIPanelManager
 	{
 		sceneUI.Remove<FormationCutInPanelManagerUI>(name, 2);
 	}
-
-	protected override void HandleButton(UIWidgetActionButton caller)
-	{
-		switch (caller.name)
-		{
-		case "":
-			return;
-		}
-		base.HandleButton(caller);
-	}
 }

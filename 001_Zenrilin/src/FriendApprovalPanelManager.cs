@@ -57,28 +57,6 @@ public class FriendApprovalPanelManager : UIPanelManager
 		}
 	}
 
-	protected override void HandleSlider (UIWidgetActionSlider caller)
-	{
-		switch(caller.name){
-		case "":
-			break;
-		default:
-			base.HandleSlider(caller);
-			break;
-		}
-	}
-
-	protected override void HandleToggle (UIWidgetActionToggle caller)
-	{
-		switch(caller.name){
-		case "":
-			break;
-		default:
-			base.HandleToggle(caller);
-			break;
-		}
-	}
-
 	public void Init()
 	{
 		int requestCount = Singleton<SystemManager>.Instance.masterData.UserFriendRequests == null ? 0 : Singleton<SystemManager>.Instance.masterData.UserFriendRequests.Length;

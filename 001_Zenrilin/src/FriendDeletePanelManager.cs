@@ -66,26 +66,6 @@ public class FriendDeletePanelManager : UIPanelManager
         }
     }
 
-    protected override void HandleSlider(UIWidgetActionSlider caller)
-    {
-        switch (caller.name)
-        {
-        default:
-            base.HandleSlider(caller);
-            break;
-        }
-    }
-
-    protected override void HandleToggle(UIWidgetActionToggle caller)
-    {
-        switch (caller.name)
-        {
-        default:
-            base.HandleToggle(caller);
-            break;
-        }
-    }
-
     public void Init(UserFriendViewModel friend)
     {
         this.friend            = friend;

@@ -39,28 +39,6 @@ public class FriendSortPanelManager : UIPanelManager
 		}
 	}
 
-	protected override void HandleSlider(UIWidgetActionSlider caller){
-		var name = caller.name;
-		switch(name){
-		case "":
-			break;
-		default :
-			base.HandleSlider(caller);
-			break;
-		}
-	}
-
-	protected override void HandleToggle(UIWidgetActionToggle caller){
-		var name = caller.name;
-		switch(name){
-		case "":
-			break;
-		default :
-			base.HandleToggle(caller);
-			break;
-		}
-	}
-
 	public void Init(){
 		// The window opens with the stored sort type preselected.
 		sortWindow.Init(Singleton<SystemManager>.Instance.FriendSortType);

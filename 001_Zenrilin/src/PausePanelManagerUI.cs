@@ -35,24 +35,4 @@ public class PausePanelManagerUI : UIPanelManager
 		}
 		base.HandleButton(caller);
 	}
-
-	protected override void HandleSlider(UIWidgetActionSlider caller)
-	{
-		switch (caller.name)
-		{
-		case "":
-			return;
-		}
-		base.HandleSlider(caller);
-	}
-
-	protected override void HandleToggle(UIWidgetActionToggle caller)
-	{
-		switch (caller.name)
-		{
-		case "":
-			return;
-		}
-		base.HandleToggle(caller);
-	}
 }

@@ -33,30 +33,6 @@ public class TutorialMessagePanelManager : UIPanelManager
 		}
 	}
 
-	protected override void HandleSlider(UIWidgetActionSlider caller)
-	{
-		switch (caller.name)
-		{
-		case "":
-			break;
-		default:
-			base.HandleSlider(caller);
-			break;
-		}
-	}
-
-	protected override void HandleToggle(UIWidgetActionToggle caller)
-	{
-		switch (caller.name)
-		{
-		case "":
-			break;
-		default:
-			base.HandleToggle(caller);
-			break;
-		}
-	}
-
 	public void Init(string panelName, Action endAction = null)
 	{
 		this.panelName = panelName;
