@@ -3,6 +3,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 using Zenrilin.Core.ViewModel.User;
+using static Tests.Fields;
 
 namespace Tests.Jobs
 {

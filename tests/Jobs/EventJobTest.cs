@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 using Zenrilin.Core.ViewModel.Banner;
+using static Tests.Fields;
 
 namespace Tests.Jobs
 {

@@ -3,6 +3,7 @@ using GameServer;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Fields;
 
 namespace Tests.Jobs
 {

@@ -2,6 +2,7 @@ using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Tests.Fields;
 
 namespace Tests.Jobs
 {

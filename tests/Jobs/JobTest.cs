@@ -6,6 +6,7 @@ using PathologicalGames;
 using Tests.Server;
 using UnityEngine;
 using Xunit;
+using static Tests.Fields;
 
 namespace Tests.Jobs
 {
@@ -116,30 +117,6 @@ namespace Tests.Jobs
 			widget.muted = true;
 			widget.RegisterToPanel(panel);
 			button.SendMessage("OnClick");
-		}
-
-		/// <summary>
-		/// Sets an inspector field or a property the code keeps private or protected.
-		/// </summary>
-		protected static void Set(object target, string name, object value)
-		{
-			for (Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-				FieldInfo f = t.GetField(name, flags);
-				if (f != null)
-				{
-					f.SetValue(target, value);
-					return;
-				}
-				PropertyInfo p = t.GetProperty(name, flags);
-				if (p != null)
-				{
-					p.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingMemberException(target.GetType().Name, name);
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 using GameServer;
 using UnityEngine;
 using Xunit;
+using static Tests.Fields;
 
 namespace Tests.Jobs
 {

@@ -3,6 +3,7 @@ using GameServer;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
+using static Tests.Fields;
 
 namespace Tests.Jobs
 {

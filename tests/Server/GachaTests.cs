@@ -6,6 +6,7 @@ using UnityEngine;
 using Xunit;
 using Zenrilin.Core.ViewModel.Master;
 using static Tests.Server.SceneParts;
+using static Tests.Fields;
 
 namespace Tests.Server
 {

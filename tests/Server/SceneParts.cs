@@ -20,21 +20,6 @@ namespace Tests.Server
 			return go.AddComponent<T>();
 		}
 
-		/// <summary>Sets an inspector field ([SerializeField], possibly private or inherited).</summary>
-		public static void Set(object target, string name, object value)
-		{
-			for (Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-				{
-					f.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException(target.GetType().Name, name);
-		}
-
 		/// <summary>Adds the panel to the UIManager's registered panels, as the scene file lists it.</summary>
 		public static void Register(UIManager ui, UIPanelManager panel)
 		{

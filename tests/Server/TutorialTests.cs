@@ -3,6 +3,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 using static Tests.Server.SceneParts;
+using static Tests.Fields;
 
 namespace Tests.Server
 {

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Tests.Fields;
 
 namespace Tests.UI
 {

@@ -1,6 +1,7 @@
 using System.Linq;
 using Xunit;
 using Zenrilin.Core.ViewModel.User;
+using static Tests.Fields;
 
 namespace Tests.UI
 {

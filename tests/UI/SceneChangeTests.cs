@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Tests.Fields;
 
 namespace Tests.UI
 {
