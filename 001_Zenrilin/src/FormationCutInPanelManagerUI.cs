@@ -12,11 +12,6 @@ public class FormationCutInPanelManagerUI : UIPanelManager
 
 	public float displayTime = 2f;
 
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-
 	/// <summary>
 	/// A leader without a finishing blow has no data, and the labels are left empty.
 	/// </summary>

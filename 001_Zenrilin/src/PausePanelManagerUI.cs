@@ -7,11 +7,6 @@ using UnityEngine;
 /// </summary>
 public class PausePanelManagerUI : UIPanelManager
 {
-	protected override void Awake()
-	{
-		base.Awake();
-	}
-
 	protected override void OnInsertStart()
 	{
 		Singleton<WheelElementsUI>.Instance.Hide();

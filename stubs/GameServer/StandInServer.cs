@@ -136,14 +136,6 @@ namespace GameServer
             }
         }
 
-        public UserState FindUserByGameId(int gameId)
-        {
-            lock (gate)
-            {
-                return users.FirstOrDefault(x => x.GameId == gameId);
-            }
-        }
-
         private void Serve()
         {
             while (true)

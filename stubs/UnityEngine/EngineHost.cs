@@ -88,9 +88,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Set by Application.Quit; cleared by <see cref="Reset"/>.</summary>
-		public static bool QuitRequested { get; set; }
-
 		/// <summary>Runs one frame (see the class summary for its phases).</summary>
 		public static void RunFrame()
 		{
@@ -154,25 +151,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Makes Resources.Load(path) return the given asset (before looking at ResourcesRoot).
-		/// The path is written as in Resources.Load, without extension. Cleared by <see cref="Reset"/>.
-		/// </summary>
-		public static void AddResource(string path, Object asset)
-		{
-			Resources.Add(path, asset);
-		}
-
-		/// <summary>
 		/// Destroys every object without sending messages (so that a destroyed object compares equal to
 		/// null) and clears the engine's state: coroutines, invokes, pending destroys and scene loads,
 		/// the clock (Time.time, frameCount, timeScale = 1), the PlayerPrefs cache (re-read from
-		/// DataRoot on next use), loaded and added resources, and QuitRequested. FrameStep, SceneLoader,
+		/// DataRoot on next use), and the loaded resources. FrameStep, SceneLoader,
 		/// LogSink, DataRoot and ResourcesRoot are kept.
 		/// </summary>
 		public static void Reset()
 		{
 			Engine.Reset();
-			QuitRequested = false;
 		}
 	}
 }

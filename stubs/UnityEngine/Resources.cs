@@ -13,17 +13,10 @@ namespace UnityEngine
 	// first line. An asset is loaded once and handed out again on later loads.
 	public static class Resources
 	{
-		static readonly Dictionary<string, Object> added = new Dictionary<string, Object>();
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-
-		internal static void Add(string path, Object asset)
-		{
-			added[path] = asset;
-		}
 
 		internal static void ClearCache()
 		{
-			added.Clear();
 			loaded.Clear();
 		}
 
@@ -34,12 +27,8 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			Object asset;
-			if (added.TryGetValue(path, out asset) && systemTypeInstance.IsInstanceOfType(asset)) {
-				return asset;
-			}
 			foreach (string file in Candidates(path)) {
-				asset = LoadFile(file, systemTypeInstance);
+				Object asset = LoadFile(file, systemTypeInstance);
 				if (asset != null) {
 					return asset;
 				}
