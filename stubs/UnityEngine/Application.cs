@@ -60,6 +60,7 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Debug.Log("Application.Quit");
+			EngineHost.QuitRequested = true;
 		}
 
 		// The host's scene loader is called with the name at the start of the next frame; the

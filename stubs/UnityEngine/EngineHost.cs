@@ -88,6 +88,9 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Set by Application.Quit; cleared by <see cref="Reset"/>.</summary>
+		public static bool QuitRequested { get; set; }
+
 		/// <summary>Runs one frame (see the class summary for its phases).</summary>
 		public static void RunFrame()
 		{
@@ -154,12 +157,13 @@ namespace UnityEngine
 		/// Destroys every object without sending messages (so that a destroyed object compares equal to
 		/// null) and clears the engine's state: coroutines, invokes, pending destroys and scene loads,
 		/// the clock (Time.time, frameCount, timeScale = 1), the PlayerPrefs cache (re-read from
-		/// DataRoot on next use), and the loaded resources. FrameStep, SceneLoader,
+		/// DataRoot on next use), the loaded resources, and QuitRequested. FrameStep, SceneLoader,
 		/// LogSink, DataRoot and ResourcesRoot are kept.
 		/// </summary>
 		public static void Reset()
 		{
 			Engine.Reset();
+			QuitRequested = false;
 		}
 	}
 }
