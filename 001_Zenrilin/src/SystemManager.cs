@@ -101,6 +101,10 @@ public class SystemManager : Singleton<SystemManager>
 	{
 		get
 		{
+			if (PlayerPrefs.HasKey(ZenrilinCode.DebugTimePlayerPrefName))
+			{
+				return DateTime.Now.AddMinutes(double.Parse(PlayerPrefs.GetString(ZenrilinCode.DebugTimePlayerPrefName)));
+			}
 			return DateTime.Now;
 		}
 	}

@@ -61,7 +61,8 @@ namespace Tests.UI
 		}
 
 		// Job 19: Button1 stores in PlayerPrefs "TimeDebug" the minutes from the device clock to the
-		// entered time (a day ahead: 1440, less the clock's part of a second); Button2 deletes it.
+		// entered time (a day ahead: 1440, less the clock's part of a second), and SystemManager.Now
+		// is then at that time; Button2 deletes it and Now is back at the device clock.
 		[Fact]
 		public void TimeDebug_StoresMinutesToTheEnteredTime()
 		{
@@ -72,9 +73,11 @@ namespace Tests.UI
 			Enter(panel, t.Year, t.Month, t.Day, t.Hour, t.Minute, t.Second);
 			Press(panel, "Button1");
 			Assert.InRange(double.Parse(PlayerPrefs.GetString("TimeDebug")), 1440 - 0.02, 1440);
+			Assert.InRange((Singleton<SystemManager>.Instance.Now - t).TotalSeconds, -1, 1);
 
 			Press(panel, "Button2");
 			Assert.False(PlayerPrefs.HasKey("TimeDebug"));
+			Assert.InRange((Singleton<SystemManager>.Instance.Now - DateTime.Now).TotalSeconds, -1, 1);
 		}
 
 		// Rule: an impossible date (February 30) throws before anything is stored.
