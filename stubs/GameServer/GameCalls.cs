@@ -65,7 +65,7 @@ namespace GameServer
                 ["/menu/changenickname"] = (u, p) => { u.UserBase["NickName"] = (string)p["NewNickName"]; return null; },
                 ["/menu/getinvitecode"] = GetInviteCode,
                 ["/menu/InputInviteCode"] = InputInviteCode,
-                ["/menu/inputserialcode"] = (u, p) => new JObject { ["BookNumbers"] = new JArray() },
+                ["/menu/inputserialcode"] = InputSerialCode,
                 ["/menu/getbookcharacter"] = BookCharacters,
                 ["/menu/getsnsmessagemaster"] = SnsMessage,
 
@@ -492,9 +492,9 @@ namespace GameServer
             return null;
         }
 
-        private static JObject FusionResult(JObject equip)
+        private static JObject FusionResult(JObject equip, bool isLevelUp)
         {
-            return new JObject { ["EquipId"] = equip["EquipId"], ["SuccessLevel"] = 1, ["IsLevelUp"] = false, ["IsSkillLevelUp"] = false };
+            return new JObject { ["EquipId"] = equip["EquipId"], ["SuccessLevel"] = 1, ["IsLevelUp"] = isLevelUp, ["IsSkillLevelUp"] = false };
         }
 
         private void SpendGrowthPoint(UserState user, long cost)
@@ -507,24 +507,33 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Removes the materials and adds FusionBaseValue x level of each to the base's exp, for the
-        /// growth points the client shows (base level x 100 x materials).
+        /// Removes the materials and adds their exp to the base's as the client's preview counts it
+        /// (CalcMaster.GetAddExpPoint: FusionBaseValue x level, x2 for the same character, x1.5 for
+        /// the same element), for the growth points the client shows (base level x 100 x
+        /// materials). The level is the row of the exp table (Data/characterexp + ExpTableId) that
+        /// the exp has reached, at most MaxLevel.
         /// </summary>
         private JToken Fuse(UserState user, JToken param)
         {
             long baseId = (long)param["BaseEquipId"];
             JObject equip = user.FindCharacter(baseId) ?? throw BadRequest("No character " + baseId);
+            JObject baseMaster = data.Find("characters", "CharacterId", (int)equip["CharacterId"]);
             List<JObject> materials = Materials(user, param["MaterialEquipIds"].Select(x => (long)x).Where(x => x != baseId));
             SpendGrowthPoint(user, (long)(int)equip["Level"] * 100 * materials.Count);
-            long exp = 0;
+            long exp = (long)equip["Exp"];
             foreach (JObject material in materials)
             {
                 JObject master = data.Find("characters", "CharacterId", (int)material["CharacterId"]);
-                exp += (long)master["FusionBaseValue"] * (int)material["Level"];
+                double rate = (int)master["CharacterId"] == (int)baseMaster["CharacterId"] ? 2 : (int)master["Element"] == (int)baseMaster["Element"] ? 1.5 : 1;
+                exp += (long)Math.Round((long)master["FusionBaseValue"] * (int)material["Level"] * rate, MidpointRounding.AwayFromZero);
                 material.Remove();
             }
-            equip["Exp"] = (long)equip["Exp"] + exp;
-            return FusionResult(equip);
+            int level = (int)data.Rows("characterexp" + baseMaster["ExpTableId"]).Last(x => (long)x["LowerExp"] <= exp)["Level"];
+            level = Math.Min(level, (int)baseMaster["MaxLevel"]);
+            bool isLevelUp = level > (int)equip["Level"];
+            equip["Exp"] = exp;
+            equip["Level"] = level;
+            return FusionResult(equip, isLevelUp);
         }
 
         /// <summary>
@@ -539,14 +548,14 @@ namespace GameServer
             SpendGrowthPoint(user, (long)evolution["GrowthPoint"]);
             foreach (JObject material in materials) material.Remove();
             equip["CharacterId"] = evolution["AfterCharacterId"];
-            return FusionResult(equip);
+            return FusionResult(equip, false);
         }
 
         // ---- gacha ----
 
         /// <summary>
-        /// Price x draws of the gacha's currency (1 crystals, 2 gacha points); each draw gives the
-        /// first featured character. The tutorial draw is free.
+        /// Price x draws of the gacha's currency (1 crystals, 2 gacha points); each draw gives one of
+        /// the gacha's featured characters at random. The tutorial draw is free.
         /// </summary>
         private JToken DrawGacha(UserState user, int gachaId, int count, bool pay)
         {
@@ -568,14 +577,14 @@ namespace GameServer
                         throw BadRequest("No currency " + gacha["CurrencyType"]);
                 }
             }
-            int characterId = (int)gacha["GachaFeaturedMasters"][0]["CharacterId"];
-            JObject master = data.Find("characters", "CharacterId", characterId);
-            bool isNew = !user.EquipCharacters.Any(x => (int)x["CharacterId"] == characterId);
+            JArray lineup = (JArray)gacha["GachaFeaturedMasters"];
             var results = new JArray();
             for (int i = 0; i < count; i++)
             {
-                JObject equip = user.AddCharacter(master);
-                results.Add(new JObject { ["EquipId"] = equip["EquipId"], ["IsNew"] = isNew && i == 0, ["EffectId"] = 1 });
+                int characterId = (int)lineup[Random.Shared.Next(lineup.Count)]["CharacterId"];
+                bool isNew = !user.EquipCharacters.Any(x => (int)x["CharacterId"] == characterId);
+                JObject equip = user.AddCharacter(data.Find("characters", "CharacterId", characterId));
+                results.Add(new JObject { ["EquipId"] = equip["EquipId"], ["IsNew"] = isNew, ["EffectId"] = 1 });
             }
             var panels = new JArray();
             if ((int)gacha["GachaType"] == 4)
@@ -601,7 +610,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Marks the current sheet's first panel not yet got; a finished sheet moves on to the next.
+        /// Marks the current sheet's first panel not yet got and gives its rewards; a finished sheet
+        /// moves on to the next.
         /// </summary>
         private int AcquirePanel(UserState user)
         {
@@ -610,6 +620,10 @@ namespace GameServer
             JObject panel = sheet["PanelGachaContentViewModels"].OfType<JObject>().FirstOrDefault(x => !(bool)x["IsAcquired"]);
             if (panel == null) return 0;
             panel["IsAcquired"] = true;
+            foreach (JToken reward in panel["PanelGachaRewardViewModels"])
+            {
+                GiveItem(user, (int)reward["ItemCategory"], (int)reward["ItemId"], (int)reward["ItemNum"]);
+            }
             if (sheet["PanelGachaContentViewModels"].All(x => (bool)x["IsAcquired"]))
             {
                 sheet["SheetStatus"] = 2;
@@ -714,6 +728,22 @@ namespace GameServer
             JToken invite = data.Table("invite");
             user.AddGift((int)invite["GiftCategory"], code, (JArray)invite["GiftItems"]);
             return null;
+        }
+
+        /// <summary>
+        /// A serial code of Data/serialcodes.json, once per user; its gift arrives in the gift list.
+        /// </summary>
+        private JToken InputSerialCode(UserState user, JToken param)
+        {
+            string code = (string)param["SerialCode"];
+            JToken serial = data.Rows("serialcodes").FirstOrDefault(x => (string)x["SerialCode"] == code);
+            if (serial == null || user.SerialCodesUsed.Contains(code))
+            {
+                throw BadRequest("This serial code can not be used.");
+            }
+            user.SerialCodesUsed.Add(code);
+            user.AddGift((int)serial["GiftCategory"], (string)serial["GiftParams"], (JArray)serial["GiftItems"]);
+            return new JObject { ["BookNumbers"] = new JArray() };
         }
 
         private JToken BookCharacters(UserState user, JToken param)

@@ -42,6 +42,8 @@ namespace GameServer
 
         /// <summary>Friend requests this user sent, by the other player's GameId.</summary>
         public readonly List<int> SentRequests = new List<int>();
+        /// <summary>Serial codes this user has entered.</summary>
+        public readonly List<string> SerialCodesUsed = new List<string>();
         /// <summary>Started quests: QuestStartId to StageId.</summary>
         public readonly Dictionary<long, int> QuestStarts = new Dictionary<long, int>();
         /// <summary>Opened purchases: PurchaseId to item id; removed when finished.</summary>

@@ -73,12 +73,14 @@ namespace Tests.Jobs
 			Assert.Null(System.masterData.UserGiftsInfo);
 		}
 
-		// Job 15 (serial code): the campaign panel sends the typed code (/menu/inputserialcode); on
-		// success the gift list is dropped so the next visit fetches the new gift.
+		// Job 15 (serial code): the campaign panel sends the typed code (/menu/inputserialcode); a
+		// known code (Data/serialcodes.json) brings its gift, and on success the gift list is dropped
+		// so the next visit fetches the new gift. The code is used up: sent again, it is refused.
 		[Fact]
 		public void Menu_SerialCodeIsSentAndTheGiftListIsFetchedAgain()
 		{
-			SignUp();
+			UserState user = SignUp();
+			int gifts = user.Gifts.Count;
 			Load(new GiftConnection().GetActionListenerGetUserGifts());
 			UIManager menuUI = OpenMenu();
 			InvitationAndCampaignPanelManager list = Register<InvitationAndCampaignPanelManager>(menuUI, "UI_Panel_InvitationAndCampaign");
@@ -97,6 +99,13 @@ namespace Tests.Jobs
 			Assert.True(RunUntil(() => dialog.isActive));
 			Assert.Equal("シリアルコードが正しく入力されました\nギフトにプレゼントが届きました", Text(dialog, "messageLabel"));
 			Assert.Null(System.masterData.UserGiftsInfo);
+			Assert.Equal(gifts + 1, user.Gifts.Count);
+			Assert.Equal(5, (int)user.Gifts.Last["GiftItems"][0]["ItemNum"]);
+
+			ActionListener again = new MenuConnection().GetActionListenerInputSerialCode("SERIAL-0001");
+			Assert.False(Execute(again));
+			Assert.Equal("This serial code can not be used.", again.Message);
+			Assert.Equal(gifts + 1, user.Gifts.Count);
 		}
 
 		// Job 15 (settings): the volume sliders save MusicVolume, EffectVolume and VoiceVolume in

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Tests.Server;
 using UnityEngine;
 using Xunit;
 using Zenrilin.Core.ViewModel.Master;
@@ -254,6 +255,34 @@ namespace Tests.Rules
 			GameObject go = new GameObject(name);
 			go.transform.parent = parent.transform;
 			return go;
+		}
+	}
+
+	/// <summary>
+	/// Job 10 (fusion) against the server stand-in: the request FusionCheckPanelManager sends.
+	/// </summary>
+	public class FusionServerTests : ServerTest
+	{
+		// The confirmation's yes sends /fusion/executefusion, then reloads the characters.
+		// Data/user.json: material 105 (8101, element 1, level 1) onto base 101 (1001, element 1,
+		// level 5, exp 0) gives the preview's 500 × 1.5 = 750 exp: level 8 in CharacterExp/Type1
+		// (LowerExp 700).
+		[Fact]
+		public void Fusion_ServerAddsThePreviewExpAndTakesTheLevelFromTheExpTable()
+		{
+			SignUp();
+			UserinfoConnection info = new UserinfoConnection();
+			Assert.True(Execute(new MasterConnection().GetActionListenerCharacterMaster(), info.GetActionListenerUserEquipCharacterData()));
+			CharacterMasterViewModel baseMaster = System.masterData.CharacterMaster.Single(x => x.CharacterId == 1001);
+			long preview = new CalcMaster().GetAddExpPoint(baseMaster, System.masterData.UserEquipCharacter.Single(x => x.EquipId == 105), null);
+
+			Assert.True(Execute(new FusionConnection().GetActionListenerFusion(101, new long[] { 105 }), info.GetActionListenerUserEquipCharacterData()));
+
+			UserEquipCharacterViewModel fused = System.masterData.UserEquipCharacter.Single(x => x.EquipId == 101);
+			Assert.Equal(750, preview);
+			Assert.Equal(preview, fused.Exp);
+			Assert.Equal(8, fused.Level);
+			Assert.True(System.masterData.FusionResult.IsLevelUp);
 		}
 	}
 }

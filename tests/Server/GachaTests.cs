@@ -17,8 +17,9 @@ namespace Tests.Server
 		GameObject drawButton;
 
 		// Job 5 (gacha): a single draw of the premium gacha is confirmed and sent through
-		// GachaConnection; the server spends 5 of the 10 crystals and adds the featured character,
-		// and the refreshed user data holds both before the premium animation starts.
+		// GachaConnection; the server spends 5 of the 10 crystals and adds one of its featured
+		// characters, and the refreshed user data holds both before the premium animation starts.
+		// Two draws of the point gacha spend its points and add characters of its own lineup.
 		[Fact]
 		public void Gacha_DrawSpendsCrystalsAndAddsCharacter()
 		{
@@ -37,9 +38,14 @@ namespace Tests.Server
 			Assert.Equal(5, user.Crystals);
 			Assert.Equal(before + 1, user.EquipCharacters.Count);
 			Assert.Equal(5, System.masterData.UserBase.GetTotalCrystal());
-			long equipId = System.GachaResult.GachaResults.Single().EquipId;
-			// Data/gachas.json: gacha 1 features character 1004 first.
-			Assert.Equal(1004, System.masterData.UserEquipCharacter.Single(x => x.EquipId == equipId).CharacterId);
+			// Data/gachas.json: gacha 1 features 1004 and 1001, gacha 2 (200 points a draw) 1002 and 1003.
+			Assert.Contains(DrawnCharacterIds().Single(), new[] { 1004, 1001 });
+
+			UserinfoConnection info = new UserinfoConnection();
+			Assert.True(Execute(new GachaConnection().GetActionListenerExecute(2, 1, 2), info.GetActionListenerUserBaseData(), info.GetActionListenerUserEquipCharacterData()));
+			Assert.Equal(0, System.masterData.UserBase.GachaPoint);
+			Assert.Equal(before + 3, System.masterData.UserEquipCharacter.Length);
+			Assert.All(DrawnCharacterIds(), x => Assert.Contains(x, new[] { 1002, 1003 }));
 		}
 
 		// Rule (gacha check): a draw is offered only when the crystals (free and paid together) or
@@ -72,8 +78,9 @@ namespace Tests.Server
 		}
 
 		// Job 5 (panel gacha): the sheet is fetched, a panel-gacha draw gets the sheet's first
-		// panel, and skipping the sheet (SkipGachaSheet then GetGachaSheet, as BonusSheetPanelManagerUI
-		// does) moves on to sheet 2.
+		// panel and its reward (Data/panelgacha.json: 1 crystal, after the draw's 5), and skipping
+		// the sheet (SkipGachaSheet then GetGachaSheet, as BonusSheetPanelManagerUI does) moves on
+		// to sheet 2.
 		[Fact]
 		public void Gacha_PanelSheetDrawGetsPanelAndSkipMovesToNextSheet()
 		{
@@ -82,8 +89,9 @@ namespace Tests.Server
 			Assert.True(Execute(connection.GetActionGetGachaSheet(3, 1)));
 			Assert.Equal(1, System.PanelGachaView.CurrentSheetNumber);
 
-			Assert.True(Execute(connection.GetActionListenerExecute(3, 1, 1), connection.GetActionGetGachaSheet(3, 1)));
+			Assert.True(Execute(connection.GetActionListenerExecute(3, 1, 1), connection.GetActionGetGachaSheet(3, 1), new UserinfoConnection().GetActionListenerUserBaseData()));
 			Assert.Equal(1, System.GachaResult.PanelResults.Single().Number);
+			Assert.Equal(6, System.masterData.UserBase.GetTotalCrystal());
 			Assert.True(System.PanelGachaView.PanelGachaSheetViewModels.First(x => x.SheetNumber == 1).PanelGachaContentViewModels.First(x => x.PanelNumber == 1).IsAcquired);
 
 			Assert.True(Execute(connection.GetActionSkipGachaSheet(3, 1), connection.GetActionGetGachaSheet(3, 1)));
@@ -144,6 +152,12 @@ namespace Tests.Server
 			Set(notice, "notesObject", Child<UISprite>(simple, "Notes").gameObject);
 			Register(ui, notice);
 			return gacha;
+		}
+
+		/// <summary>The characters of the last draw's results, as the refreshed user data holds them.</summary>
+		static int[] DrawnCharacterIds()
+		{
+			return System.GachaResult.GachaResults.Select(r => System.masterData.UserEquipCharacter.Single(x => x.EquipId == r.EquipId).CharacterId).ToArray();
 		}
 
 		static GameObject Panel(string name, UIManager ui)

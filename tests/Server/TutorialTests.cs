@@ -39,7 +39,7 @@ namespace Tests.Server
 		}
 
 		// Job 3 (tutorial): the tutorial gacha, queued as StoryMainPanelManager does at the end of
-		// story 1, adds the first gacha's featured character for free, and the refreshed
+		// story 1, adds one of the first gacha's featured characters for free, and the refreshed
 		// characters hold it.
 		[Fact]
 		public void Tutorial_GachaAddsCharacterForFree()
@@ -53,8 +53,8 @@ namespace Tests.Server
 			Assert.Equal(before + 1, user.EquipCharacters.Count);
 			Assert.Equal(10, user.Crystals);
 			long equipId = System.GachaResult.GachaResults.Single().EquipId;
-			// Data/gachas.json: gacha 1 features character 1004 first.
-			Assert.Equal(1004, System.masterData.UserEquipCharacter.Single(x => x.EquipId == equipId).CharacterId);
+			// Data/gachas.json: gacha 1 features characters 1004 and 1001.
+			Assert.Contains(System.masterData.UserEquipCharacter.Single(x => x.EquipId == equipId).CharacterId, new[] { 1004, 1001 });
 		}
 
 		/// <summary>
