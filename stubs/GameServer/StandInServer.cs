@@ -17,7 +17,8 @@ namespace GameServer
     /// POST /auth + sign-in call (body and reply Base64 of the JSON), POST /api + game call (body and
     /// reply _AES.OpenSSLEncrypt text under the user's Secret), POST /api/kpi (taken and dropped),
     /// GET /api/maintenance (the version list), GET /web/* (a small page), GET /assetbundle/Android/
-    /// versionedList.JSON (an empty list) and GET /sound/* (no files). A reply is a ContentResponse JSON:
+    /// versionedList.JSON (the bundle list) and /assetbundle/Android/&lt;bundle&gt; (a blank bundle, see
+    /// AssetBundles.cs) and GET /sound/* (no files). A reply is a ContentResponse JSON:
     /// Code (0 on success), WindowType, Message and AppData. A refused call gets its reply as plain
     /// JSON, which the client's DecordAction passes on unchanged because it is not Base64.
     /// Requests are answered one at a time on one thread.
@@ -50,6 +51,7 @@ namespace GameServer
         private readonly HashSet<string> paidReceipts = new HashSet<string>();
         private readonly Dictionary<string, Func<UserState, JToken, JToken>> gameCalls;
         private readonly Dictionary<string, Func<JToken, JToken>> signInCalls;
+        private readonly Dictionary<string, string> assetBundles;
         private HttpListener listener;
         private Thread thread;
         private int nextUserId = 1;
@@ -65,6 +67,7 @@ namespace GameServer
             data = new GameData(dataFolder);
             signInCalls = SignInCalls();
             gameCalls = GameCalls();
+            assetBundles = AssetBundleBodies();
         }
 
         public int Port { get; private set; }
@@ -175,10 +178,14 @@ namespace GameServer
             string path = context.Request.Url.AbsolutePath;
             if (context.Request.HttpMethod == "GET")
             {
+                string bundleBody;
                 if (path.StartsWith("/assetbundle/") && path.EndsWith("/versionedList.JSON"))
                 {
-                    // No bundles: the download step compares version 0 with the saved 0 and goes on.
-                    Send(context, 200, "application/json", JsonConvert.SerializeObject(new { versioned = 0, AssetBundles = new object[0] }));
+                    Send(context, 200, "application/json", AssetBundleList());
+                }
+                else if (path.StartsWith("/assetbundle/") && assetBundles.TryGetValue(path.Substring(path.LastIndexOf('/') + 1), out bundleBody))
+                {
+                    Send(context, 200, "application/octet-stream", bundleBody);
                 }
                 else if (path == "/api/maintenance")
                 {

@@ -250,21 +250,42 @@ namespace UnityEngine
 		}
 	}
 
-	// No bundles are built here: a bundle holds no assets.
+	// A bundle built from a bundle body of the server stand-in, {"Assets":[{"Name":...,"Type":...}]}:
+	// one blank asset of each name, a Sprite (on a blank texture) where the Type says so, else a
+	// Texture2D. Unload drops them.
 	public class AssetBundle : Object
 	{
+		List<Object> assets = new List<Object>();
+
+		// null when the bytes are not a bundle body.
+		internal static AssetBundle FromBody(byte[] body)
+		{
+			try {
+				AssetBundle bundle = new AssetBundle();
+				foreach (Newtonsoft.Json.Linq.JToken entry in Newtonsoft.Json.Linq.JObject.Parse(Encoding.UTF8.GetString(body))["Assets"]) {
+					Texture2D texture = new Texture2D(1, 1);
+					texture.name = (string)entry["Name"];
+					bundle.assets.Add((string)entry["Type"] == "Sprite" ? Sprite.Create(texture, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f)) : (Object)texture);
+				}
+				return bundle;
+			} catch (Exception) {
+				return null;
+			}
+		}
+
 		public Object LoadAsset(string name)
 		{
-			return null;
+			return assets.Find(x => x.name == name);
 		}
 
 		public Object[] LoadAllAssets()
 		{
-			return new Object[0];
+			return assets.ToArray();
 		}
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{
+			assets.Clear();
 		}
 	}
 }

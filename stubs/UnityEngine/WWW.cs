@@ -1,9 +1,11 @@
-// Stand-in for the Unity engine's WWW, WWWForm and Caching: requests over real HTTP (or reads of local files) on the thread pool; no asset bundles and no bundle cache.
+// Stand-in for the Unity engine's WWW, WWWForm and Caching: requests over real HTTP (or reads of local files) on the thread pool, and a bundle cache in the data folder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
@@ -15,7 +17,8 @@ namespace UnityEngine
 	// "NULL", as Unity 4 did on Android. error is null for a 2xx answer, else "<code> <reason>" with
 	// the body still readable, or the message of the failure when there was no answer. A URL without
 	// http(s) is read as a file path (file:// and jar:file:// stripped, "...!/assets/" meaning the
-	// streaming assets folder).
+	// streaming assets folder). LoadFromCacheOrDownload reads a bundle cached for its URL and version,
+	// or downloads it and, on success, caches it; assetBundle is the bundle built from the body.
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseCookies = false }) {
@@ -23,12 +26,14 @@ namespace UnityEngine
 		};
 
 		readonly string requestUrl;
+		readonly string cacheFile;
 		readonly Task task;
 		volatile bool done;
 		byte[] body = new byte[0];
 		string errorText;
 		Dictionary<string, string> headers = new Dictionary<string, string>();
 		Texture2D image;
+		AssetBundle bundle;
 
 		public WWW(string url) : this(url, null, (IDictionary)null)
 		{
@@ -46,9 +51,10 @@ namespace UnityEngine
 		{
 		}
 
-		WWW(string url, byte[] postData, IDictionary requestHeaders)
+		WWW(string url, byte[] postData, IDictionary requestHeaders, string cacheFile = null)
 		{
 			requestUrl = url;
+			this.cacheFile = cacheFile;
 			List<KeyValuePair<string, string>> sent = new List<KeyValuePair<string, string>>();
 			if (requestHeaders != null) {
 				foreach (DictionaryEntry entry in requestHeaders) {
@@ -61,8 +67,14 @@ namespace UnityEngine
 		async Task Run(string url, byte[] postData, List<KeyValuePair<string, string>> sent)
 		{
 			try {
-				if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) {
+				if (cacheFile != null && File.Exists(cacheFile)) {
+					body = File.ReadAllBytes(cacheFile);
+				} else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) {
 					await Fetch(url, postData, sent);
+					if (cacheFile != null && errorText == null) {
+						Directory.CreateDirectory(Caching.Folder);
+						File.WriteAllBytes(cacheFile, body);
+					}
 				} else {
 					ReadFile(url);
 				}
@@ -180,9 +192,14 @@ namespace UnityEngine
 			}
 		}
 
-		// No bundles are built here: there is never a bundle.
+		// null until done, after an error, or when the body is not a bundle.
 		public AssetBundle assetBundle {
-			get { return null; }
+			get {
+				if (bundle == null && done && errorText == null) {
+					bundle = AssetBundle.FromBody(body);
+				}
+				return bundle;
+			}
 		}
 
 		public void Dispose()
@@ -191,12 +208,12 @@ namespace UnityEngine
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
-			return new WWW(url);
+			return new WWW(url, null, null, Caching.EntryPath(url, version));
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
 		{
-			return new WWW(url);
+			return LoadFromCacheOrDownload(url, version);
 		}
 
 		public static string EscapeURL(string s)
@@ -228,20 +245,33 @@ namespace UnityEngine
 		}
 	}
 
-	// There is no bundle cache here: nothing is cached and the space numbers are those of the data folder's disk.
+	// The bundle cache: one file per URL and version in DataRoot/BundleCache, written by
+	// WWW.LoadFromCacheOrDownload. The free space is that of the data folder's disk.
 	public static class Caching
 	{
+		internal static string Folder {
+			get { return Path.Combine(EngineHost.DataRoot, "BundleCache"); }
+		}
+
+		internal static string EntryPath(string url, int version)
+		{
+			return Path.Combine(Folder, Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(version + " " + url))));
+		}
+
 		public static bool ready {
 			get { return true; }
 		}
 
 		public static bool IsVersionCached(string url, int version)
 		{
-			return false;
+			return File.Exists(EntryPath(url, version));
 		}
 
 		public static bool CleanCache()
 		{
+			if (Directory.Exists(Folder)) {
+				Directory.Delete(Folder, true);
+			}
 			return true;
 		}
 
@@ -250,7 +280,7 @@ namespace UnityEngine
 		}
 
 		public static long spaceOccupied {
-			get { return 0; }
+			get { return Directory.Exists(Folder) ? new DirectoryInfo(Folder).GetFiles().Sum(x => x.Length) : 0; }
 		}
 
 		public static long maximumAvailableDiskSpace {

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using GameServer;
 using Tests.Support;
 using UnityEngine;
+using Zenrilin.Core.ViewModel.Master;
 
 namespace Tests.Server
 {
@@ -96,6 +98,33 @@ namespace Tests.Server
 				throw new InvalidOperationException("Registration (/authentication/initialize) failed.");
 			}
 			return Server.FindUser(System.UserSetting.UserId);
+		}
+
+		/// <summary>
+		/// The title's art download, as TitlePanelManager runs it once the game standard master is
+		/// in: the bundle list of its AssetBundleRevision through the connector, then
+		/// DownloadController.AssetBundleDownload in its download mode. Returns once the list is saved
+		/// (every bundle cached); throws when a step fails.
+		/// </summary>
+		protected static void DownloadArt()
+		{
+			string list = null;
+			if (!Execute(new MasterConnection().GetActionListenerGameStandardMaster()))
+			{
+				throw new InvalidOperationException("The game standard master did not load.");
+			}
+			GameStandardMaster3ViewModel standard = System.masterData.GameStandardMaster;
+			System.connector.Get(AssetBundleSettings.GetAssetBundleDownloadListPath(standard.AssetBundleRevision), new Dictionary<string, object>(), (id, json) => list = json, (id, error) => { });
+			bool done = false;
+			if (!RunUntil(() => list != null))
+			{
+				throw new InvalidOperationException("The asset bundle list did not load.");
+			}
+			Singleton<DownloadController>.Instance.AssetBundleDownload(() => done = true, list, (ZenrilinCode.AssetBundleDownloadMode)standard.AssetBundleDownloadMode);
+			if (!RunUntil(() => done))
+			{
+				throw new InvalidOperationException("The asset bundle download did not finish.");
+			}
 		}
 
 		/// <summary>
