@@ -18,12 +18,14 @@ namespace Tests.Server
 
 		// Job 5 (gacha): a single draw of the premium gacha is confirmed and sent through
 		// GachaConnection; the server spends 5 of the 10 crystals and adds one of its featured
-		// characters, and the refreshed user data holds both before the premium animation starts.
-		// Two draws of the point gacha spend its points and add characters of its own lineup.
+		// characters, and the refreshed user data holds both; with the drawn characters' bundles
+		// preloaded, the premium animation scene starts. Two draws of the point gacha spend its
+		// points and add characters of its own lineup.
 		[Fact]
 		public void Gacha_DrawSpendsCrystalsAndAddsCharacter()
 		{
 			UserState user = SignUp();
+			DownloadArt();
 			DefaultGachaPanelManagerUI gacha = GachaPanel(1);
 			int before = user.EquipCharacters.Count;
 
@@ -31,9 +33,8 @@ namespace Tests.Server
 			EngineHost.RunFrames(2);
 			Assert.True(confirmation.isActive);
 			drawButton.SendMessage("OnClick");
-			// The confirmation hands on to the premium animation once the user data is refreshed
-			// (the animation's bundle preload needs the scene contents, which are not built here).
-			Assert.True(RunUntil(() => System.GachaMode == GachaIndexPanelManager.Mode.Premium));
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "PremiumGachaAnimationScene"));
+			Assert.Equal(GachaIndexPanelManager.Mode.Premium, System.GachaMode);
 
 			Assert.Equal(5, user.Crystals);
 			Assert.Equal(before + 1, user.EquipCharacters.Count);
