@@ -11,11 +11,13 @@ namespace Tests.Jobs
 		const string NoStaminaText = "体力が足りません\nショップで回復しますか？";
 
 		// Job 6: a stage with stamina enough loads the helpers, a helper is taken along, and
-		// /quest/queststart becomes the battle's waves, enemies and party (BattleSystemManager.FetchData).
+		// /quest/queststart becomes the battle: GameplayController preloads its art, spends the
+		// stage's stamina and reads the waves, enemies and party (BattleSystemManager.FetchData).
 		[Fact]
 		public void Quest_StageHelperAndStartBecomeBattleData()
 		{
 			UserState user = SignUp();
+			DownloadArt();
 			UIManager questUI = LoadQuestData(user, 20);
 
 			StagePanelManager stagePanel = TapStage(questUI, 10102);
@@ -44,10 +46,19 @@ namespace Tests.Jobs
 			Assert.Equal(10102, user.QuestStarts[start.QuestStartId]);
 			Assert.Equal(1, System.party_id);
 
-			GameObject battle = new GameObject("BattleSystemManager");
-			battle.AddComponent<JsonReader>();
-			BattleSystemManager manager = battle.AddComponent<BattleSystemManager>();
-			manager.FetchData();
+			// The battle scene's objects that GameplayController reaches: BattleSystemManager with
+			// its JsonReader, and the controller with its preload cover. Start preloads the party's,
+			// helper's, enemies' and backgrounds' bundles (cached by the title's download); Init
+			// hides the cover and sends the stamina consumption, whose success runs FetchData.
+			GameObject scene = GameObject.Find("GameScene");
+			BattleSystemManager manager = Build<BattleSystemManager>(scene, "BattleSystemManager");
+			manager.gameObject.AddComponent<JsonReader>();
+			manager.gameObject.SetActive(true);
+			GameplayController gameplay = Build<GameplayController>(scene, "GameplayController");
+			gameplay.gameObject.SetActive(true);
+			Assert.True(RunUntil(() => manager.WaveEnemyEntityDatas != null));
+			// Stage 10102 costs 5 of the 20 stamina.
+			Assert.Equal(15, (int)user.UserBase["Stamina"]);
 			// Stage 10102: wave 1 places monsters 2, 2 and 1, wave 2 the boss 3 (Data/stagecontents.json).
 			Assert.Equal(new long[] { 2, 2, 1 }, manager.WaveEnemyEntityDatas[0].Select(x => x.primary_key));
 			Assert.Equal(new[] { 1, 2, 3 }, manager.WaveEnemyEntityDatas[0].Select(x => x.PositionId));
@@ -59,9 +70,10 @@ namespace Tests.Jobs
 			Assert.Equal(9002, boss.character_id);
 			Assert.Equal(40, boss.Exp);
 			Assert.Equal(3, manager.continue_count);
-			// Party 1 (equip 101-104) and the helper's character 9003 last.
+			// Party 1 (equip 101-104) and the helper's character 9003 last; its hp 900 raised by the
+			// party's song, passive skill 33001 (hp x120%), which SmartInit applies next.
 			Assert.Equal(new long[] { 101, 102, 103, 104, 9003 }, manager.CharacterDatas.Select(x => x.primary_key));
-			Assert.Equal(900, manager.CharacterDatas[4].hp);
+			Assert.Equal(1080, manager.CharacterDatas[4].hp);
 		}
 
 		// Rule: the stage tap compares the footer's stamina with the stage's Stamina; less shows the
