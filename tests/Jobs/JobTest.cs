@@ -131,6 +131,24 @@ namespace Tests.Jobs
 		}
 
 		/// <summary>
+		/// What the scene file holds: when the engine loads that scene (BaseScene.LoadScene), content
+		/// runs with the scene's UI before its controller starts and enables the scene.
+		/// </summary>
+		protected static void SceneContent(string sceneName, Action<UIManager> content)
+		{
+			Func<string, bool> load = EngineHost.SceneLoader;
+			EngineHost.SceneLoader = name =>
+			{
+				bool loaded = load(name);
+				if (loaded && name == sceneName)
+				{
+					content(GameObject.Find(name).GetComponent<SceneController>().sceneUI);
+				}
+				return loaded;
+			};
+		}
+
+		/// <summary>
 		/// A panel of the scene's UI (Build, then UIManager.RegisterPanel with the sceneUI that
 		/// UIManager.Init gives it), shown by the code's own Push or Insert.
 		/// </summary>

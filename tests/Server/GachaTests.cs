@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using GameServer;
+using Tests.Jobs;
 using UnityEngine;
 using Xunit;
 using Zenrilin.Core.ViewModel.Master;
@@ -10,7 +11,7 @@ using static Tests.Fields;
 
 namespace Tests.Server
 {
-	public class GachaTests : ServerTest
+	public class GachaTests : JobTest
 	{
 		SimplePanelManager notice;
 		GachaConfirmationPanelManager confirmation;
@@ -19,15 +20,19 @@ namespace Tests.Server
 		// Job 5 (gacha): a single draw of the premium gacha is confirmed and sent through
 		// GachaConnection; the server spends 5 of the 10 crystals and adds one of its featured
 		// characters, and the refreshed user data holds both; with the drawn characters' bundles
-		// preloaded, the premium animation scene starts. Two draws of the point gacha spend its
-		// points and add characters of its own lineup.
+		// preloaded, the premium animation scene starts, and at the end of its clip the result
+		// scene shows the drawn character. Two draws of the point gacha spend its points and add
+		// characters of its own lineup.
 		[Fact]
 		public void Gacha_DrawSpendsCrystalsAndAddsCharacter()
 		{
 			UserState user = SignUp();
 			DownloadArt();
 			DefaultGachaPanelManagerUI gacha = GachaPanel(1);
+			Menu();
 			int before = user.EquipCharacters.Count;
+			CharaGetController reveal = null;
+			SceneContent("GachaResultScene", ui => reveal = CharacterInfoPanel(ui));
 
 			gacha.ButtonGacha1();
 			EngineHost.RunFrames(2);
@@ -41,6 +46,14 @@ namespace Tests.Server
 			Assert.Equal(5, System.masterData.UserBase.GetTotalCrystal());
 			// Data/gachas.json: gacha 1 features 1004 and 1001, gacha 2 (200 points a draw) 1002 and 1003.
 			Assert.Contains(DrawnCharacterIds().Single(), new[] { 1004, 1001 });
+
+			// The reveal's clip ends with the event GachaAnimationEnd.GoToGachaResult.
+			new GameObject("GachaAnimation").AddComponent<GachaAnimationEnd>().SendMessage("GoToGachaResult");
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "GachaResultScene" && Get<UITexture>(reveal, "charaTexture").mainTexture != null));
+			Texture full = Get<UITexture>(reveal, "charaTexture").mainTexture;
+			CharacterMasterViewModel drawn = System.masterData.CharacterMaster.Single(x => x.CharacterId == DrawnCharacterIds().Single());
+			Assert.Equal(drawn.NickName, Text(reveal, "nameLabel"));
+			Assert.Equal("Character_Full_" + drawn.TextureId, full.name);
 
 			UserinfoConnection info = new UserinfoConnection();
 			Assert.True(Execute(new GachaConnection().GetActionListenerExecute(2, 1, 2), info.GetActionListenerUserBaseData(), info.GetActionListenerUserEquipCharacterData()));
@@ -141,7 +154,7 @@ namespace Tests.Server
 			UIWidgetActionButton button = Child<UIWidgetActionButton>(confirm, "Button_Gacha");
 			button.muted = true;
 			drawButton = button.gameObject;
-			Register(ui, confirmation);
+			SceneParts.Register(ui, confirmation);
 
 			GameObject simple = Panel("UI_Panel_Simple", ui);
 			notice = simple.AddComponent<SimplePanelManager>();
@@ -151,8 +164,29 @@ namespace Tests.Server
 			notice.singleButton = Child<UISprite>(simple, "Button_Single").gameObject;
 			notice.doubleButton = Child<UISprite>(simple, "Button_Double").gameObject;
 			Set(notice, "notesObject", Child<UISprite>(simple, "Notes").gameObject);
-			Register(ui, notice);
+			SceneParts.Register(ui, notice);
 			return gacha;
+		}
+
+		/// <summary>
+		/// The single draw's result panel as GachaResultScene holds it: the reveal with its two
+		/// windows, the name and texture, six rarity stars and three rarity texts.
+		/// </summary>
+		static CharaGetController CharacterInfoPanel(UIManager ui)
+		{
+			GachaGetCharacterInfoPanelManager panel = Register<GachaGetCharacterInfoPanelManager>(ui, "UI_Panel_GachaGetCharacterInfo");
+			CharaGetController reveal = Build<CharaGetController>(panel.gameObject, "CharaGet");
+			Set(reveal, "rarityStars", Enumerable.Range(1, 6).Select(i => Child(reveal.gameObject, "Star" + i)).ToArray());
+			Set(reveal, "rarityTexts", Enumerable.Range(1, 3).Select(i =>
+			{
+				GameObject text = Child(reveal.gameObject, "RarityText" + i);
+				Child<UISprite>(text, "Raity_Sprite");
+				Child<ParticleSystem>(text, "Particle_RaityText");
+				return text;
+			}).ToArray());
+			Set(panel, "charaGetController", reveal);
+			reveal.gameObject.SetActive(true);
+			return reveal;
 		}
 
 		/// <summary>The characters of the last draw's results, as the refreshed user data holds them.</summary>

@@ -1,5 +1,7 @@
 using System.Linq;
 using GameServer;
+using Tests.Jobs;
+using Tests.Rules;
 using UnityEngine;
 using Xunit;
 using static Tests.Server.SceneParts;
@@ -7,7 +9,7 @@ using static Tests.Fields;
 
 namespace Tests.Server
 {
-	public class TutorialTests : ServerTest
+	public class TutorialTests : JobTest
 	{
 		// Job 3 (tutorial): the name entry enables Enter once a name is typed and the terms are
 		// accepted; Enter sends inituser with the nickname, loads the user and the masters and
@@ -55,6 +57,89 @@ namespace Tests.Server
 			long equipId = System.GachaResult.GachaResults.Single().EquipId;
 			// Data/gachas.json: gacha 1 features characters 1004 and 1001.
 			Assert.Contains(System.masterData.UserEquipCharacter.Single(x => x.EquipId == equipId).CharacterId, new[] { 1004, 1001 });
+		}
+
+		// Job 3 (tutorial): from the tutorial gacha to home. The end of story 1 draws the tutorial
+		// gacha; after its animation the result's OK starts story 2, whose end leads through
+		// BattleTutorialScene (helpers, party in use, the tutorial quest) to the battle, which reads
+		// its waves and spends no stamina. The won battle goes to the story again, whose end leads
+		// to TutorialEndScene: the server ends the tutorial and home comes next.
+		[Fact]
+		public void Tutorial_FromTheGachaThroughTheBattleToHome()
+		{
+			UserState user = SignUp();
+			DownloadArt();
+			// What the name entry sends and loads (InputNamePanelManager).
+			MasterConnection masters = new MasterConnection();
+			Load(new TutorialConnection().GetActionListenerInituser("Mika"), new UserinfoConnection().GetActionListenerUserBaseData(), masters.GetActionListenerCharacterMaster(), masters.GetActionListenerFinishBlowMaster(),
+				masters.GetActionListenerSkillMaster(), masters.GetActionListenerSongMaster(), masters.GetActionListenerAnimationSetMaster(), masters.GetActionListenerPassiveSkillMaster());
+			Menu();
+			int stamina = (int)user.UserBase["Stamina"];
+			GachaGetChactersPanelManager results = null;
+			SceneContent("GachaResultScene", ui => results = ResultsPanel(ui));
+			// The story panel's end (StoryMainPanelManager.EndAction, run when a story fades out).
+			StoryMainPanelManager story = Build<StoryMainPanelManager>(null, UIConst.PANEL_STORY_MAIN);
+			story.gameObject.SetActive(true);
+
+			System.storyNext = StorySceneController.Next.TutorialGacha;
+			story.EndAction();
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "NormalGachaAnimationScene"));
+			new GameObject("GachaAnimation").AddComponent<GachaAnimationEnd>().SendMessage("GoToGachaResult");
+			Assert.True(RunUntil(() => results != null && Get<GameObject>(results, "okButton").activeSelf));
+			Press(results, Get<GameObject>(results, "okButton"));
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "StoryScene"));
+			Assert.Equal(2, System.selectStoryId);
+
+			story.EndAction();
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "GameScene"));
+			Assert.Equal(-999999, System.selectStage.StageId);
+			Assert.Equal((int)new GameData(GameData.DefaultFolder).Rows("guests")[0]["GameId"], System.selectButtleGuestId);
+			Assert.Equal(System.masterData.GetActivePartyBase().PartyId, System.party_id);
+			Assert.Equal(StorySceneController.Next.TutorialEnd, System.storyNext);
+			GameObject scene = GameObject.Find("GameScene");
+			BattleSystemManager manager = Build<BattleSystemManager>(scene, "BattleSystemManager");
+			manager.gameObject.AddComponent<JsonReader>();
+			manager.gameObject.SetActive(true);
+			GameplayController gameplay = Build<GameplayController>(scene, "GameplayController");
+			gameplay.gameObject.SetActive(true);
+			Assert.True(RunUntil(() => manager.CharacterDatas != null));
+			Assert.Equal(System.masterData.QuestStart.WaveInfo.Length, manager.WaveEnemyEntityDatas.Length);
+			Assert.Equal(stamina, (int)user.UserBase["Stamina"]);
+
+			// The won battle (WinAnim, as InitBgm starts it): the leader and the win panel the scene holds.
+			Register<WinPanelManagerUI>(Singleton<SceneManager>.Instance.GetSceneController<GameSceneController>().sceneUI, "UI_Panel_Win").lenghtAnimation = 0f;
+			DeckGroupManager deck = BattleObjects.NewDeck();
+			deck.formationController.orderedFormation.Add(new FormationPoint(0, BattleObjects.NewEntity("Leader", manager.CharacterDatas[0])));
+			gameplay.StartCoroutine("WinAnim");
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "StoryScene"));
+			story.EndAction();
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "HomeScene"));
+			Assert.Equal(999, (int)user.UserBase["TutorialStatus"]);
+			Assert.False(System.masterData.UserBase.IsTutorialUser());
+		}
+
+		/// <summary>
+		/// The draw's result list as GachaResultScene holds it: one icon whose normal and new
+		/// variants each hold the four rarity letters (an animation and the icon texture).
+		/// </summary>
+		static GachaGetChactersPanelManager ResultsPanel(UIManager ui)
+		{
+			GachaGetChactersPanelManager panel = Register<GachaGetChactersPanelManager>(ui, "UI_Panel_GachaGetChacters");
+			Set(panel, "okButton", Child(panel.gameObject, "Button_OK"));
+			CharacterIconLetter icon = Build<CharacterIconLetter>(panel.gameObject, "Icon");
+			foreach (string variant in new[] { "normalObject", "newObject" })
+			{
+				for (int i = 1; i <= 4; i++)
+				{
+					GameObject letter = Child(Get<GameObject>(icon, variant), "Letter_" + i);
+					letter.AddComponent<Animation>();
+					letter.AddComponent<AnimationControllerBasic>();
+					Child<UITexture>(letter, "CharaIcon_Sprite");
+				}
+			}
+			icon.gameObject.SetActive(true);
+			Set(panel, "charaIcons", new[] { icon });
+			return panel;
 		}
 
 		/// <summary>
