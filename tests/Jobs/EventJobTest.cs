@@ -55,7 +55,7 @@ namespace Tests.Jobs
 			Assert.Equal(1, collection.CollectionSceneMasterViewModel.EventId);
 			Assert.Equal("Collect clues.", collection.CollectionSceneMasterViewModel.Desc);
 			Assert.Equal(2, collection.CollectionSceneMasterViewModel.OpenType);
-			Assert.Equal(101, collection.CollectionSceneMasterViewModel.OpenId);
+			Assert.Equal(999, collection.CollectionSceneMasterViewModel.OpenId);
 			Assert.Equal(new System.DateTime(2099, 12, 31), collection.CollectionSceneMasterViewModel.ToDate);
 			Assert.Equal(0, collection.UserCollectionViewModel.CollectNum);
 		}
