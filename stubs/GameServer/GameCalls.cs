@@ -313,8 +313,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Gives the stage's exp, growth points and reward items and marks it cleared
-        /// (QuestClearViewModel).
+        /// Gives the stage's exp, growth points and reward items and the drops of its waves (a
+        /// character of the dropped rarity at random from the table, bonus growth points, event
+        /// items) and marks it cleared (QuestClearViewModel).
         /// </summary>
         private JToken ClearQuest(UserState user, JToken param)
         {
@@ -326,7 +327,8 @@ namespace GameServer
             int beforeRank = (int)user.UserBase["UserRank"];
             long beforeExp = (long)user.UserBase["UserExp"];
             long exp = (long)content["GetExp"];
-            long growthPoint = (long)content["GetGrowthPoint"];
+            List<JToken> drops = content["Waves"].SelectMany(x => x["MonsterPosition"]).ToList();
+            long growthPoint = (long)content["GetGrowthPoint"] + drops.Where(x => (bool)x["IsBonusGrowthPointDrop"]).Sum(x => (long)x["BonusGrowthPoint"]);
             user.UserBase["GrowthPoint"] = (long)user.UserBase["GrowthPoint"] + growthPoint;
             AddExp(user, exp);
             JArray rewards = (JArray)content["RewardItems"];
@@ -335,6 +337,14 @@ namespace GameServer
                 GiveItem(user, (int)item["ItemCategory"], (int)item["ItemId"], (int)item["ItemNum"]);
             }
             int afterRank = (int)user.UserBase["UserRank"];
+            var dropCharacters = new JArray();
+            foreach (JToken drop in drops.Where(x => (bool)x["IsCharacterDrop"]))
+            {
+                var lineup = data.Rows("characters").Where(x => (int)x["Rarity"] == (int)drop["DropCharacterRarity"]).ToList();
+                JObject master = (JObject)lineup[Random.Shared.Next(lineup.Count)];
+                bool isNew = !user.EquipCharacters.Any(x => (int)x["CharacterId"] == (int)master["CharacterId"]);
+                dropCharacters.Add(new JObject { ["EquipId"] = user.AddCharacter(master)["EquipId"], ["IsNew"] = isNew });
+            }
 
             JObject quest = user.Quests.OfType<JObject>().FirstOrDefault(x => (int)x["StageId"] == stageId);
             if (quest == null)
@@ -362,14 +372,61 @@ namespace GameServer
                 ["GetGrowthPoint"] = growthPoint,
                 ["UserRankUps"] = new JArray(data.Rows("userranks").Where(x => (int)x["UserRank"] >= beforeRank && (int)x["UserRank"] <= afterRank)),
                 ["StatusUpdateInfo"] = "",
-                ["DropCharacters"] = new JArray(),
+                ["DropCharacters"] = dropCharacters,
                 ["RewardItems"] = rewards,
                 ["CanSubmitFriendRequest"] = false,
                 ["OpenType"] = 3,
                 ["OpenId"] = stage["AreaId"],
                 ["BattleResultViewModel"] = new JObject { ["MaxCombo"] = param["MaxCombo"], ["MaxDamage"] = param["MaxDamage"] },
-                ["EventResultViewModel"] = null,
+                ["EventResultViewModel"] = SettleEvent(user, (int)stage["WorldId"], drops.Where(x => (bool)x["IsEventItemDrop"]).ToList()),
             };
+        }
+
+        /// <summary>
+        /// The event item drops go to the running event that opens the stage's world (OpenType 2,
+        /// OpenId): their EventItemNum adds to the user's points, and each reward whose
+        /// NextRewardPoint the points pass is given. The EventResultViewModel of the event's
+        /// category (1 collection, 2 mansion), or null without drops or such an event.
+        /// </summary>
+        private JToken SettleEvent(UserState user, int worldId, List<JToken> items)
+        {
+            JToken row = data.Rows("events").FirstOrDefault(x => (int)x["EventCommonMasterViewModel"]["OpenType"] == 2 && (int)x["EventCommonMasterViewModel"]["OpenId"] == worldId);
+            if (items.Count == 0 || row == null) return null;
+            JToken common = row["EventCommonMasterViewModel"];
+            if (DateTime.Now < (DateTime)common["FromDate"] || DateTime.Now > (DateTime)common["ToDate"]) return null;
+            int eventId = (int)common["EventId"];
+            long before = user.EventPoints.GetValueOrDefault(eventId);
+            long after = before + items.Sum(x => (long)x["EventItemNum"]);
+            user.EventPoints[eventId] = after;
+            var reached = new JArray(row["EventRewardViewModels"].Where(x => (long)x["NextRewardPoint"] > before && (long)x["NextRewardPoint"] <= after));
+            foreach (JToken reward in reached)
+            {
+                GiveItem(user, (int)reward["ItemCategory"], (int)reward["ItemId"], (int)reward["ItemNum"]);
+            }
+            var result = new JObject { ["EventCategory"] = common["EventCategory"] };
+            if ((int)common["EventCategory"] == 1)
+            {
+                JToken collection = ByIdOrFirst(data.Rows("eventcollections"), x => x["CollectionSceneMasterViewModel"]["EventId"], eventId);
+                var item = new JObject { ["EventItemName"] = collection["EventItemName"], ["EventItemNum"] = after - before, ["EventItemBundleName"] = items[0]["EventItemBundleName"], ["EventTitleLable"] = common["Name"] };
+                result["CollectionResultViewModel"] = new JObject
+                {
+                    ["CollectionItemViewModels"] = new JArray(item),
+                    ["CollectionRewardViewModel"] = new JObject { ["EventRewardViewModels"] = reached },
+                    ["CollectTextFormat"] = collection["CollectionSceneMasterViewModel"]["CollectTextFormat"],
+                    ["BeforeCollectNum"] = before,
+                    ["AfterCollectNum"] = after,
+                };
+            }
+            else
+            {
+                JToken next = row["EventRewardViewModels"].FirstOrDefault(x => (long)x["NextRewardPoint"] > after);
+                result["MansionResultViewModel"] = new JObject
+                {
+                    ["MansionPointViewModel"] = new JObject { ["PointTitle"] = common["TextFormat"], ["OldMansionPoint"] = before, ["NewMansionPoint"] = after },
+                    ["MansionRewardViewModel"] = new JObject { ["EventRewardViewModels"] = reached, ["NextFloor"] = next == null ? "" : next["RewardTitleText"] },
+                };
+            }
+            return result;
         }
 
         /// <summary>

@@ -48,6 +48,8 @@ namespace GameServer
         public readonly Dictionary<long, int> QuestStarts = new Dictionary<long, int>();
         /// <summary>Opened purchases: PurchaseId to item id; removed when finished.</summary>
         public readonly Dictionary<long, string> Purchases = new Dictionary<long, string>();
+        /// <summary>Event points: EventId to the points of the event items collected.</summary>
+        public readonly Dictionary<int, long> EventPoints = new Dictionary<int, long>();
 
         public long NextEquipId;
         public long NextGiftId;

@@ -15,37 +15,12 @@ namespace Tests.Jobs
 		public void Result_ClearShowsRankUpThenRewardThenQuest()
 		{
 			UserState user = SignUp();
-			DataCheck check = new DataCheck();
-			Load(check.GetMastersActionListenerQuest());
-			Load(check.GetMastersActionListenerEquip());
-			Load(new UserinfoConnection().GetActionListenerUserBaseData(), new QuestConnection().GetActionListenerGetGuestUsers());
-			Menu();
-			// The base scene's download overlay with its labels (the result preloads its bundles).
-			Wire(Singleton<DownloadController>.Instance);
-
-			// Stage 10101 started as QuestStartingPanelManager leaves it (its kpi reset), by a
-			// player 50 exp into rank 1.
+			// Stage 10101 played by a player 50 exp into rank 1.
 			user.UserBase["UserExp"] = 50;
-			System.selectStage = System.masterData.UserQuest.First(x => x.StageId == 10101);
-			System.selectButtleGuestId = 200000003;
-			Load(new QuestConnection().GetActionListenerQuestStart(10101, 1, 200000003, 9003));
-			System.masterData.UserQuestKpiViewModel = new UserQuestKpiViewModel();
-			Singleton<BattleDataMining>.Instance.Reset();
-
-			ResultSceneController scene = Scene<ResultSceneController>("ResultScene");
-			Wire(scene);
-			ResultCounterPanelManager counter = Register<ResultCounterPanelManager>(scene.sceneUI, "UI_Panel_ResultCounter");
-			foreach (string field in new[] { "getGrowthPointLabel", "getExpPointLabel", "getComboPointLabel", "getDamegePointLabel" })
-			{
-				Set(counter, field, Counter(counter.gameObject, field));
-			}
-			UserExpGauge gauge = Build<UserExpGauge>(counter.gameObject, "expGauge");
-			Set(gauge, "expCounter", Counter(gauge.gameObject, "expCounter"));
-			gauge.gameObject.SetActive(true);
-			Set(counter, "expGauge", gauge);
-			ResultRankUpPanelManager rankUp = Register<ResultRankUpPanelManager>(scene.sceneUI, "UI_Panel_ResultRankUp");
+			ResultCounterPanelManager counter = Result(10101);
+			ResultRankUpPanelManager rankUp = Register<ResultRankUpPanelManager>(counter.sceneUI, "UI_Panel_ResultRankUp");
 			Set(rankUp, "animationController", Animated(rankUp));
-			ResultGetItemPanelManager item = Register<ResultGetItemPanelManager>(scene.sceneUI, "UI_Panel_ResultGetItem");
+			ResultGetItemPanelManager item = Register<ResultGetItemPanelManager>(counter.sceneUI, "UI_Panel_ResultGetItem");
 			Set(item, "animationController", Animated(item));
 			GameObject next = counter.transform.Find("nextButton").gameObject;
 
@@ -72,6 +47,121 @@ namespace Tests.Jobs
 			Assert.Equal(QuestSceneController.PanelType.Stage, System.openQuestPanelType);
 			Assert.Equal(101, System.openQuestPanelId);
 			Assert.True((bool)user.Quests.First(x => (int)x["StageId"] == 10101)["IsClear"]);
+		}
+
+		// Stage 10102's first monster drops a character of rarity 5 and its third 50 bonus growth
+		// points (Data/stagecontents.json): the clear adds the only rarity-5 character, new to the
+		// player, and the bonus to the stage's growth points.
+		[Fact]
+		public void Result_DropsAddACharacterAndBonusGrowthPoints()
+		{
+			SignUp();
+			ResultCounterPanelManager counter = Result(10102);
+			Singleton<SceneManager>.Instance.ChangeScene("ResultScene");
+
+			Assert.True(RunUntil(() => Counted(counter)));
+			DropCharacterViewModel drop = Assert.Single(System.masterData.QuestClear.DropCharacters);
+			Assert.True(drop.IsNew);
+			Assert.Equal(1005, System.masterData.UserEquipCharacter.Single(x => x.EquipId == drop.EquipId).CharacterId);
+			Assert.Equal(250 + 50, System.masterData.QuestClear.GetGrowthPoint);
+			Assert.Equal(3000 + 250 + 50, System.masterData.UserBase.GrowthPoint);
+		}
+
+		// The special stage 9990101 (world 999, the collection event's world): its two monsters drop
+		// 3 clues each. A player with 4 points of event 1 reaches 10, the first reward's point; the
+		// result's event panel shows the clues, the reward and the new total.
+		[Fact]
+		public void Result_CollectionEventClearShowsTheCluesAndTheNewTotal()
+		{
+			UserState user = SignUp();
+			user.EventPoints[1] = 4;
+			ResultEventCollectionPanelManagerUI panel = EventPanel(9990101);
+
+			Assert.Equal("Clue", Text(panel, "getItemName"));
+			UITexture icon = panel.transform.Find("getItemTexture").GetComponent<UITexture>();
+			Assert.True(RunUntil(() => icon.mainTexture != null));
+			Assert.Equal("Item_Event_1", icon.mainTexture.name);
+			Assert.Equal("6", Text(panel, "getPointLabel"));
+			Assert.Equal("10 clues", Text(panel, "rewardNextTitleLabel"));
+			Assert.Equal("Clues collected", Text(panel, "rewardNowLabel"));
+			Assert.Equal("10", Text(panel, "rewardNowPointLabel"));
+			// The reward, one crystal, is given.
+			Assert.Equal(10 + 1, System.masterData.UserBase.CrystalFreeNum);
+		}
+
+		// The mansion stage 10000101 (world 1000, event 2): its monster drops 4 points, the first
+		// floor's; the panel shows the new points as a record, the floor reached and the next.
+		[Fact]
+		public void Result_MansionClearShowsTheNewPointsAndFloors()
+		{
+			SignUp();
+			ResultEventCollectionPanelManagerUI panel = EventPanel(10000101);
+
+			Assert.Equal("Mansion points", Text(panel, "getItemGetLabel"));
+			Assert.Equal("4", Text(panel, "getMansionPointLabel"));
+			Assert.True(panel.transform.Find("newMansionRecordAnim").gameObject.activeSelf);
+			Assert.Equal("1F", Text(panel, "rewardMansionTitleLable"));
+			Assert.Equal("2F", Text(panel, "rewardMansionFloorLable"));
+		}
+
+		/// <summary>
+		/// The result scene of the stage, started as QuestStartingPanelManager leaves it (its kpi
+		/// reset) with the title's art downloaded, the quest and equip masters, the user base and
+		/// the helpers loaded, and its counter panel registered as the scene holds it. Returns the
+		/// counter.
+		/// </summary>
+		static ResultCounterPanelManager Result(int stageId)
+		{
+			DownloadArt();
+			DataCheck check = new DataCheck();
+			Load(check.GetMastersActionListenerQuest());
+			Load(check.GetMastersActionListenerEquip());
+			Load(new UserinfoConnection().GetActionListenerUserBaseData(), new QuestConnection().GetActionListenerGetGuestUsers());
+			Menu();
+			// The base scene's download overlay with its labels (the result preloads its bundles).
+			Wire(Singleton<DownloadController>.Instance);
+
+			System.selectStage = System.masterData.UserQuest.First(x => x.StageId == stageId);
+			System.selectButtleGuestId = 200000003;
+			Load(new QuestConnection().GetActionListenerQuestStart(stageId, 1, 200000003, 9003));
+			System.masterData.UserQuestKpiViewModel = new UserQuestKpiViewModel();
+			Singleton<BattleDataMining>.Instance.Reset();
+
+			ResultSceneController scene = Scene<ResultSceneController>("ResultScene");
+			Wire(scene);
+			ResultCounterPanelManager counter = Register<ResultCounterPanelManager>(scene.sceneUI, "UI_Panel_ResultCounter");
+			foreach (string field in new[] { "getGrowthPointLabel", "getExpPointLabel", "getComboPointLabel", "getDamegePointLabel" })
+			{
+				Set(counter, field, Counter(counter.gameObject, field));
+			}
+			UserExpGauge gauge = Build<UserExpGauge>(counter.gameObject, "expGauge");
+			Set(gauge, "expCounter", Counter(gauge.gameObject, "expCounter"));
+			gauge.gameObject.SetActive(true);
+			Set(counter, "expGauge", gauge);
+			return counter;
+		}
+
+		/// <summary>
+		/// The clear of an event stage with no rank-up and no reward item: the counters end, and
+		/// Next shows the event panel, registered as the scene holds it. Returns the panel.
+		/// </summary>
+		static ResultEventCollectionPanelManagerUI EventPanel(int stageId)
+		{
+			ResultCounterPanelManager counter = Result(stageId);
+			ResultEventCollectionPanelManagerUI panel = Register<ResultEventCollectionPanelManagerUI>(counter.sceneUI, "UI_Panel_ResultEventCollection");
+			Singleton<SceneManager>.Instance.ChangeScene("ResultScene");
+			Assert.True(RunUntil(() => Counted(counter)));
+			Press(counter, "Button_Next");
+			Assert.True(RunUntil(() => panel.isActive && counter.transform.Find("nextButton").gameObject.activeSelf));
+			return panel;
+		}
+
+		/// <summary>
+		/// Whether the counters have ended (GetExpPointComplete): skip hidden, Next shown.
+		/// </summary>
+		static bool Counted(ResultCounterPanelManager counter)
+		{
+			return !counter.transform.Find("skipButton").gameObject.activeSelf && counter.transform.Find("nextButton").gameObject.activeSelf;
 		}
 
 		static CounterUILabel Counter(GameObject parent, string name)
