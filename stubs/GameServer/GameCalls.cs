@@ -85,8 +85,8 @@ namespace GameServer
                 ["/bundle/getcriwarerevisionsubmasterbyneedsection"] = (u, p) => new JArray(),
                 ["/bundle/getcriwarerevisionsubmasterbyspecifickey"] = (u, p) => new JArray(),
                 ["/banner/getbanner"] = (u, p) => data.Rows("banners"),
-                ["/event/getevent"] = (u, p) => ByIdOrFirst(data.Rows("events"), x => x["EventCommonMasterViewModel"]["EventId"], (int)p["EventId"]),
-                ["/eventcollection/geteventcollection"] = (u, p) => ByIdOrFirst(data.Rows("eventcollections"), x => x["CollectionSceneMasterViewModel"]["EventId"], (int)p["EventId"]),
+                ["/event/getevent"] = GetEvent,
+                ["/eventcollection/geteventcollection"] = GetEventCollection,
             };
 
             // The masters are sent as the Data files hold them.
@@ -822,6 +822,26 @@ namespace GameServer
         {
             JToken story = ByIdOrFirst(data.Rows("stories"), x => x["StoryId"], storyId);
             return new JObject { ["StoryTalkMaster"] = story["StoryTalkMaster"], ["StoryImageMaster"] = story["StoryImageMaster"] };
+        }
+
+        /// <summary>
+        /// The event (Data/events.json) with the user's points.
+        /// </summary>
+        private JToken GetEvent(UserState user, JToken param)
+        {
+            JToken row = ByIdOrFirst(data.Rows("events"), x => x["EventCommonMasterViewModel"]["EventId"], (int)param["EventId"]);
+            row["EventUserViewModel"]["Point"] = user.EventPoints.GetValueOrDefault((int)row["EventCommonMasterViewModel"]["EventId"]);
+            return row;
+        }
+
+        /// <summary>
+        /// The collection event (Data/eventcollections.json) with the user's points as its count.
+        /// </summary>
+        private JToken GetEventCollection(UserState user, JToken param)
+        {
+            JToken row = ByIdOrFirst(data.Rows("eventcollections"), x => x["CollectionSceneMasterViewModel"]["EventId"], (int)param["EventId"]);
+            row["UserCollectionViewModel"]["CollectNum"] = user.EventPoints.GetValueOrDefault((int)row["CollectionSceneMasterViewModel"]["EventId"]);
+            return row;
         }
 
         private static JToken ByIdOrFirst(JArray rows, Func<JToken, JToken> key, int id)

@@ -1,20 +1,29 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Zenrilin.Core.ViewModel.Banner;
+using Zenrilin.Core.ViewModel.Quest;
 using static Tests.Fields;
 
 namespace Tests.Jobs
 {
 	public class EventJobTest : JobTest
 	{
-		// Job 18 (event): an event banner fetches its event (/event/getevent) and opens the quest
-		// scene on its event page, which reads the EventIndexViewModel: period, text, next reward,
-		// the user's points and the start button.
+		// Job 18 (event): a player who has cleared the special stage 9990101 (world 999, whose two
+		// monsters drop 3 clues each) taps event 1's banner: it fetches the event (/event/getevent)
+		// and opens the quest scene on its event page, which reads the EventIndexViewModel: period,
+		// text, next reward, the user's points and the start button. Start opens world 999's areas.
 		[Fact]
 		public void Event_BannerOpensTheEventPageOfTheQuestScene()
 		{
 			SignUp();
+			DownloadArt();
+			Load(new DataCheck().GetMastersActionListenerQuest());
 			Load(new UserinfoConnection().GetActionListenerUserBaseData());
+			// The clear as the battle and the result scene send it.
+			Load(new QuestConnection().GetActionListenerQuestStart(9990101, 1, 200000003, 9003));
+			System.masterData.UserQuestKpiViewModel = new UserQuestKpiViewModel();
+			Load(new QuestConnection().GetActionListenerClear(System.masterData.QuestStart.QuestStartId));
 			Menu();
 			QuestSceneController quest = Scene<QuestSceneController>("QuestScene");
 			Wire(quest);
@@ -22,6 +31,11 @@ namespace Tests.Jobs
 			GameObject buttonRow = Child(page.gameObject, "DynamicButtons1");
 			Build<CollectionEventDynamicButton>(buttonRow, "Button_Link1").gameObject.SetActive(true);
 			Set(page, "dynamicButtons", new[] { buttonRow });
+			SpecialAreaPanelManager special = Register<SpecialAreaPanelManager>(quest.sceneUI, "UI_Panel_SpecialArea");
+			ScrollViewSpecialArea areas = PooledList<ScrollViewSpecialArea, ButtonSpecialArea>(special.gameObject, "Areas");
+			areas.transform.Find("ScrollView").gameObject.AddComponent<UIScrollViewCancelDragIfFits>();
+			areas.gameObject.SetActive(true);
+			Set(special, "scrollViewArea", areas);
 
 			// A home banner of event 1, as /banner/getbanner would list it.
 			GameObject home = new GameObject("HomeScene");
@@ -37,10 +51,14 @@ namespace Tests.Jobs
 			Assert.Equal("Collect clues.", Text(page, "descriptionEscriptionLabel"));
 			Assert.Equal("10 clues虹の結晶", Text(page, "rewardNextLabel"));
 			Assert.Equal("10", Text(page, "rewardNextPointLabel"));
-			Assert.Equal("0", Text(page, "rewardNowPointLabel"));
+			Assert.Equal("6", Text(page, "rewardNowPointLabel"));
 			Assert.Equal("Start", Text(page, "buttonStartLabel"));
 			// The request panel type was used once and set back.
 			Assert.Equal(QuestSceneController.PanelType.World, System.openQuestPanelType);
+
+			Press(page, "Button_Start");
+			Assert.True(RunUntil(() => special.isActive && !page.isActive));
+			Assert.Equal(new[] { 99901 }, areas.specialButtons.Select(x => x.area.AreaId));
 		}
 
 		// Job 18 (collection event): /eventcollection/geteventcollection is read into
