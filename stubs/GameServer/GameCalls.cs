@@ -492,9 +492,9 @@ namespace GameServer
             return null;
         }
 
-        private static JObject FusionResult(JObject equip, bool isLevelUp)
+        private static JObject FusionResult(JObject equip, bool isLevelUp, bool isSkillLevelUp)
         {
-            return new JObject { ["EquipId"] = equip["EquipId"], ["SuccessLevel"] = 1, ["IsLevelUp"] = isLevelUp, ["IsSkillLevelUp"] = false };
+            return new JObject { ["EquipId"] = equip["EquipId"], ["SuccessLevel"] = 1, ["IsLevelUp"] = isLevelUp, ["IsSkillLevelUp"] = isSkillLevelUp };
         }
 
         private void SpendGrowthPoint(UserState user, long cost)
@@ -510,8 +510,10 @@ namespace GameServer
         /// Removes the materials and adds their exp to the base's as the client's preview counts it
         /// (CalcMaster.GetAddExpPoint: FusionBaseValue x level, x2 for the same character, x1.5 for
         /// the same element), for the growth points the client shows (base level x 100 x
-        /// materials). The level is the row of the exp table (Data/characterexp + ExpTableId) that
-        /// the exp has reached, at most MaxLevel.
+        /// materials). The exp stops at the lowest exp of MaxLevel, as the preview does, and the
+        /// level is the row of the exp table (Data/characterexp + ExpTableId) that it has reached.
+        /// Each material of the base's skill at its own MaxLevel raises the skill one level
+        /// (FusionChecker.IsSkillLevelOverUp), up to the skill's MaxLevel.
         /// </summary>
         private JToken Fuse(UserState user, JToken param)
         {
@@ -521,19 +523,25 @@ namespace GameServer
             List<JObject> materials = Materials(user, param["MaterialEquipIds"].Select(x => (long)x).Where(x => x != baseId));
             SpendGrowthPoint(user, (long)(int)equip["Level"] * 100 * materials.Count);
             long exp = (long)equip["Exp"];
+            int skillLevel = (int)equip["SkillLevel"];
             foreach (JObject material in materials)
             {
                 JObject master = data.Find("characters", "CharacterId", (int)material["CharacterId"]);
                 double rate = (int)master["CharacterId"] == (int)baseMaster["CharacterId"] ? 2 : (int)master["Element"] == (int)baseMaster["Element"] ? 1.5 : 1;
                 exp += (long)Math.Round((long)master["FusionBaseValue"] * (int)material["Level"] * rate, MidpointRounding.AwayFromZero);
+                if ((int)master["SkillId"] == (int)baseMaster["SkillId"] && (int)material["Level"] >= (int)master["MaxLevel"]) skillLevel++;
                 material.Remove();
             }
-            int level = (int)data.Rows("characterexp" + baseMaster["ExpTableId"]).Last(x => (long)x["LowerExp"] <= exp)["Level"];
-            level = Math.Min(level, (int)baseMaster["MaxLevel"]);
+            JArray expTable = data.Rows("characterexp" + baseMaster["ExpTableId"]);
+            exp = Math.Min(exp, (long)expTable.First(x => (int)x["Level"] == (int)baseMaster["MaxLevel"])["LowerExp"]);
+            int level = (int)expTable.Last(x => (long)x["LowerExp"] <= exp)["Level"];
+            skillLevel = Math.Min(skillLevel, (int)data.Find("skills", "SkillId", (int)baseMaster["SkillId"])["MaxLevel"]);
             bool isLevelUp = level > (int)equip["Level"];
+            bool isSkillLevelUp = skillLevel > (int)equip["SkillLevel"];
             equip["Exp"] = exp;
             equip["Level"] = level;
-            return FusionResult(equip, isLevelUp);
+            equip["SkillLevel"] = skillLevel;
+            return FusionResult(equip, isLevelUp, isSkillLevelUp);
         }
 
         /// <summary>
@@ -548,7 +556,7 @@ namespace GameServer
             SpendGrowthPoint(user, (long)evolution["GrowthPoint"]);
             foreach (JObject material in materials) material.Remove();
             equip["CharacterId"] = evolution["AfterCharacterId"];
-            return FusionResult(equip, false);
+            return FusionResult(equip, false, false);
         }
 
         // ---- gacha ----

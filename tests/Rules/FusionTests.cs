@@ -265,8 +265,9 @@ namespace Tests.Rules
 	{
 		// The confirmation's yes sends /fusion/executefusion, then reloads the characters.
 		// Data/user.json: material 105 (8101, element 1, level 1) onto base 101 (1001, element 1,
-		// level 5, exp 0) gives the preview's 500 × 1.5 = 750 exp: level 8 in CharacterExp/Type1
-		// (LowerExp 700).
+		// level 5 at its lowest exp 400) gives the preview's 500 × 1.5 = 750 exp: 1150, level 12 in
+		// CharacterExp/Type1 (LowerExp 1100), so the level only rises. 8101 shares 1001's skill and
+		// is at its max level 1: the skill rises one level, as FusionChecker counts it.
 		[Fact]
 		public void Fusion_ServerAddsThePreviewExpAndTakesTheLevelFromTheExpTable()
 		{
@@ -280,9 +281,11 @@ namespace Tests.Rules
 
 			UserEquipCharacterViewModel fused = System.masterData.UserEquipCharacter.Single(x => x.EquipId == 101);
 			Assert.Equal(750, preview);
-			Assert.Equal(preview, fused.Exp);
-			Assert.Equal(8, fused.Level);
+			Assert.Equal(400 + preview, fused.Exp);
+			Assert.Equal(12, fused.Level);
 			Assert.True(System.masterData.FusionResult.IsLevelUp);
+			Assert.Equal(2, fused.SkillLevel);
+			Assert.True(System.masterData.FusionResult.IsSkillLevelUp);
 		}
 	}
 }
