@@ -618,15 +618,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Marks the current sheet's first panel not yet got and gives its rewards; a finished sheet
-        /// moves on to the next.
+        /// Marks one of the current sheet's panels not yet got, at random, and gives its rewards; a
+        /// finished sheet moves on to the next.
         /// </summary>
         private int AcquirePanel(UserState user)
         {
             JObject sheet = CurrentSheet(user);
             if (sheet == null) return 0;
-            JObject panel = sheet["PanelGachaContentViewModels"].OfType<JObject>().FirstOrDefault(x => !(bool)x["IsAcquired"]);
-            if (panel == null) return 0;
+            List<JObject> open = sheet["PanelGachaContentViewModels"].OfType<JObject>().Where(x => !(bool)x["IsAcquired"]).ToList();
+            if (open.Count == 0) return 0;
+            JObject panel = open[Random.Shared.Next(open.Count)];
             panel["IsAcquired"] = true;
             foreach (JToken reward in panel["PanelGachaRewardViewModels"])
             {

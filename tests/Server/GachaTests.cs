@@ -78,10 +78,10 @@ namespace Tests.Server
 			}
 		}
 
-		// Job 5 (panel gacha): the sheet is fetched, a panel-gacha draw gets the sheet's first
-		// panel and its reward (Data/panelgacha.json: 1 crystal, after the draw's 5), and skipping
-		// the sheet (SkipGachaSheet then GetGachaSheet, as BonusSheetPanelManagerUI does) moves on
-		// to sheet 2.
+		// Job 5 (panel gacha): the sheet is fetched, each of two panel-gacha draws gets one of the
+		// sheet's panels not yet got, at random, and its reward (Data/panelgacha.json: panel 1 gives
+		// 1 crystal; the two draws spend the 10), and skipping the sheet (SkipGachaSheet then
+		// GetGachaSheet, as BonusSheetPanelManagerUI does) moves on to sheet 2.
 		[Fact]
 		public void Gacha_PanelSheetDrawGetsPanelAndSkipMovesToNextSheet()
 		{
@@ -90,10 +90,16 @@ namespace Tests.Server
 			Assert.True(Execute(connection.GetActionGetGachaSheet(3, 1)));
 			Assert.Equal(1, System.PanelGachaView.CurrentSheetNumber);
 
-			Assert.True(Execute(connection.GetActionListenerExecute(3, 1, 1), connection.GetActionGetGachaSheet(3, 1), new UserinfoConnection().GetActionListenerUserBaseData()));
-			Assert.Equal(1, System.GachaResult.PanelResults.Single().Number);
-			Assert.Equal(6, System.masterData.UserBase.GetTotalCrystal());
-			Assert.True(System.PanelGachaView.PanelGachaSheetViewModels.First(x => x.SheetNumber == 1).PanelGachaContentViewModels.First(x => x.PanelNumber == 1).IsAcquired);
+			int[] drawn = new int[2];
+			for (int i = 0; i < drawn.Length; i++)
+			{
+				Assert.True(Execute(connection.GetActionListenerExecute(3, 1, 1), connection.GetActionGetGachaSheet(3, 1), new UserinfoConnection().GetActionListenerUserBaseData()));
+				drawn[i] = System.GachaResult.PanelResults.Single().Number;
+			}
+			Zenrilin.Core.ViewModel.Gacha.PanelGachaContentViewModel[] panels = System.PanelGachaView.PanelGachaSheetViewModels.First(x => x.SheetNumber == 1).PanelGachaContentViewModels;
+			Assert.All(drawn, n => Assert.True(panels.Single(x => x.PanelNumber == n).IsAcquired));
+			Assert.Equal(2, panels.Count(x => x.IsAcquired));
+			Assert.Equal(drawn.Contains(1) ? 1 : 0, System.masterData.UserBase.GetTotalCrystal());
 
 			Assert.True(Execute(connection.GetActionSkipGachaSheet(3, 1), connection.GetActionGetGachaSheet(3, 1)));
 			Assert.Equal(2, System.PanelGachaView.CurrentSheetNumber);
