@@ -60,10 +60,10 @@ namespace Tests.Jobs
 			Assert.Equal("001", Text(rankUp, "beforeRankLabel"));
 			Assert.Equal("002", Text(rankUp, "afterRankLabel"));
 
-			// The stage's reward: 100 growth points (category 4), in the stage's own format.
+			// The stage's reward: 100 growth points (category 4), its name in the stage's own format.
 			Press(counter, "Button_Next");
 			Assert.True(RunUntil(() => item.isActive && !rankUp.isActive && next.activeSelf));
-			Assert.Equal("Growth points x[ffed1f]成長P×100P[ffffff]", Text(item, "messageLabel"));
+			Assert.Equal("You got [ffed1f]成長P×100P[ffffff]!", Text(item, "messageLabel"));
 
 			// Nothing more to show and no end story: the quest scene opens where the clear says
 			// (OpenType 3 = stage, OpenId = area 101).
