@@ -718,24 +718,31 @@ namespace GameServer
             {
                 ["InviteCode"] = user.InviteCode,
                 ["Reward"] = invite["Reward"],
-                ["RemainingNum"] = invite["RemainingNum"],
+                ["RemainingNum"] = user.InviteRemainingNum,
                 ["CanInputInviteCode"] = user.InviteCodeEntered ? 0 : 1,
             };
         }
 
         /// <summary>
-        /// Another user's invite code, once per user; the reward arrives as a gift.
+        /// Another user's invite code, once per user; the reward arrives as a gift, and the same
+        /// gift to the inviter while their remaining count is above 0, which it counts down.
         /// </summary>
         private JToken InputInviteCode(UserState user, JToken param)
         {
             string code = (string)param["InviteCode"];
-            if (user.InviteCodeEntered || !users.Any(x => x != user && x.InviteCode == code))
+            UserState inviter = users.FirstOrDefault(x => x != user && x.InviteCode == code);
+            if (user.InviteCodeEntered || inviter == null)
             {
                 throw BadRequest("This invite code can not be used.");
             }
             user.InviteCodeEntered = true;
             JToken invite = data.Table("invite");
             user.AddGift((int)invite["GiftCategory"], code, (JArray)invite["GiftItems"]);
+            if (inviter.InviteRemainingNum > 0)
+            {
+                inviter.InviteRemainingNum--;
+                inviter.AddGift((int)invite["GiftCategory"], code, (JArray)invite["GiftItems"].DeepClone());
+            }
             return null;
         }
 

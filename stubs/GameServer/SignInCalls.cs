@@ -31,6 +31,7 @@ namespace GameServer
             user.GameId = 100000000 + user.UserId;
             user.UUID = string.IsNullOrEmpty((string)param["UUID"]) ? Guid.NewGuid().ToString("D") : (string)param["UUID"];
             user.InviteCode = "INV" + user.GameId;
+            user.InviteRemainingNum = (int)data.Table("invite")["RemainingNum"];
             NewSession(user);
             users.Add(user);
             return new JObject

@@ -36,6 +36,8 @@ namespace GameServer
         public string TransferPassword;
         public string InviteCode;
         public bool InviteCodeEntered;
+        /// <summary>Invites left that still bring this user the reward (RemainingNum).</summary>
+        public int InviteRemainingNum;
         public DateTime LoginGiftDay;
         public JObject PanelGacha;
         public int PanelSheetNumber = 1;

@@ -42,7 +42,8 @@ namespace Tests.Jobs
 		}
 
 		// Job 15 (invite): the invitation panel shows the player's own code (/menu/getinvitecode);
-		// another player's code entered there (/menu/InputInviteCode) brings the reward as a gift.
+		// another player's code entered there (/menu/InputInviteCode) brings the reward as a gift,
+		// to both: the inviter, signed in again, finds it and one invite less.
 		[Fact]
 		public void Menu_InviteCodeOfAnotherPlayerBringsTheRewardGift()
 		{
@@ -71,6 +72,12 @@ namespace Tests.Jobs
 			Assert.Equal("INV100000001", (string)user.Gifts.Last["GiftParams"]);
 			// The gift list is fetched again on the next visit.
 			Assert.Null(System.masterData.UserGiftsInfo);
+
+			System.UserSetting.UUID = inviter.UUID;
+			System.UserSetting.GameId = inviter.GameId;
+			Load(new LoginConnection().ApplicationStartLogin(System.UserSetting), new MenuConnection().GetActionListenerGetInvite(), new GiftConnection().GetActionListenerGetUserGifts());
+			Assert.Equal(9, System.masterData.InviteCodeViewMode.RemainingNum);
+			Assert.Contains(System.masterData.UserGiftsInfo.UserGift, x => x.GiftCategory == 3 && x.GiftParams == "INV100000001" && x.GiftItems[0].ItemNum == 5);
 		}
 
 		// Job 15 (serial code): the campaign panel sends the typed code (/menu/inputserialcode); a
