@@ -50,16 +50,16 @@ namespace Tests.Rules
 			StoryInfoMasterViewModel story = System.masterData.StoryData;
 			Assert.Equal("A new case comes in.\nLet's go!", story.StoryTalkMaster[0].Body);
 			Assert.Equal("The square is quiet today.", story.StoryTalkMaster[1].Body);
-			Assert.Equal("chara_1001", story.StoryImageMaster[0].ImageSrc);
+			Assert.Equal("1001", story.StoryImageMaster[0].ImageSrc);
 			// The one character bundle gave its five blank textures, the one background its blank.
-			string[] names = Enumerable.Range(0, 5).Select(i => "Character_Adventure_chara_1001_" + i).ToArray();
+			string[] names = Enumerable.Range(0, 5).Select(i => "Character_Adventure_1001_" + i).ToArray();
 			Assert.Equal(names, scene.imageCache.Keys.OrderBy(x => x));
 			Assert.All(names, x => Assert.Equal(x, scene.imageCache[x].name));
 			Assert.Equal(new[] { 1 }, scene.imageBgCache.Keys);
 			Assert.Equal("Bg_AdventureBg_1", scene.imageBgCache[1].name);
 			// The first line shows them: the background and the left character's body.
 			Assert.Same(scene.imageBgCache[1], process.bg.bg.uiTexture.mainTexture);
-			Assert.Same(scene.imageCache["Character_Adventure_chara_1001_0"], process.leftCharacter.body.uiTexture.mainTexture);
+			Assert.Same(scene.imageCache["Character_Adventure_1001_0"], process.leftCharacter.body.uiTexture.mainTexture);
 			Assert.Equal("StoryScene", BaseScene.CurrentScene);
 		}
 	}

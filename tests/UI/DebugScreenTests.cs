@@ -90,6 +90,23 @@ namespace Tests.UI
 			Assert.False(PlayerPrefs.HasKey("TimeDebug"));
 		}
 
+		// Job 19: the character debug screen takes the character ids from the names in the saved
+		// bundle list; the stories' art (Data/stories.json, Character_Adventure_1001) gives its
+		// adventure tab the id 1001.
+		[Fact]
+		public void CharacterDebug_ListsTheAdventureIdsOfTheBundleList()
+		{
+			SignUp();
+			DownloadArt();
+			UIManager ui = Scene<CharacterDebugSceneController>(SceneName.CHARACTER_TEST_SCENE).sceneUI;
+			CharacterDebugPanelManager panel = Register<CharacterDebugPanelManager>(ui, "UI_Panel_CharacterDebug");
+			Set(panel, "indexInputID", Child(panel.gameObject, "indexInputID").AddComponent<UIInput>());
+			ChangeTo(SceneName.CHARACTER_TEST_SCENE);
+
+			Assert.True(RunUntil(() => Get<int[]>(panel, "adventureIDs") != null));
+			Assert.Equal(new[] { 1001 }, Get<int[]>(panel, "adventureIDs"));
+		}
+
 		// Job 19: the caching screen totals the sizes in the saved asset bundle list and totals it
 		// again on update.
 		[Fact]
