@@ -845,7 +845,7 @@ namespace GameServer
         /// </summary>
         private JToken GetEvent(UserState user, JToken param)
         {
-            JToken row = ByIdOrFirst(data.Rows("events"), x => x["EventCommonMasterViewModel"]["EventId"], (int)param["EventId"]);
+            JToken row = ByIdOrFirst(data.Rows("events"), x => x["EventCommonMasterViewModel"]["EventId"], (int)param["EventId"]).DeepClone();
             row["EventUserViewModel"]["Point"] = user.EventPoints.GetValueOrDefault((int)row["EventCommonMasterViewModel"]["EventId"]);
             return row;
         }
@@ -855,7 +855,7 @@ namespace GameServer
         /// </summary>
         private JToken GetEventCollection(UserState user, JToken param)
         {
-            JToken row = ByIdOrFirst(data.Rows("eventcollections"), x => x["CollectionSceneMasterViewModel"]["EventId"], (int)param["EventId"]);
+            JToken row = ByIdOrFirst(data.Rows("eventcollections"), x => x["CollectionSceneMasterViewModel"]["EventId"], (int)param["EventId"]).DeepClone();
             row["UserCollectionViewModel"]["CollectNum"] = user.EventPoints.GetValueOrDefault((int)row["CollectionSceneMasterViewModel"]["EventId"]);
             return row;
         }
