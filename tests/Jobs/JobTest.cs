@@ -131,6 +131,21 @@ namespace Tests.Jobs
 		}
 
 		/// <summary>
+		/// The battle scene's objects that GameplayController reaches, built in GameScene:
+		/// BattleSystemManager with its JsonReader, and the controller with its preload cover.
+		/// </summary>
+		protected static BattleSystemManager Battle(out GameplayController gameplay)
+		{
+			GameObject scene = GameObject.Find("GameScene");
+			BattleSystemManager manager = Build<BattleSystemManager>(scene, "BattleSystemManager");
+			manager.gameObject.AddComponent<JsonReader>();
+			manager.gameObject.SetActive(true);
+			gameplay = Build<GameplayController>(scene, "GameplayController");
+			gameplay.gameObject.SetActive(true);
+			return manager;
+		}
+
+		/// <summary>
 		/// What the scene file holds: when the engine loads that scene (BaseScene.LoadScene), content
 		/// runs with the scene's UI before its controller starts and enables the scene.
 		/// </summary>

@@ -46,16 +46,10 @@ namespace Tests.Jobs
 			Assert.Equal(10102, user.QuestStarts[start.QuestStartId]);
 			Assert.Equal(1, System.party_id);
 
-			// The battle scene's objects that GameplayController reaches: BattleSystemManager with
-			// its JsonReader, and the controller with its preload cover. Start preloads the party's,
-			// helper's, enemies' and backgrounds' bundles (cached by the title's download); Init
-			// hides the cover and sends the stamina consumption, whose success runs FetchData.
-			GameObject scene = GameObject.Find("GameScene");
-			BattleSystemManager manager = Build<BattleSystemManager>(scene, "BattleSystemManager");
-			manager.gameObject.AddComponent<JsonReader>();
-			manager.gameObject.SetActive(true);
-			GameplayController gameplay = Build<GameplayController>(scene, "GameplayController");
-			gameplay.gameObject.SetActive(true);
+			// GameplayController's Start preloads the party's, helper's, enemies' and backgrounds'
+			// bundles (cached by the title's download); Init hides the cover and sends the stamina
+			// consumption, whose success runs FetchData.
+			BattleSystemManager manager = Battle(out _);
 			Assert.True(RunUntil(() => manager.WaveEnemyEntityDatas != null));
 			// Stage 10102 costs 5 of the 20 stamina.
 			Assert.Equal(15, (int)user.UserBase["Stamina"]);

@@ -96,12 +96,8 @@ namespace Tests.Server
 			Assert.Equal((int)new GameData(GameData.DefaultFolder).Rows("guests")[0]["GameId"], System.selectButtleGuestId);
 			Assert.Equal(System.masterData.GetActivePartyBase().PartyId, System.party_id);
 			Assert.Equal(StorySceneController.Next.TutorialEnd, System.storyNext);
-			GameObject scene = GameObject.Find("GameScene");
-			BattleSystemManager manager = Build<BattleSystemManager>(scene, "BattleSystemManager");
-			manager.gameObject.AddComponent<JsonReader>();
-			manager.gameObject.SetActive(true);
-			GameplayController gameplay = Build<GameplayController>(scene, "GameplayController");
-			gameplay.gameObject.SetActive(true);
+			GameplayController gameplay;
+			BattleSystemManager manager = Battle(out gameplay);
 			Assert.True(RunUntil(() => manager.CharacterDatas != null));
 			Assert.Equal(System.masterData.QuestStart.WaveInfo.Length, manager.WaveEnemyEntityDatas.Length);
 			Assert.Equal(stamina, (int)user.UserBase["Stamina"]);
