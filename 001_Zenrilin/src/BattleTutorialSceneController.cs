@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The way into the tutorial battle. A tutorial user first gets the helpers, the party in use,
 /// the tutorial stage (-999999, which spends no stamina) and the tutorial quest, and the story
-/// after the battle leads to the end of the tutorial. Then the battle scene is loaded.
+/// after the battle (the tutorial's last) leads to the end of the tutorial. Then the battle scene is loaded.
 /// </summary>
 public class BattleTutorialSceneController : SceneController
 {
@@ -25,6 +25,7 @@ public class BattleTutorialSceneController : SceneController
             Singleton<SystemManager>.Instance.party_id = Singleton<SystemManager>.Instance.masterData.GetActivePartyBase().PartyId;
             Singleton<SystemManager>.Instance.selectStage = new UserQuestStageViewModel { StageId = -999999 };
             Singleton<SystemManager>.Instance.storyNext = StorySceneController.Next.TutorialEnd;
+            Singleton<SystemManager>.Instance.selectStoryId = (int)TutorialStartSceneController.StoryID.Last;
             Singleton<SceneManager>.Instance.ChangeScene("GameScene", true, true);
         });
         StartCoroutine(Singleton<ServerDataController>.Instance.ExecuteThread());

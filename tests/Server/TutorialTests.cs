@@ -62,7 +62,7 @@ namespace Tests.Server
 		// Job 3 (tutorial): from the tutorial gacha to home. The end of story 1 draws the tutorial
 		// gacha; after its animation the result's OK starts story 2, whose end leads through
 		// BattleTutorialScene (helpers, party in use, the tutorial quest) to the battle, which reads
-		// its waves and spends no stamina. The won battle goes to the story again, whose end leads
+		// its waves and spends no stamina. The won battle goes to story 3, whose end leads
 		// to TutorialEndScene: the server ends the tutorial and home comes next.
 		[Fact]
 		public void Tutorial_FromTheGachaThroughTheBattleToHome()
@@ -108,6 +108,8 @@ namespace Tests.Server
 			deck.formationController.orderedFormation.Add(new FormationPoint(0, BattleObjects.NewEntity("Leader", manager.CharacterDatas[0])));
 			gameplay.StartCoroutine("WinAnim");
 			Assert.True(RunUntil(() => BaseScene.CurrentScene == "StoryScene"));
+			Assert.Equal((int)TutorialStartSceneController.StoryID.Last, System.selectStoryId);
+			Assert.True(RunUntil(() => System.masterData.StoryData.StoryTalkMaster[0].StoryId == 3));
 			story.EndAction();
 			Assert.True(RunUntil(() => BaseScene.CurrentScene == "HomeScene"));
 			Assert.Equal(999, (int)user.UserBase["TutorialStatus"]);
