@@ -40,7 +40,7 @@ namespace GameServer
 
                 ["/quest/getquest"] = (u, p) => u.Quests,
                 ["/quest/getguestusers"] = (u, p) => new JObject { ["QuestGuestUser"] = data.Rows("guests"), ["HideGameIds"] = new JArray(), ["AlreadyGachaPointGameIds"] = new JArray() },
-                ["/quest/queststart"] = (u, p) => StartQuest(u, (int)p["StageId"]),
+                ["/quest/queststart"] = (u, p) => StartQuest(u, (int)p["StageId"], (int)p["GuestGameId"]),
                 ["/quest/queststaminaconsumption"] = SpendQuestStamina,
                 ["/quest/clear"] = ClearQuest,
                 ["/quest/userquestkpi"] = (u, p) => null,
@@ -78,7 +78,7 @@ namespace GameServer
 
                 ["/tutorial/inituser"] = (u, p) => { u.UserBase["NickName"] = (string)p["NickName"]; u.UserBase["TutorialStatus"] = 1; return null; },
                 ["/tutorial/gachaexecute"] = (u, p) => DrawGacha(u, (int)data.Rows("gachas")[0]["GachaId"], 1, false),
-                ["/tutorial/queststart"] = (u, p) => StartQuest(u, (int)data.Rows("queststages")[0]["StageId"]),
+                ["/tutorial/queststart"] = (u, p) => StartQuest(u, (int)data.Rows("queststages")[0]["StageId"], 0),
                 ["/tutorial/tutorialend"] = (u, p) => { u.UserBase["TutorialStatus"] = 999; return null; },
 
                 ["/story/playstory"] = (u, p) => Story((int)p["StoryId"]),
@@ -256,9 +256,9 @@ namespace GameServer
 
         /// <summary>
         /// The stage's waves (Data/stagecontents.json) with the monsters they place and the enemy
-        /// rows those monsters name (QuestStartViewModel).
+        /// rows those monsters name (QuestStartViewModel). The helper is kept for the clear.
         /// </summary>
-        private JToken StartQuest(UserState user, int stageId)
+        private JToken StartQuest(UserState user, int stageId, int guestGameId)
         {
             JObject content = data.Find("stagecontents", "StageId", stageId) ?? throw BadRequest("No stage " + stageId);
             JArray waves = (JArray)content["Waves"];
@@ -271,6 +271,7 @@ namespace GameServer
 
             long questStartId = nextQuestStartId++;
             user.QuestStarts[questStartId] = stageId;
+            user.QuestGuests[questStartId] = guestGameId;
             return new JObject
             {
                 ["QuestStartId"] = questStartId,
@@ -315,12 +316,14 @@ namespace GameServer
         /// <summary>
         /// Gives the stage's exp, growth points and reward items and the drops of its waves (a
         /// character of the dropped rarity at random from the table, bonus growth points, event
-        /// items) and marks it cleared (QuestClearViewModel).
+        /// items) and marks it cleared (QuestClearViewModel). A friend request is offered for a
+        /// helper who is not a friend and has not been sent one.
         /// </summary>
         private JToken ClearQuest(UserState user, JToken param)
         {
             int stageId = StartedStage(user, param);
             user.QuestStarts.Remove((long)param["QuestStartId"]);
+            user.QuestGuests.Remove((long)param["QuestStartId"], out int guestGameId);
             JObject stage = data.Find("queststages", "StageId", stageId);
             JObject content = data.Find("stagecontents", "StageId", stageId);
 
@@ -374,7 +377,7 @@ namespace GameServer
                 ["StatusUpdateInfo"] = "",
                 ["DropCharacters"] = dropCharacters,
                 ["RewardItems"] = rewards,
-                ["CanSubmitFriendRequest"] = false,
+                ["CanSubmitFriendRequest"] = guestGameId != 0 && FindFriend(user.Friends, guestGameId) == null && !user.SentRequests.Contains(guestGameId),
                 ["OpenType"] = 3,
                 ["OpenId"] = stage["AreaId"],
                 ["BattleResultViewModel"] = new JObject { ["MaxCombo"] = param["MaxCombo"], ["MaxDamage"] = param["MaxDamage"] },
@@ -386,7 +389,8 @@ namespace GameServer
         /// The event item drops go to the running event that opens the stage's world (OpenType 2,
         /// OpenId): their EventItemNum adds to the user's points, and each reward whose
         /// NextRewardPoint the points pass is given. The EventResultViewModel of the event's
-        /// category (1 collection, 2 mansion), or null without drops or such an event.
+        /// category (1 collection, 2 mansion) with the rewards still ahead, or null without drops
+        /// or such an event.
         /// </summary>
         private JToken SettleEvent(UserState user, int worldId, List<JToken> items)
         {
@@ -398,8 +402,7 @@ namespace GameServer
             long before = user.EventPoints.GetValueOrDefault(eventId);
             long after = before + items.Sum(x => (long)x["EventItemNum"]);
             user.EventPoints[eventId] = after;
-            var reached = new JArray(row["EventRewardViewModels"].Where(x => (long)x["NextRewardPoint"] > before && (long)x["NextRewardPoint"] <= after));
-            foreach (JToken reward in reached)
+            foreach (JToken reward in row["EventRewardViewModels"].Where(x => (long)x["NextRewardPoint"] > before && (long)x["NextRewardPoint"] <= after))
             {
                 GiveItem(user, (int)reward["ItemCategory"], (int)reward["ItemId"], (int)reward["ItemNum"]);
             }
@@ -411,7 +414,7 @@ namespace GameServer
                 result["CollectionResultViewModel"] = new JObject
                 {
                     ["CollectionItemViewModels"] = new JArray(item),
-                    ["CollectionRewardViewModel"] = new JObject { ["EventRewardViewModels"] = reached },
+                    ["CollectionRewardViewModel"] = new JObject { ["EventRewardViewModels"] = RewardsAhead(row, after) },
                     ["CollectTextFormat"] = collection["CollectionSceneMasterViewModel"]["CollectTextFormat"],
                     ["BeforeCollectNum"] = before,
                     ["AfterCollectNum"] = after,
@@ -423,10 +426,21 @@ namespace GameServer
                 result["MansionResultViewModel"] = new JObject
                 {
                     ["MansionPointViewModel"] = new JObject { ["PointTitle"] = common["TextFormat"], ["OldMansionPoint"] = before, ["NewMansionPoint"] = after },
-                    ["MansionRewardViewModel"] = new JObject { ["EventRewardViewModels"] = reached, ["NextFloor"] = next == null ? "" : next["RewardTitleText"] },
+                    ["MansionRewardViewModel"] = new JObject { ["EventRewardViewModels"] = RewardsAhead(row, after), ["NextFloor"] = next == null ? "" : next["RewardTitleText"] },
                 };
             }
             return result;
+        }
+
+        /// <summary>
+        /// The event's rewards whose NextRewardPoint is above the points; when none are left, one
+        /// entry with NextRewardPoint 0 (no further reward).
+        /// </summary>
+        private static JArray RewardsAhead(JToken row, long points)
+        {
+            var ahead = new JArray(row["EventRewardViewModels"].Where(x => (long)x["NextRewardPoint"] > points));
+            if (ahead.Count == 0) ahead.Add(new JObject { ["NextRewardPoint"] = 0, ["RewardTitleText"] = "" });
+            return ahead;
         }
 
         /// <summary>
@@ -620,7 +634,8 @@ namespace GameServer
 
         /// <summary>
         /// Price x draws of the gacha's currency (1 crystals, 2 gacha points); each draw gives one of
-        /// the gacha's featured characters at random. The tutorial draw is free.
+        /// the gacha's featured characters at random. The tutorial draw is free. ResultText says how
+        /// many were drawn and how many are new.
         /// </summary>
         private JToken DrawGacha(UserState user, int gachaId, int count, bool pay)
         {
@@ -656,7 +671,7 @@ namespace GameServer
             {
                 panels.Add(new JObject { ["Number"] = AcquirePanel(user) });
             }
-            return new JObject { ["GachaResults"] = results, ["ResultText"] = "", ["PanelResults"] = panels };
+            return new JObject { ["GachaResults"] = results, ["ResultText"] = string.Format("{0} drawn, {1} new", count, results.Count(x => (bool)x["IsNew"])), ["PanelResults"] = panels };
         }
 
         /// <summary>
@@ -841,12 +856,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The event (Data/events.json) with the user's points.
+        /// The event (Data/events.json) with the user's points and the rewards still ahead.
         /// </summary>
         private JToken GetEvent(UserState user, JToken param)
         {
             JToken row = ByIdOrFirst(data.Rows("events"), x => x["EventCommonMasterViewModel"]["EventId"], (int)param["EventId"]).DeepClone();
-            row["EventUserViewModel"]["Point"] = user.EventPoints.GetValueOrDefault((int)row["EventCommonMasterViewModel"]["EventId"]);
+            long points = user.EventPoints.GetValueOrDefault((int)row["EventCommonMasterViewModel"]["EventId"]);
+            row["EventUserViewModel"]["Point"] = points;
+            row["EventRewardViewModels"] = RewardsAhead(row, points);
             return row;
         }
 

@@ -48,6 +48,8 @@ namespace GameServer
         public readonly List<string> SerialCodesUsed = new List<string>();
         /// <summary>Started quests: QuestStartId to StageId.</summary>
         public readonly Dictionary<long, int> QuestStarts = new Dictionary<long, int>();
+        /// <summary>Started quests: QuestStartId to the helper's GameId.</summary>
+        public readonly Dictionary<long, int> QuestGuests = new Dictionary<long, int>();
         /// <summary>Opened purchases: PurchaseId to item id; removed when finished.</summary>
         public readonly Dictionary<long, string> Purchases = new Dictionary<long, string>();
         /// <summary>Event points: EventId to the points of the event items collected.</summary>

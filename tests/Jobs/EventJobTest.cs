@@ -9,14 +9,15 @@ namespace Tests.Jobs
 {
 	public class EventJobTest : JobTest
 	{
-		// Job 18 (event): a player who has cleared the special stage 9990101 (world 999, whose two
-		// monsters drop 3 clues each) taps event 1's banner: it fetches the event (/event/getevent)
-		// and opens the quest scene on its event page, which reads the EventIndexViewModel: period,
-		// text, next reward, the user's points and the start button. Start opens world 999's areas.
+		// Job 18 (event): a player with 4 clues who has cleared the special stage 9990101 (world 999,
+		// whose two monsters drop 3 clues each, so the first reward at 10 is got) taps event 1's
+		// banner: it fetches the event (/event/getevent) and opens the quest scene on its event
+		// page, which reads the EventIndexViewModel: period, text, the next reward not yet got, the
+		// user's points and the start button. Start opens world 999's areas.
 		[Fact]
 		public void Event_BannerOpensTheEventPageOfTheQuestScene()
 		{
-			SignUp();
+			SignUp().EventPoints[1] = 4;
 			DownloadArt();
 			Load(new DataCheck().GetMastersActionListenerQuest());
 			Load(new UserinfoConnection().GetActionListenerUserBaseData());
@@ -49,9 +50,11 @@ namespace Tests.Jobs
 			Assert.Equal(1, System.masterData.EventIndexViewModel.EventCommonMasterViewModel.EventId);
 			Assert.Equal("2000/01/01 00:00～2099/12/31 00:00", Text(page, "descriptionPeriodLabel"));
 			Assert.Equal("Collect clues.", Text(page, "descriptionEscriptionLabel"));
-			Assert.Equal("10 clues虹の結晶", Text(page, "rewardNextLabel"));
-			Assert.Equal("10", Text(page, "rewardNextPointLabel"));
-			Assert.Equal("6", Text(page, "rewardNowPointLabel"));
+			Assert.Equal("20 clues成長P×300P", Text(page, "rewardNextLabel"));
+			Assert.Equal("20", Text(page, "rewardNextPointLabel"));
+			Assert.Equal("10", Text(page, "rewardNowPointLabel"));
+			// The first reward, one crystal, was given at the clear.
+			Assert.Equal(10 + 1, System.masterData.UserBase.CrystalFreeNum);
 			Assert.Equal("Start", Text(page, "buttonStartLabel"));
 			// The request panel type was used once and set back.
 			Assert.Equal(QuestSceneController.PanelType.World, System.openQuestPanelType);

@@ -10,18 +10,20 @@ namespace Tests.Jobs
 	public class ResultJobTest : JobTest
 	{
 		// Job 8: ResultScene sends /quest/clear, and the result counter reads the QuestClearViewModel
-		// into the rank-up panel, then the reward item, then back to the quest scene it names.
+		// into the rank-up panel, then the reward item, then the friend request for the helper (a
+		// guest, not a friend), whose request leads back to the quest scene the clear names.
 		[Fact]
 		public void Result_ClearShowsRankUpThenRewardThenQuest()
 		{
 			UserState user = SignUp();
 			// Stage 10101 played by a player 50 exp into rank 1.
 			user.UserBase["UserExp"] = 50;
-			ResultCounterPanelManager counter = Result(10101);
+			ResultCounterPanelManager counter = Result(10101, 200000003);
 			ResultRankUpPanelManager rankUp = Register<ResultRankUpPanelManager>(counter.sceneUI, "UI_Panel_ResultRankUp");
 			Set(rankUp, "animationController", Animated(rankUp));
 			ResultGetItemPanelManager item = Register<ResultGetItemPanelManager>(counter.sceneUI, "UI_Panel_ResultGetItem");
 			Set(item, "animationController", Animated(item));
+			ResultFriendRequestPanelManager request = FriendRequestPanel(counter);
 			GameObject next = counter.transform.Find("nextButton").gameObject;
 
 			Singleton<SceneManager>.Instance.ChangeScene("ResultScene");
@@ -40,10 +42,14 @@ namespace Tests.Jobs
 			Assert.True(RunUntil(() => item.isActive && !rankUp.isActive && next.activeSelf));
 			Assert.Equal("You got [ffed1f]成長P×100P[ffffff]!", Text(item, "messageLabel"));
 
-			// Nothing more to show and no end story: the quest scene opens where the clear says
-			// (OpenType 3 = stage, OpenId = area 101).
+			// The helper Sora is offered; the request reaches the server. Nothing more to show and no
+			// end story: the quest scene opens where the clear says (OpenType 3 = stage, OpenId = area 101).
 			Press(counter, "Button_Next");
+			Assert.True(RunUntil(() => request.isActive));
+			Assert.Equal("Sora", Text(request, "userNameLabel"));
+			Press(request, "Button_Request");
 			Assert.True(RunUntil(() => BaseScene.CurrentScene == "QuestScene"));
+			Assert.Equal(new[] { 200000003 }, user.SentRequests);
 			Assert.Equal(QuestSceneController.PanelType.Stage, System.openQuestPanelType);
 			Assert.Equal(101, System.openQuestPanelId);
 			Assert.True((bool)user.Quests.First(x => (int)x["StageId"] == 10101)["IsClear"]);
@@ -56,7 +62,7 @@ namespace Tests.Jobs
 		public void Result_DropsAddACharacterAndBonusGrowthPoints()
 		{
 			SignUp();
-			ResultCounterPanelManager counter = Result(10102);
+			ResultCounterPanelManager counter = Result(10102, 200000003);
 			Singleton<SceneManager>.Instance.ChangeScene("ResultScene");
 
 			Assert.True(RunUntil(() => Counted(counter)));
@@ -68,14 +74,13 @@ namespace Tests.Jobs
 		}
 
 		// The special stage 9990101 (world 999, the collection event's world): its two monsters drop
-		// 3 clues each. A player with 4 points of event 1 reaches 10, the first reward's point; the
-		// result's event panel shows the clues, the reward and the new total.
+		// 3 clues each. A new player reaches 6, short of the first reward's 10; the result's event
+		// panel shows the clues, the next reward and the new total.
 		[Fact]
 		public void Result_CollectionEventClearShowsTheCluesAndTheNewTotal()
 		{
-			UserState user = SignUp();
-			user.EventPoints[1] = 4;
-			ResultEventCollectionPanelManagerUI panel = EventPanel(9990101);
+			SignUp();
+			ResultEventCollectionPanelManagerUI panel = EventPanel(9990101, 200000003);
 
 			Assert.Equal("Clue", Text(panel, "getItemName"));
 			UITexture icon = panel.transform.Find("getItemTexture").GetComponent<UITexture>();
@@ -83,47 +88,57 @@ namespace Tests.Jobs
 			Assert.Equal("Item_Event_1", icon.mainTexture.name);
 			Assert.Equal("6", Text(panel, "getPointLabel"));
 			Assert.Equal("10 clues", Text(panel, "rewardNextTitleLabel"));
+			Assert.Equal("10", Text(panel, "rewardNextPointLabel"));
 			Assert.Equal("Clues collected", Text(panel, "rewardNowLabel"));
-			Assert.Equal("10", Text(panel, "rewardNowPointLabel"));
-			// The reward, one crystal, is given.
-			Assert.Equal(10 + 1, System.masterData.UserBase.CrystalFreeNum);
+			Assert.Equal("6", Text(panel, "rewardNowPointLabel"));
+			// The reward, one crystal, is not given yet.
+			Assert.Equal(10, System.masterData.UserBase.CrystalFreeNum);
 		}
 
-		// The mansion stage 10000101 (world 1000, event 2): its monster drops 4 points, the first
-		// floor's; the panel shows the new points as a record, the floor reached and the next.
+		// The mansion stage 10000101 (world 1000, event 2), played with a friend as helper: its
+		// monster drops 4 points, the first floor's, whose 500 growth points are given; the panel
+		// shows the new points as a record and the next floor. No friend request is offered.
 		[Fact]
 		public void Result_MansionClearShowsTheNewPointsAndFloors()
 		{
-			SignUp();
-			ResultEventCollectionPanelManagerUI panel = EventPanel(10000101);
+			UserState user = SignUp();
+			ResultEventCollectionPanelManagerUI panel = EventPanel(10000101, 200000001);
+			ResultFriendRequestPanelManager request = FriendRequestPanel(panel);
 
 			Assert.Equal("Mansion points", Text(panel, "getItemGetLabel"));
 			Assert.Equal("4", Text(panel, "getMansionPointLabel"));
 			Assert.True(panel.transform.Find("newMansionRecordAnim").gameObject.activeSelf);
-			Assert.Equal("1F", Text(panel, "rewardMansionTitleLable"));
+			Assert.Equal("2F", Text(panel, "rewardMansionTitleLable"));
 			Assert.Equal("2F", Text(panel, "rewardMansionFloorLable"));
+			Assert.Equal(3000 + 100 + 500, System.masterData.UserBase.GrowthPoint);
+
+			Press(panel.sceneUI.Find<ResultCounterPanelManager>(), "Button_Next");
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "QuestScene"));
+			Assert.False(System.masterData.QuestClear.CanSubmitFriendRequest);
+			Assert.False(request.isActive);
+			Assert.Empty(user.SentRequests);
 		}
 
 		/// <summary>
 		/// The result scene of the stage, started as QuestStartingPanelManager leaves it (its kpi
 		/// reset) with the title's art downloaded, the quest and equip masters, the user base and
-		/// the helpers loaded, and its counter panel registered as the scene holds it. Returns the
+		/// the friends and helpers loaded, and its counter panel registered as the scene holds it. Returns the
 		/// counter.
 		/// </summary>
-		static ResultCounterPanelManager Result(int stageId)
+		static ResultCounterPanelManager Result(int stageId, int guestGameId)
 		{
 			DownloadArt();
 			DataCheck check = new DataCheck();
 			Load(check.GetMastersActionListenerQuest());
 			Load(check.GetMastersActionListenerEquip());
-			Load(new UserinfoConnection().GetActionListenerUserBaseData(), new QuestConnection().GetActionListenerGetGuestUsers());
+			Load(new UserinfoConnection().GetActionListenerUserBaseData(), new FriendConnection().GetActionListenerGetUserFriends(), new QuestConnection().GetActionListenerGetGuestUsers());
 			Menu();
 			// The base scene's download overlay with its labels (the result preloads its bundles).
 			Wire(Singleton<DownloadController>.Instance);
 
 			System.selectStage = System.masterData.UserQuest.First(x => x.StageId == stageId);
-			System.selectButtleGuestId = 200000003;
-			Load(new QuestConnection().GetActionListenerQuestStart(stageId, 1, 200000003, 9003));
+			System.selectButtleGuestId = guestGameId;
+			Load(new QuestConnection().GetActionListenerQuestStart(stageId, 1, guestGameId, 9003));
 			System.masterData.UserQuestKpiViewModel = new UserQuestKpiViewModel();
 			Singleton<BattleDataMining>.Instance.Reset();
 
@@ -145,15 +160,25 @@ namespace Tests.Jobs
 		/// The clear of an event stage with no rank-up and no reward item: the counters end, and
 		/// Next shows the event panel, registered as the scene holds it. Returns the panel.
 		/// </summary>
-		static ResultEventCollectionPanelManagerUI EventPanel(int stageId)
+		static ResultEventCollectionPanelManagerUI EventPanel(int stageId, int guestGameId)
 		{
-			ResultCounterPanelManager counter = Result(stageId);
+			ResultCounterPanelManager counter = Result(stageId, guestGameId);
 			ResultEventCollectionPanelManagerUI panel = Register<ResultEventCollectionPanelManagerUI>(counter.sceneUI, "UI_Panel_ResultEventCollection");
 			Singleton<SceneManager>.Instance.ChangeScene("ResultScene");
 			Assert.True(RunUntil(() => Counted(counter)));
 			Press(counter, "Button_Next");
 			Assert.True(RunUntil(() => panel.isActive && counter.transform.Find("nextButton").gameObject.activeSelf));
 			return panel;
+		}
+
+		/// <summary>
+		/// The result scene's friend request panel with its character status.
+		/// </summary>
+		static ResultFriendRequestPanelManager FriendRequestPanel(UIPanelManager scenePanel)
+		{
+			ResultFriendRequestPanelManager request = Register<ResultFriendRequestPanelManager>(scenePanel.sceneUI, "UI_Panel_ResultFriendRequest");
+			Set(request, "characterStatusInfo", Build<CharacterStatusInfo>(request.gameObject, "characterStatusInfo"));
+			return request;
 		}
 
 		/// <summary>

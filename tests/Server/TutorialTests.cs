@@ -86,6 +86,7 @@ namespace Tests.Server
 			Assert.True(RunUntil(() => BaseScene.CurrentScene == "NormalGachaAnimationScene"));
 			new GameObject("GachaAnimation").AddComponent<GachaAnimationEnd>().SendMessage("GoToGachaResult");
 			Assert.True(RunUntil(() => results != null && Get<GameObject>(results, "okButton").activeSelf));
+			Assert.Equal(string.Format("1 drawn, {0} new", System.GachaResult.GachaResults.Count(x => x.IsNew)), Text(results, "naviMessageLabel"));
 			Press(results, Get<GameObject>(results, "okButton"));
 			Assert.True(RunUntil(() => BaseScene.CurrentScene == "StoryScene"));
 			Assert.Equal(2, System.selectStoryId);
