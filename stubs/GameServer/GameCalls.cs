@@ -414,7 +414,7 @@ namespace GameServer
                 result["CollectionResultViewModel"] = new JObject
                 {
                     ["CollectionItemViewModels"] = new JArray(item),
-                    ["CollectionRewardViewModel"] = new JObject { ["EventRewardViewModels"] = RewardsAhead(row, after) },
+                    ["CollectionRewardViewModel"] = new JObject { ["EventRewardViewModels"] = RewardsAhead(row, after, true) },
                     ["CollectTextFormat"] = collection["CollectionSceneMasterViewModel"]["CollectTextFormat"],
                     ["BeforeCollectNum"] = before,
                     ["AfterCollectNum"] = after,
@@ -433,13 +433,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The event's rewards whose NextRewardPoint is above the points; when none are left, one
-        /// entry with NextRewardPoint 0 (no further reward).
+        /// The event's rewards whose NextRewardPoint is above the points. When none are left the
+        /// list is empty, or for the collection result (noneLeftEntry) one entry with
+        /// NextRewardPoint 0 (no further reward).
         /// </summary>
-        private static JArray RewardsAhead(JToken row, long points)
+        private static JArray RewardsAhead(JToken row, long points, bool noneLeftEntry = false)
         {
             var ahead = new JArray(row["EventRewardViewModels"].Where(x => (long)x["NextRewardPoint"] > points));
-            if (ahead.Count == 0) ahead.Add(new JObject { ["NextRewardPoint"] = 0, ["RewardTitleText"] = "" });
+            if (ahead.Count == 0 && noneLeftEntry) ahead.Add(new JObject { ["NextRewardPoint"] = 0, ["RewardTitleText"] = "" });
             return ahead;
         }
 

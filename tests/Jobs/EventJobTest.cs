@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using GameServer;
 using UnityEngine;
 using Xunit;
 using Zenrilin.Core.ViewModel.Banner;
@@ -17,7 +19,8 @@ namespace Tests.Jobs
 		[Fact]
 		public void Event_BannerOpensTheEventPageOfTheQuestScene()
 		{
-			SignUp().EventPoints[1] = 4;
+			UserState user = SignUp();
+			user.EventPoints[1] = 4;
 			DownloadArt();
 			Load(new DataCheck().GetMastersActionListenerQuest());
 			Load(new UserinfoConnection().GetActionListenerUserBaseData());
@@ -62,6 +65,17 @@ namespace Tests.Jobs
 			Press(page, "Button_Start");
 			Assert.True(RunUntil(() => special.isActive && !page.isActive));
 			Assert.Equal(new[] { 99901 }, areas.specialButtons.Select(x => x.area.AreaId));
+
+			// Past every reward the event lists none: the page opens again, its reward and point
+			// fields left as they were, with no exception.
+			user.EventPoints[1] = 25;
+			List<string> log = new List<string>();
+			EngineHost.LogSink = line => { lock (log) log.Add(line); };
+			banner.ChangeScene();
+			Assert.True(RunUntil(() => page.isActive && !special.isActive));
+			Assert.Empty(System.masterData.EventIndexViewModel.EventRewardViewModels);
+			Assert.Equal("10", Text(page, "rewardNowPointLabel"));
+			Assert.DoesNotContain(log, line => line.StartsWith("Exception: "));
 		}
 
 		// Job 18 (collection event): /eventcollection/geteventcollection is read into

@@ -97,13 +97,15 @@ namespace Tests.Jobs
 
 		// The mansion stage 10000101 (world 1000, event 2), played with a friend as helper: its
 		// monster drops 4 points, the first floor's, whose 500 growth points are given; the panel
-		// shows the new points as a record and the next floor. No friend request is offered.
+		// shows the new points as a record and the next floor. No friend request is offered. Past
+		// the last floor the reward block stays hidden.
 		[Fact]
 		public void Result_MansionClearShowsTheNewPointsAndFloors()
 		{
 			UserState user = SignUp();
 			ResultEventCollectionPanelManagerUI panel = EventPanel(10000101, 200000001);
 			ResultFriendRequestPanelManager request = FriendRequestPanel(panel);
+			ResultCounterPanelManager counter = panel.sceneUI.Find<ResultCounterPanelManager>();
 
 			Assert.Equal("Mansion points", Text(panel, "getItemGetLabel"));
 			Assert.Equal("4", Text(panel, "getMansionPointLabel"));
@@ -112,11 +114,28 @@ namespace Tests.Jobs
 			Assert.Equal("2F", Text(panel, "rewardMansionFloorLable"));
 			Assert.Equal(3000 + 100 + 500, System.masterData.UserBase.GrowthPoint);
 
-			Press(panel.sceneUI.Find<ResultCounterPanelManager>(), "Button_Next");
+			Press(counter, "Button_Next");
 			Assert.True(RunUntil(() => BaseScene.CurrentScene == "QuestScene"));
 			Assert.False(System.masterData.QuestClear.CanSubmitFriendRequest);
 			Assert.False(request.isActive);
 			Assert.Empty(user.SentRequests);
+
+			// A player at 7 passes the last floor (2F, at 8): its crystal is given, no reward is
+			// left to show, and Next still reaches the quest scene.
+			user.EventPoints[2] = 7;
+			Load(new QuestConnection().GetActionListenerQuestStart(10000101, 1, 200000001, 9003));
+			System.masterData.UserQuestKpiViewModel = new UserQuestKpiViewModel();
+			Singleton<BattleDataMining>.Instance.Reset();
+			Singleton<SceneManager>.Instance.ChangeScene("ResultScene");
+			// The scene kept from the first clear is enabled again; its counter panel is pushed anew.
+			Assert.True(RunUntil(() => counter.isActive && Counted(counter)));
+			Press(counter, "Button_Next");
+			Assert.True(RunUntil(() => panel.isActive && counter.transform.Find("nextButton").gameObject.activeSelf));
+			Assert.Equal("11", Text(panel, "getMansionPointLabel"));
+			Assert.Equal(10 + 1, System.masterData.UserBase.CrystalFreeNum);
+			Assert.False(panel.transform.Find("mansionPoint").gameObject.activeSelf);
+			Press(counter, "Button_Next");
+			Assert.True(RunUntil(() => BaseScene.CurrentScene == "QuestScene"));
 		}
 
 		/// <summary>
