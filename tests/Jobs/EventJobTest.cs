@@ -47,9 +47,14 @@ namespace Tests.Jobs
 			Child(banner.transform.Find("EventBanner_Button").gameObject, "Texture").AddComponent<UITexture>();
 			banner.gameObject.SetActive(true);
 			banner.Init(new BannerViewModel { EventId = 1, ImageUrl = "" });
+			List<string> log = new List<string>();
+			EngineHost.LogSink = line => { lock (log) log.Add(line); };
 			banner.ChangeScene();
 
 			Assert.True(RunUntil(() => BaseScene.CurrentScene == "QuestScene" && page.isActive));
+			// The growth-point reward's icon is the bundle the server names for it.
+			Assert.True(RunUntil(() => Get<UITexture>(page, "rewardNextItemTexture").mainTexture != null));
+			Assert.DoesNotContain(log, line => line.StartsWith("Exception: "));
 			Assert.Equal(1, System.masterData.EventIndexViewModel.EventCommonMasterViewModel.EventId);
 			Assert.Equal("2000/01/01 00:00～2099/12/31 00:00", Text(page, "descriptionPeriodLabel"));
 			Assert.Equal("Collect clues.", Text(page, "descriptionEscriptionLabel"));
@@ -69,8 +74,6 @@ namespace Tests.Jobs
 			// Past every reward the event lists none: the page opens again, its reward and point
 			// fields left as they were, with no exception.
 			user.EventPoints[1] = 25;
-			List<string> log = new List<string>();
-			EngineHost.LogSink = line => { lock (log) log.Add(line); };
 			banner.ChangeScene();
 			Assert.True(RunUntil(() => page.isActive && !special.isActive));
 			Assert.Empty(System.masterData.EventIndexViewModel.EventRewardViewModels);
