@@ -123,8 +123,8 @@ public class AssetBundleDownloader : MonoBehaviour {
             yield return null;
         }
 
-        // Retries until the bundle is confirmed cached or the network is unreachable. Errors, a
-        // null bundle or a failed cache check all loop again.
+        // Stops when the bundle is confirmed cached or the network is unreachable. Errors, a
+        // null bundle or a failed cache check report the failure and leave the bundle pending.
         while (true)
         {
             if (Application.internetReachability == NetworkReachability.NotReachable) {
@@ -139,7 +139,10 @@ public class AssetBundleDownloader : MonoBehaviour {
 
             if(!string.IsNullOrEmpty(www.error)){
                 Debug.Log("www.error asset_bundle "+www.error +" by url:"+ url);
-                continue;
+                if (OnDownloadEventFailed!=null){
+                    OnDownloadEventFailed(www.error);
+                }
+                yield break;
             }
             var bundle = www.assetBundle;
             if (bundle != null)
@@ -153,6 +156,10 @@ public class AssetBundleDownloader : MonoBehaviour {
                     break;
                 }
             }
+            if (OnDownloadEventFailed!=null){
+                OnDownloadEventFailed("AssetBundle not cached");
+            }
+            yield break;
         }
         AssetBundleLoadSucceeded(url, assetBundleName, loadContentsList, listObj);
     }
