@@ -199,12 +199,17 @@ public class AssetBundleResourceLoader : MonoBehaviour
                     }
 
                     var assetBundle = www.assetBundle;
-                    asset = assetBundle.LoadAsset(resourceName) as T;
+                    asset = assetBundle != null ? assetBundle.LoadAsset(resourceName) as T : null;
 
-                    // A missing asset repeats the whole request, without a limit.
+                    // A missing asset releases the bundle and ends the request with a failure.
                     if (asset == null) {
                         Debug.LogWarning("no asset found-------------------------:" + www.error);
-                        continue;
+                        if (assetBundle != null) {
+                            assetBundle.Unload(false);
+                        }
+                        failed("KEY_NOT_FOUND : ", resourceName);
+                        _cachedAssetBundleLoadingList.Remove(loadPath);
+                        yield break;
                     }
 
                     //保存しとく
