@@ -109,6 +109,7 @@ public class BattleSystemManager : Singleton<BattleSystemManager>
                 Singleton<SystemManager>.Instance.masterData.GetQuestPartyMember(Singleton<SystemManager>.Instance.selectButtleGuestId),
                 Singleton<SystemManager>.Instance.masterData.GetQuestEquipCharacters(Singleton<SystemManager>.Instance.selectButtleGuestId)
                 );
+        _entityDatas = _characterDatas.Concat(_waveEnemyEntityDatas.SelectMany(x => x)).ToArray();
     }
 
     /// <summary>
@@ -117,8 +118,8 @@ public class BattleSystemManager : Singleton<BattleSystemManager>
     /// </summary>
     public EntityData GetEntityDataById(int id)
     {
-        // Nothing in this class assigns _entityDatas, so this loop depends on it being set
-        // elsewhere before use.
+        // _entityDatas is filled by FethcEntityData, so this loop depends on FetchData having
+        // run before use.
         foreach (EntityData entity in _entityDatas)
         {
             if (entity.character_id == id)
