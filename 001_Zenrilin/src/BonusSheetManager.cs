@@ -179,7 +179,7 @@ public class BonusSheetManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On resume, the remaining time is rebuilt from the full bonus length minus the paused span,
+	/// On resume, the remaining time is reduced by the paused span,
 	/// using DateTime.Now rather than the SystemManager clock.
 	/// </summary>
 	void OnApplicationPause (bool pauseStatus)
@@ -193,7 +193,7 @@ public class BonusSheetManager : MonoBehaviour
 		} else {
 			TimeSpan nowOldTimeSpan = DateTime.Now - old_time;
 			feverCheck = panelGachaView.LimitedTimeBonusFromDate < DateTime.Now && panelGachaView.LimitedTimeBonusToDate > DateTime.Now;
-			timeSpan = panelGachaView.LimitedTimeBonusToDate - panelGachaView.LimitedTimeBonusFromDate - nowOldTimeSpan;
+			timeSpan = TimeSpan.FromSeconds (total_sec) - nowOldTimeSpan;
 			total_sec = timeSpan.TotalSeconds;
 		}
 	}
