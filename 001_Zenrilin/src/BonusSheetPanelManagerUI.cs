@@ -68,7 +68,7 @@ public class BonusSheetPanelManagerUI : UIPanelManager
 	{
 		this.gachaMaster = gachaMaster;
 		if (Singleton<SystemManager>.Instance.GachaResult != null &&
-			Singleton<SystemManager>.Instance.GachaResult.PanelResults != null && Singleton<SystemManager>.Instance.BackUpPanelGachaView != null) {
+			Singleton<SystemManager>.Instance.GachaResult.PanelResults != null && Singleton<SystemManager>.Instance.GachaResult.PanelResults.Any () && Singleton<SystemManager>.Instance.BackUpPanelGachaView != null) {
 			PanelResults = new List<PanelResult> (Singleton<SystemManager>.Instance.GachaResult.PanelResults);
 			bonusSheetManager.Init (Singleton<SystemManager>.Instance.BackUpPanelGachaView);
 			bonusSheetTag.Init (Singleton<SystemManager>.Instance.BackUpPanelGachaView);

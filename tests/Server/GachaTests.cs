@@ -118,6 +118,44 @@ namespace Tests.Server
 			Assert.Equal(2, System.PanelGachaView.CurrentSheetNumber);
 		}
 
+		// Rule (bonus sheet): after a draw of another gacha, whose result holds no panels, the
+		// bonus sheet opens on the current sheet with no win to replay, and the result is used up.
+		[Fact]
+		public void Gacha_BonusSheetAfterADrawOfAnotherGachaShowsTheCurrentSheet()
+		{
+			SignUp();
+			GachaConnection connection = new GachaConnection();
+			BonusSheetPanelManagerUI sheet = Build<BonusSheetPanelManagerUI>(null, "UI_Panel_BonusSheet");
+			BonusSheetManager manager = Build<BonusSheetManager>(sheet.gameObject, "BonusSheet");
+			manager.iconTextureList = new[] { "1", "2", "3" }.Select(x => Child<UITexture>(manager.gameObject, "Icon" + x)).ToArray();
+			manager.getIconlist = new[] { "1", "2", "3" }.Select(x => Child<UISprite>(manager.gameObject, "Get" + x)).ToArray();
+			BonusSheetTag tag = Build<BonusSheetTag>(sheet.gameObject, "Tags");
+			tag.Tags = new[] { "1", "2" }.Select(x =>
+			{
+				GameObject tab = Child(tag.gameObject, "Tag" + x);
+				Child<UISprite>(tab, "Sprite");
+				Child<UILabel>(tab, "Label");
+				return tab;
+			}).ToArray();
+			Set(manager, "bonusSheetTag", tag);
+			Set(sheet, "bonusSheetManager", manager);
+			Set(sheet, "bonusSheetTag", tag);
+			Set(sheet, "buttonGrid", Child<UIGrid>(sheet.gameObject, "Grid"));
+			manager.gameObject.SetActive(true);
+			tag.gameObject.SetActive(true);
+			sheet.gameObject.SetActive(true);
+			Assert.True(Execute(connection.GetActionGetGachaSheet(3, 1)));
+			sheet.Init(null);
+
+			Assert.True(Execute(connection.GetActionListenerExecute(1, 1, 1)));
+			Assert.Empty(System.GachaResult.PanelResults);
+			sheet.Init(null);
+			EngineHost.RunFrames(2);
+
+			Assert.Null(System.GachaResult);
+			Assert.Equal("1", tag.Tags[0].GetComponentInChildren<UILabel>().text);
+		}
+
 		/// <summary>
 		/// Loads the user, characters and masters (as home has), then builds what GachaScene holds for the given gacha: the
 		/// DefaultGachaPanelManagerUI showing it (its 3D world loaded empty), the confirmation panel
