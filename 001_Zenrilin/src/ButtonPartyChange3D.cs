@@ -68,7 +68,7 @@ public class ButtonPartyChange3D : ButtonPartyChange
     }
 
     /// <summary>
-    /// Yields one frame per character and then places the 3D characters and lifts the input filter.
+    /// Waits until every character has finished loading and then places the 3D characters and lifts the input filter.
     /// </summary>
     public IEnumerator ImageLoadWait()
     {
@@ -76,7 +76,10 @@ public class ButtonPartyChange3D : ButtonPartyChange
         // キャラ画像のロードを待つ
         for (int i = 0; i < party_deck_manager.charas.Length; i++)
         {   // ロードが終わったかどうかを待つ
-            yield return party_deck_manager.charas[i].bodyController.initialized == flg;
+            while (party_deck_manager.charas[i].bodyController.initialized != flg)
+            {
+                yield return null;
+            }
         }
 
         // ロードが終わったらいちを移動しておく
@@ -147,7 +150,10 @@ public class ButtonPartyChange3D : ButtonPartyChange
         // キャラ画像のロードを待つ
         for (int i = 0; i < party_deck_manager.charas.Length; i++)
         {   // ロードが終わったかどうかを待つ
-            yield return party_deck_manager.charas[i].bodyController.initialized == flg;
+            while (party_deck_manager.charas[i].bodyController.initialized != flg)
+            {
+                yield return null;
+            }
         }
 
         if (no_touch_filter != null)
