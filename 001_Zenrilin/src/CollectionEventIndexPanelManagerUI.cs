@@ -127,6 +127,11 @@ public class CollectionEventIndexPanelManagerUI : UIPanelManager
             this.dynamicButtons[count].SetActive(count == dynamicButtonIndex);
         }
 
+        if (dynamicButtonIndex < 0)
+        {
+            return;
+        }
+
         // Children are ordered by name so the nth button by name gets the nth master entry; there
         // must be no more of them than entries.
         var dynamicButtonComponents = this.dynamicButtons[dynamicButtonIndex].GetComponentsInChildren<CollectionEventDynamicButton>().OrderBy(x => x.name).ToArray();
