@@ -45,7 +45,7 @@ public class ComboHeightFeedBack : MonoBehaviour {
  
         SetYposition(goodTimming, middlePosition.y);
         SetYposition(justTimming, middlePosition.y);
-        SetYposition(badTimming, WorldToNGUI(Vector3.zero).y);
+        SetYposition(badTimming, WorldToMyNguiTransform(yPositionInTargetTransform(0f)));
         RedBar();
     }
 
