@@ -199,8 +199,8 @@ public static class  Debug  {
 
 	static string MessageLengthCheck(object message)
 	{
-		// The message must not be null. Nothing is shortened here.
-		string resultMessage = message.ToString();
+		// A null message is printed as "Null". Nothing is shortened here.
+		string resultMessage = message == null ? "Null" : message.ToString();
 		return resultMessage;
 	}
 }
