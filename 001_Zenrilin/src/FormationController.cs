@@ -84,7 +84,7 @@ public class FormationController : MonoBehaviour {
 		if (anim) {
 			// Sorting layers are reapplied so slot order sets draw order, then each body tweens to
 			// its slot.
-			for (int i = 0; i < points.Length; i++) {
+			for (int i = 0; i < _orderedFormation.Count; i++) {
 				_orderedFormation[i].entityBase.bodyController.characterSpriteManager.ChangeSortinglayer(_parentGroupController.GetSortingLayerSUffix() + i);
 				_orderedFormation[i].entityBase.transform.DOMove(points[_orderedFormation[i].idPoint].position, timeMove);
 			}
@@ -106,7 +106,7 @@ public class FormationController : MonoBehaviour {
 		// the last one. With A B C D, the result is D A B C.
 		List<FormationPoint> TmpOrderedFormation	= new List<FormationPoint>(_orderedFormation);
 		_orderedFormation	= new List<FormationPoint>();
-		for (int i = 0; i < points.Length; i++) {
+		for (int i = 0; i < TmpOrderedFormation.Count; i++) {
 			_orderedFormation.Add(new FormationPoint(i, TmpOrderedFormation[getIndexPrevious(i, TmpOrderedFormation.Count)].entityBase));
 		}
 		yield return null;

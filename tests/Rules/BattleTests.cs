@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Tests.Rules.BattleObjects;
@@ -160,6 +161,28 @@ namespace Tests.Rules
 			Assert.Equal(expectedRow >= 0, usedSkill);
 			Assert.Equal(expectedRow >= 0 ? expectedRow : (int?)null, enemy.skillRow);
 			Assert.Equal(expectedRow < 0, enemy.attacked);
+		}
+
+		// Formation: a tap on a member rotates the slots one to the right (ChangeToNextCharaAsLeader);
+		// a party smaller than the formation's four points keeps one slot per member, the last
+		// member taking the lead, and the end event fires.
+		[Fact]
+		public void Battle_RotatingASmallPartyKeepsOneSlotPerMember()
+		{
+			PlayerEntity[] members = { NewPlayer("Player1", 1), NewPlayer("Player2", 1), NewPlayer("Player3", 1) };
+			FormationController formation = NewDeck(members).formationController;
+			formation.points = new[] { "1", "2", "3", "4" }.Select(x => new GameObject("Point" + x).transform).ToArray();
+			for (int i = 0; i < members.Length; i++)
+			{
+				formation.orderedFormation.Add(new FormationPoint(i, members[i]));
+			}
+			int ended = 0;
+			formation.OnFormationChangeEnd += () => ended++;
+
+			formation.ChangeToNextCharaAsLeader();
+
+			Assert.Equal(new EntityBase[] { members[2], members[0], members[1] }, formation.orderedFormation.Select(x => x.entityBase));
+			Assert.Equal(1, ended);
 		}
 
 		// Party HP: one pool, the sum of the members' hp; at 0 the party is dead (the enemy turn then
