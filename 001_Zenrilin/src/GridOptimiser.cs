@@ -153,7 +153,7 @@ public class GridOptimiser : MonoBehaviour {
 	{
 		updateVisual();
 
-		if(onScrollDragEnd != null)
+		if(onScrollDragEnd != null && verticalScrollBar)
 			onScrollDragEnd(verticalScrollBar.value);
 	}
 	
