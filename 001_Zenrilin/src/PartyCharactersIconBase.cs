@@ -13,7 +13,7 @@ public class PartyCharactersIconBase : MonoBehaviour {
 
 	public int positionId;
 
-	public UserEquipCharacterViewModel equipCharacter {get; private set;}
+	public UserEquipCharacterViewModel equipCharacter {get; protected set;}
 
 	public ZenrilinCode.Element element {get; private set;}
 

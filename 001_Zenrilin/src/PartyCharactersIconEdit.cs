@@ -18,9 +18,10 @@ public class PartyCharactersIconEdit : PartyCharactersIconBase {
 
 	public override void Init(UserEquipCharacterViewModel equipCharacter){
 
-		// A null character shows the empty state and leaves the earlier cached data in place.
+		// A null character shows the empty state and clears the earlier cached data.
 		if(equipCharacter == null){
 			characterStatusInfo.SetNoData();
+			this.equipCharacter = null;
 		}else if(this.equipCharacter != equipCharacter){
 			base.Init(equipCharacter);
 			characterStatusInfo.Init(equipCharacter);
