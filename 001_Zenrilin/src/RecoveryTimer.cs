@@ -24,7 +24,8 @@ public class RecoveryTimer : ScriptableObject
 			// SaveTime writes this with DateTime.ToString, and Parse reads it back using the
 			// current culture's format.
 			DateTime timeOfExit = DateTime.Parse( PlayerPrefs.GetString( "Recovery" ) );
-			duration = (float)( DateTime.Now - timeOfExit ).TotalSeconds;
+			lastFrameTime = Time.realtimeSinceStartup - (float)( DateTime.Now - timeOfExit ).TotalSeconds;
+			duration = timeBeforeRecovery;
 		}
 		else
 		{
