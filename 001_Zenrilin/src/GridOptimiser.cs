@@ -71,9 +71,8 @@ public class GridOptimiser : MonoBehaviour {
 		
 		gridCenter = grid.transform.localPosition;
 		
-		// Counts only full lines, e.g. 7 items with 3 per line gives 2 rows; the remainder is
-		// dropped.
-		int height = grid.maxPerLine == 0 ? childsNum : childsNum / grid.maxPerLine;
+		// A partial last line counts, e.g. 7 items with 3 per line gives 3 rows.
+		int height = grid.maxPerLine == 0 ? childsNum : (childsNum + grid.maxPerLine - 1) / grid.maxPerLine;
 		
 		maxHeight = height * distance;
 		

@@ -68,10 +68,10 @@ public class ResizeUIObject : MonoBehaviour {
 			var grid = obj.gameObject.GetComponent<UIGrid>();
 			if (grid != null) {
 				var cellSize = (int)(arrangement == Arrangement.Horizontal ? grid.cellWidth : grid.cellHeight);
-				// Integer division counts only whole lines. For example, 7 children with
-				// maxPerLine 3 and cell 100 gives 2 * 100 = 200. A maxPerLine of 0 is treated as
+				// The line count is rounded up so a partial last line counts. For example, 7 children with
+				// maxPerLine 3 and cell 100 gives 3 * 100 = 300. A maxPerLine of 0 is treated as
 				// 1.
-				result = grid.GetChildList().Count / (grid.maxPerLine > 0 ? grid.maxPerLine : 1) * cellSize;
+				result = Mathf.CeilToInt((float)grid.GetChildList().Count / (grid.maxPerLine > 0 ? grid.maxPerLine : 1)) * cellSize;
 			}
 		}
 		return result;
