@@ -513,8 +513,11 @@ public class CharacterDebugPanelManager : UIPanelManager
     public IEnumerator AnmCoroutine()
     {
         bool isEntity = true;
-        // Yielding a bool or object only waits one frame each; it does not wait for the condition.
-        yield return battleChara.bodyController.initialized == isEntity;
+        // Waits until the body is initialised; yielding the animation controller waits one frame.
+        while (battleChara.bodyController.initialized != isEntity)
+        {
+            yield return null;
+        }
         yield return battleChara.entityAnimController;
 
         // Unknown popup values leave the current animation unchanged.

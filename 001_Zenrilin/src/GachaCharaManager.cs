@@ -135,8 +135,10 @@ public class GachaCharaManager : MonoBehaviour {
 					                       EntityType.PLAYER,
 					                       "Player" + i);
 
-		            // Yields a bool, so this waits one frame and does not wait for initialisation.
-		            yield return charas_list[i][j].bodyController.initialized == true;
+		            while (charas_list[i][j].bodyController.initialized != true)
+		            {
+		                yield return null;
+		            }
 				}
 	        }
 		}

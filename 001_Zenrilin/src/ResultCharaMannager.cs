@@ -74,7 +74,10 @@ public class ResultCharaMannager : MonoBehaviour
     public IEnumerator CharaWin()
     {
         bool wait = true;
-        yield return (wait == charas[0].bodyController.initialized);
+        while (wait != charas[0].bodyController.initialized)
+        {
+            yield return null;
+        }
         yield return charas[0].entityAnimController;
         BottomCamera = GameObject.FindWithTag("BottomUICamera").camera;
         CharaCamera = GameObject.FindWithTag("Player").camera;
