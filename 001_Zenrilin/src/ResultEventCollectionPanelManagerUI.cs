@@ -143,10 +143,12 @@ public class ResultEventCollectionPanelManagerUI : UIPanelManager
                 {
                     mansionTopObject.SetActive(true);
                     GetMantionPointInit(json.EventResultViewModel.MansionResultViewModel);
-                    // The next floor text comes from the reward view model, which is read here
-                    // before GetMantionItemInit checks it for null.
+                    // The next floor text comes from the reward view model, or null when there is
+                    // none.
                     GetMantionItemInit(json.EventResultViewModel.MansionResultViewModel,
-                                       json.EventResultViewModel.MansionResultViewModel.MansionRewardViewModel.NextFloor);
+                                       json.EventResultViewModel.MansionResultViewModel.MansionRewardViewModel != null
+                                           ? json.EventResultViewModel.MansionResultViewModel.MansionRewardViewModel.NextFloor
+                                           : null);
                 }
                 break;
         }
