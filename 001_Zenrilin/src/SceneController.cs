@@ -63,6 +63,8 @@ public class SceneController : ExtendedMonoBehaviour
 
 	protected void DisableSceneNow ()
 	{
+		if (!alwaysActive)
+			isActive = false;
 		// Only scenes marked dontKeepInMemory are unloaded; all others are left as they are.
 		if (dontKeepInMemory)
 		{
