@@ -189,14 +189,19 @@ public class SceneManager:Singleton<SceneManager>
 		
 		for(int i = 0; i < tempSceneControllerList.Count; i++)
 		{
+			bool tagged = false;
 			for(int j = 0; j < tempSceneControllerList[i].sceneTags.Length; j++)
 			{
-				// Disables every scene carrying the tag, not the others.
 				if(tempSceneControllerList[i].sceneTags[j] == sceneTag)
 				{
-					tempSceneControllerList[i].dontKeepInMemory = true;
-					tempSceneControllerList[i].DisableScene(false);
+					tagged = true;
 				}
+			}
+			// Disables every scene not carrying the tag, not the others.
+			if(!tagged)
+			{
+				tempSceneControllerList[i].dontKeepInMemory = true;
+				tempSceneControllerList[i].DisableScene(false);
 			}
 		}
 	}
