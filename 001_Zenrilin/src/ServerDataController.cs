@@ -129,6 +129,7 @@ public class ServerDataController : Singleton<ServerDataController>
         // With no network, no request is sent and the error dialog appears at once.
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
+            FailedConnection.Clear();
             PushPouUpConnectionError();
             yield break; ;
         }
@@ -372,6 +373,10 @@ public class ServerDataController : Singleton<ServerDataController>
                 FailedConnection.Add(listenerData);
                 HasError = true;
                 Singleton<SystemManager>.Instance.connector.StopAllCoroutines();
+                foreach (var listener in EntryConnection.ActionListeners)
+                {
+                    if (SuccessConnection.All(x => x.Id != listener.Id) && !FailedConnection.Contains(listener)) FailedConnection.Add(listener);
+                }
 
             }
         }

@@ -79,6 +79,23 @@ namespace Tests.Server
 			Assert.NotNull(System.masterData.GameStandardMaster);
 		}
 
+		// Rule: when the first listener of a batch fails, the others, stopped with it, count as
+		// failed too, so the failure callback runs at once and not at the 45-second timeout.
+		[Fact]
+		public void Batches_FailureOfTheFirstListenerEndsTheBatchAtOnce()
+		{
+			SignUp();
+			int failed = 0;
+			// Gacha 1 costs 5 crystals a draw; 3 draws need 15 and the new user has 10.
+			ActionListener draw = new GachaConnection().GetActionListenerExecute(1, 1, 3);
+
+			DataController.InitConnectionList();
+			DataController.AddActionListeners(new[] { draw, new UserinfoConnection().GetActionListenerUserBaseData() }, () => { }, () => failed++);
+			DataController.StartCoroutine(DataController.ExecuteThread());
+
+			Assert.True(RunUntil(() => failed == 1));
+		}
+
 		// Rule: a sign-in call (IsSecret) is sent as Base64 of the JSON, a game call as
 		// _AES.OpenSSLEncrypt text under UserSetting's secret; the server's side reads both.
 		[Theory]
