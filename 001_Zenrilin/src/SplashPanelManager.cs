@@ -80,6 +80,7 @@ public class SplashPanelManager : UIPanelManager
 	{
 		if(!changeSceneFlg)
 		{
+			changeSceneFlg = true;
             List<SoundDefaultModel> pathList = new SoundDefault().GetSoundDefaultModel();
             StartCoroutine(CopyFileFromObb(pathList,
 				() =>
@@ -94,7 +95,7 @@ public class SplashPanelManager : UIPanelManager
         foreach( var dest in pathList ){
             string path = dest.SoundDataPath;
 
-            string obbPath = Application.dataPath + "!/assets/" + dest.SoundObbPath;
+            string obbPath = "jar:file://" + Application.dataPath + "!/assets/" + dest.SoundObbPath;
 
             string outPath = Application.temporaryCachePath + Path.DirectorySeparatorChar + path;
 
