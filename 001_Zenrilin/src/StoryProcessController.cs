@@ -258,6 +258,7 @@ public class StoryProcessController : MonoBehaviour
 			return;
 		}
 		Singleton<SoundController>.Instance.Effect.Play_System(SoundConst.SoundEffectDetail_System.ButtonPush);
+		StopAllCoroutines();
 		cell.Stop();
 		SetEnd();
 	}

@@ -61,6 +61,14 @@ namespace Tests.Rules
 			Assert.Same(scene.imageBgCache[1], process.bg.bg.uiTexture.mainTexture);
 			Assert.Same(scene.imageCache["Character_Adventure_1001_0"], process.leftCharacter.body.uiTexture.mainTexture);
 			Assert.Equal("StoryScene", BaseScene.CurrentScene);
+
+			// A skip while the first line is still typing ends the story: a tap under the ending
+			// fade no longer finishes the line and lets the story run on.
+			Assert.False(process.cell.isEnd);
+			process.Skip();
+			process.Next();
+			EngineHost.RunFrames(5);
+			Assert.False(process.nextIcon.activeSelf);
 		}
 	}
 }
