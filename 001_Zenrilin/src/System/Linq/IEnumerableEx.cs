@@ -261,13 +261,13 @@ namespace System.Linq
             
             var maxRange = DictArray.Length;
          
-            // Reseeding changes the shared UnityEngine.Random state for every later caller, with
-            // only 1000 possible seeds.
-            UnityEngine.Random.seed = System.DateTime.Now.Millisecond;
+            // A local generator seeded from the cryptographic source, leaving the shared
+            // UnityEngine.Random state untouched.
+            var random = new System.Random(GenerateRandomSeed());
 
-            // The integer Range excludes its max, so rand falls in 0 to Length−1. An empty source
-            // gives Range(0, 0) = 0, and the index then throws.
-            int rand = UnityEngine.Random.Range ( 0, maxRange ); 
+            // Next excludes its max, so rand falls in 0 to Length−1. An empty source
+            // gives Next(0, 0) = 0, and the index then throws.
+            int rand = random.Next ( 0, maxRange ); 
             
             return DictArray[rand]; 
         }
