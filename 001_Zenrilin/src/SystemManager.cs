@@ -196,9 +196,14 @@ public class SystemManager : Singleton<SystemManager>
 			PlayerPrefs.SetString("ImageCacheClearDateTime", this.Now.ToShortDateString());
 			return;
 		}
-		// The stored string comes from ToShortDateString, so it is parsed back under the same
-		// culture settings that wrote it.
-		DateTime dateTime = DateTime.Parse(@string);
+		// The stored string comes from ToShortDateString; one that the current culture cannot read
+		// (the culture changed since it was written) restarts the count from today.
+		DateTime dateTime;
+		if (!DateTime.TryParse(@string, out dateTime))
+		{
+			PlayerPrefs.SetString("ImageCacheClearDateTime", this.Now.ToShortDateString());
+			return;
+		}
 		TimeSpan timeSpan = this.Now - dateTime;
 		if (timeSpan.Days >= 30)
 		{
