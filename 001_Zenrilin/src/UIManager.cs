@@ -137,7 +137,7 @@ public partial class UIManager : ExtendedMonoBehaviour
 		{
 			// Panels are looked up by name everywhere, so two registered entries with one name
 			// make Find and Insert pick only the first that qualifies.
-			if(panelList[i].name == pm.name)
+			if(panelList[i] != null && panelList[i].name == pm.name)
 			{
 				duplicate++;
 			}
