@@ -42,8 +42,10 @@ public class UIScrollViewRange : MonoBehaviour {
 	private void UpdateVisual() {
 		
 		for(int i = 0; i < childsNum;i++){
-			if( childs[i].transform == null){
-				childs.Remove (childs[i]);
+			if( childs[i] == null){
+				childs.RemoveAt (i);
+				i--;
+				childsNum--;
 				continue;
 			}
 			float min_Y = 0f;
