@@ -16,7 +16,7 @@ public class UITextureSetter : MonoBehaviour {
 		// A new material is built on every call, not shared between calls.
 		Material material = new Material(Shader.Find("Unlit/Transparent Colored"));
 		material.SetTexture("_MainTex", tex2d);
-		this.GetComponent<UITexture>().material = material;
+		uiTexture.material = material;
 		uiTexture.transform.localPosition = new Vector3(offset.x, offset.y, transform.localPosition.z);
 		// With no texture, the object is scaled to 100 and keeps its previous widget size.
 		if(tex2d == null){
