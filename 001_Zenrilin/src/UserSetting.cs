@@ -81,8 +81,8 @@ public class UserSetting
 
     public void Initialize(int userId)
     {
-        // This reads the UserId property, not the userId parameter, so the argument has no effect.
-        SecurePlayerPrefs = new SecurePlayerPrefs(UserId);
+        // The store is opened for the userId argument.
+        SecurePlayerPrefs = new SecurePlayerPrefs(userId);
     }
 
     public string HeaderAuthenticationValue
