@@ -49,6 +49,7 @@ public class YearSelectPanelManager : UIPanelManager {
                                     () => {
 				sceneUI.Pop( 2 );
 				YearLow20PanelManager year_low_20 = sceneUI.Insert<YearLow20PanelManager>("UI_Panel_YearLow20",110,1);
+				year_low_20.battle_shop_flg = battle_shop_flg;
 				// The notice panel is initialised only outside the battle shop, so the menu title
 				// bar is left alone inside it.
 				if (!battle_shop_flg)
@@ -71,6 +72,7 @@ public class YearSelectPanelManager : UIPanelManager {
                                     () => {
                 sceneUI.Pop( 2 );
                 YearLow20PanelManager year_low_20 = sceneUI.Insert<YearLow20PanelManager>("UI_Panel_YearLow20",110,1);
+                year_low_20.battle_shop_flg = battle_shop_flg;
 				if (!battle_shop_flg)
 					year_low_20.Init();
 			} ,
