@@ -6,7 +6,7 @@ namespace Tests.Jobs
 {
 	public class ArchiveJobTest : JobTest
 	{
-		// Job 16: the menu's collection book item checks the app data, fetches the owned book
+		// The menu's collection book item checks the app data, fetches the owned book
 		// numbers (/menu/getbookcharacter) and opens ArchiveCharacterScene, whose list has one icon
 		// per master character in book order, drawn only for the owned ones.
 		[Fact]

@@ -9,7 +9,7 @@ namespace Tests.Jobs
 {
 	public class CharacterSaleJobTest : JobTest
 	{
-		// Job 11: the detail panel's lock (/user/ChangeUserEquipCharacterLockStatus) keeps a
+		// The detail panel's lock (/user/ChangeUserEquipCharacterLockStatus) keeps a
 		// character out of the sale list's choice, as party members are; unlocked, it is chosen and
 		// /party/saleusercharacter removes it for its SaleBaseValue in growth points.
 		[Fact]

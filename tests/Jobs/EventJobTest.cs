@@ -11,7 +11,7 @@ namespace Tests.Jobs
 {
 	public class EventJobTest : JobTest
 	{
-		// Job 18 (event): a player with 4 clues who has cleared the special stage 9990101 (world 999,
+		// Event: a player with 4 clues who has cleared the special stage 9990101 (world 999,
 		// whose two monsters drop 3 clues each, so the first reward at 10 is got) taps event 1's
 		// banner: it fetches the event (/event/getevent) and opens the quest scene on its event
 		// page, which reads the EventIndexViewModel: period, text, the next reward not yet got, the
@@ -81,7 +81,7 @@ namespace Tests.Jobs
 			Assert.DoesNotContain(log, line => line.StartsWith("Exception: "));
 		}
 
-		// Job 18 (collection event): /eventcollection/geteventcollection is read into
+		// Collection event: /eventcollection/geteventcollection is read into
 		// masterData.EventCollectionViewModel (its scene, rewards and the user's count).
 		[Fact]
 		public void Event_CollectionEventIsReadIntoMasterData()

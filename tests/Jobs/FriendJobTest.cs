@@ -9,7 +9,7 @@ namespace Tests.Jobs
 {
 	public class FriendJobTest : JobTest
 	{
-		// Job 13: from the friend menu, a player found by id (/user/searchfriend) gets a request
+		// From the friend menu, a player found by id (/user/searchfriend) gets a request
 		// (/user/changefriendrequeststatus); the list (/user/getuserfriends) opens a new friend,
 		// marked seen (/user/setfriendlistchecked), and makes it a favourite (/user/changefavoritestatus).
 		[Fact]

@@ -8,7 +8,7 @@ namespace Tests.Jobs
 {
 	public class GiftJobTest : JobTest
 	{
-		// Job 14: "receive all" opens every unread gift (/gift/usergiftopen): 5 crystals, the
+		// "Receive all" opens every unread gift (/gift/usergiftopen): 5 crystals, the
 		// character 1002 and 1000 growth points (Data/user.json) reach the user, and the history
 		// panel lists the three items.
 		[Fact]
@@ -34,7 +34,7 @@ namespace Tests.Jobs
 			Assert.Equal(3, scene.History.GetComponentsInChildren<GiftHistroyType>().Length);
 		}
 
-		// Job 14 (lock and delete): an opened gift stays in the list as read; its panel locks it
+		// Lock and delete: an opened gift stays in the list as read; its panel locks it
 		// (/gift/changelockstatus), and a locked gift's delete only says it is protected.
 		[Fact]
 		public void Gift_OpenedGiftLockedFromItsPanelIsNotDeleted()

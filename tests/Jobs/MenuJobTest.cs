@@ -7,7 +7,7 @@ namespace Tests.Jobs
 {
 	public class MenuJobTest : JobTest
 	{
-		// Job 15 (rename) and its rule: ChangeNamePanelManager sends /menu/changenickname for 1 to
+		// Rename and its rule: ChangeNamePanelManager sends /menu/changenickname for 1 to
 		// 9 characters, refreshes the user base and returns to the contract menu; a longer name gets
 		// the dialog and is not sent.
 		[Theory]
@@ -41,7 +41,7 @@ namespace Tests.Jobs
 			}
 		}
 
-		// Job 15 (invite): the invitation panel shows the player's own code (/menu/getinvitecode);
+		// Invite: the invitation panel shows the player's own code (/menu/getinvitecode);
 		// another player's code entered there (/menu/InputInviteCode) brings the reward as a gift,
 		// to both: the inviter, signed in again, finds it and one invite less.
 		[Fact]
@@ -80,7 +80,7 @@ namespace Tests.Jobs
 			Assert.Contains(System.masterData.UserGiftsInfo.UserGift, x => x.GiftCategory == 3 && x.GiftParams == "INV100000001" && x.GiftItems[0].ItemNum == 5);
 		}
 
-		// Job 15 (serial code): the campaign panel sends the typed code (/menu/inputserialcode); a
+		// Serial code: the campaign panel sends the typed code (/menu/inputserialcode); a
 		// known code (Data/serialcodes.json) brings its gift, and on success the gift list is dropped
 		// so the next visit fetches the new gift. The code is used up: sent again, it is refused.
 		[Fact]
@@ -115,7 +115,7 @@ namespace Tests.Jobs
 			Assert.Equal(gifts + 1, user.Gifts.Count);
 		}
 
-		// Job 15 (settings): the volume sliders save MusicVolume, EffectVolume and VoiceVolume in
+		// Settings: the volume sliders save MusicVolume, EffectVolume and VoiceVolume in
 		// PlayerPrefs through the sound controllers; the event toggle sends /user/setdevicetoken
 		// with its flag and reads the token back.
 		[Fact]

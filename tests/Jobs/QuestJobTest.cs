@@ -10,7 +10,7 @@ namespace Tests.Jobs
 	{
 		const string NoStaminaText = "体力が足りません\nショップで回復しますか？";
 
-		// Job 6: a stage with stamina enough loads the helpers, a helper is taken along, and
+		// A stage with stamina enough loads the helpers, a helper is taken along, and
 		// /quest/queststart becomes the battle: GameplayController preloads its art, spends the
 		// stage's stamina and reads the waves, enemies and party (BattleSystemManager.FetchData).
 		[Fact]

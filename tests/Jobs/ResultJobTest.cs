@@ -9,7 +9,7 @@ namespace Tests.Jobs
 {
 	public class ResultJobTest : JobTest
 	{
-		// Job 8: ResultScene sends /quest/clear, and the result counter reads the QuestClearViewModel
+		// ResultScene sends /quest/clear, and the result counter reads the QuestClearViewModel
 		// into the rank-up panel, then the reward item, then the friend request for the helper (a
 		// guest, not a friend), whose request leads back to the quest scene the clear names.
 		[Fact]

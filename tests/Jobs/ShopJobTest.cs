@@ -9,7 +9,7 @@ namespace Tests.Jobs
 {
 	public class ShopJobTest : JobTest
 	{
-		// Job 12: the shop's goods for a crystal each: /shop/healstamina fills the stamina,
+		// The shop's goods for a crystal each: /shop/healstamina fills the stamina,
 		// /shop/addcharacternum and /shop/addfriendnum add PayCharacterCapacity and PayFriendCapacity
 		// (5 each) to GetMaxCharacterNum and GetMaxFriendNum.
 		[Fact]
@@ -55,7 +55,7 @@ namespace Tests.Jobs
 			Assert.Equal("7", Text(menu.headePanel, "crystalLabel"));
 		}
 
-		// Job 12 (purchase), issue 8: on the unpaid store (BillingStore.TestPaid false) the age check's
+		// Purchase: on the unpaid store (BillingStore.TestPaid false) the age check's
 		// "20 and over" leads to CrystalBuy, whose Button_Buy opens a purchase on the server
 		// (/shop/openpurchase) that the store declines: OnPlatformPurchaseFailed shows the failure
 		// dialog, no crystal is added.

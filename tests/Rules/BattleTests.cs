@@ -6,7 +6,7 @@ using static Tests.Rules.BattleObjects;
 namespace Tests.Rules
 {
 	/// <summary>
-	/// Job 7 (battle): the rules of ComboController, BattleSystemManager, DeckGroupManager,
+	/// Battle: the rules of ComboController, BattleSystemManager, DeckGroupManager,
 	/// EnemyEntity and WaveController, each on GameObjects built with the fields its method reads.
 	/// </summary>
 	public class BattleTests : RulesTest

@@ -9,7 +9,7 @@ using Zenrilin.Core.ViewModel.User;
 namespace Tests.Rules
 {
 	/// <summary>
-	/// Job 10 (fusion and evolution): CalcMaster's costs, experience and counter caps, FusionChecker's
+	/// Fusion and evolution: CalcMaster's costs, experience and counter caps, FusionChecker's
 	/// refusals as FusionErrorCheck shows them, and the evolution material check.
 	/// </summary>
 	public class FusionTests : RulesTest
@@ -259,7 +259,7 @@ namespace Tests.Rules
 	}
 
 	/// <summary>
-	/// Job 10 (fusion) against the server stand-in: the request FusionCheckPanelManager sends.
+	/// Fusion against the server stand-in: the request FusionCheckPanelManager sends.
 	/// </summary>
 	public class FusionServerTests : ServerTest
 	{

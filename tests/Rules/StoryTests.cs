@@ -10,7 +10,7 @@ namespace Tests.Rules
 {
 	public class StoryTests : JobTest
 	{
-		// Job 17 (story): entering StoryScene (SceneManager.ChangeScene, StorySceneController.EnableScene)
+		// Story: entering StoryScene (SceneManager.ChangeScene, StorySceneController.EnableScene)
 		// sends /story/playstory, which stores the story's talk with ConvertSymbol's markup already
 		// turned into text; then the story's sound download, and the character and background
 		// bundles cached by the title's download load as blank textures into the controller's caches

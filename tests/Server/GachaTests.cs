@@ -17,7 +17,7 @@ namespace Tests.Server
 		GachaConfirmationPanelManager confirmation;
 		GameObject drawButton;
 
-		// Job 5 (gacha): a single draw of the premium gacha is confirmed and sent through
+		// Gacha: a single draw of the premium gacha is confirmed and sent through
 		// GachaConnection; the server spends 5 of the 10 crystals and adds one of its featured
 		// characters, and the refreshed user data holds both; with the drawn characters' bundles
 		// preloaded, the premium animation scene starts, and at the end of its clip the result
@@ -91,7 +91,7 @@ namespace Tests.Server
 			}
 		}
 
-		// Job 5 (panel gacha): the sheet is fetched, each of two panel-gacha draws gets one of the
+		// Panel gacha: the sheet is fetched, each of two panel-gacha draws gets one of the
 		// sheet's panels not yet got, at random, and its reward (Data/panelgacha.json: panel 1 gives
 		// 1 crystal; the two draws spend the 10), and skipping the sheet (SkipGachaSheet then
 		// GetGachaSheet, as BonusSheetPanelManagerUI does) moves on to sheet 2.

@@ -13,7 +13,7 @@ namespace Tests.Server
 {
 	public class HomeTests : JobTest
 	{
-		// Job 4 (home): entering home fetches only the data still missing (the user base and the
+		// Home: entering home fetches only the data still missing (the user base and the
 		// gacha master held already are kept), then sets up purchases; with the title's art
 		// downloaded, the party's and the backgrounds' bundles are preloaded and the home panel is
 		// pushed and set up with the blank art.

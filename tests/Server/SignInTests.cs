@@ -5,7 +5,7 @@ namespace Tests.Server
 {
 	public class SignInTests : ServerTest
 	{
-		// Issue 10: a new user registers, and the next launch signs in with the saved UUID and GameId.
+		// A new user registers, and the next launch signs in with the saved UUID and GameId.
 		[Fact]
 		public void SignIn_RegisterThenLoginWithSavedIds()
 		{
@@ -30,7 +30,7 @@ namespace Tests.Server
 			Assert.Equal(user.Secret, setting.SecretKey);
 		}
 
-		// Issue 10: a call made with a stale session fails with Code 1000; the client queues a
+		// A call made with a stale session fails with Code 1000; the client queues a
 		// loginuser before the lost batch, and the retry signs in and runs that batch.
 		[Fact]
 		public void SignIn_StaleSessionLogsInAgainAndRetriesTheLostBatch()
@@ -59,7 +59,7 @@ namespace Tests.Server
 			Assert.Equal((int)user.UserBase["GachaPoint"], System.masterData.UserBase.GachaPoint);
 		}
 
-		// Issue 10: after a lost session the retry signs in and resumes at the lost batch; a batch
+		// After a lost session the retry signs in and resumes at the lost batch; a batch
 		// that had already succeeded (here a paid draw) is not sent again.
 		[Fact]
 		public void SignIn_StaleSessionRetryDoesNotRepeatFinishedBatches()

@@ -7,7 +7,7 @@ namespace Tests.Server
 {
 	public class TitleTests : ServerTest
 	{
-		// Job 1 (title): a new player presses Initial; the title chain registers, loads the user and
+		// Title: a new player presses Initial; the title chain registers, loads the user and
 		// the masters, and ends in the tutorial's first scene.
 		[Fact]
 		public void Title_InitialRegistersLoadsDataAndStartsTutorial()
@@ -30,7 +30,7 @@ namespace Tests.Server
 			Assert.Equal(1, System.masterData.GameStandardMaster.AssetBundleRevision);
 		}
 
-		// Job 1 (title): a player past the tutorial starts the app again; the title offers Login,
+		// Title: a player past the tutorial starts the app again; the title offers Login,
 		// which signs in with the saved ids, takes the day's login gift and ends at home.
 		[Fact]
 		public void Title_LoginTakesLoginGiftAndGoesHome()

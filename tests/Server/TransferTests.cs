@@ -8,7 +8,7 @@ namespace Tests.Server
 {
 	public class TransferTests : ServerTest
 	{
-		// Job 2 (transfer): the old device gets its transfer id and registers a password; a new
+		// Transfer: the old device gets its transfer id and registers a password; a new
 		// device runs transferexecute and transfercommit and holds the account's GameId and new
 		// UUID, saved for the next launch, with which it signs in.
 		[Fact]

@@ -11,7 +11,7 @@ namespace Tests.Server
 {
 	public class TutorialTests : JobTest
 	{
-		// Job 3 (tutorial): the name entry enables Enter once a name is typed and the terms are
+		// Tutorial: the name entry enables Enter once a name is typed and the terms are
 		// accepted; Enter sends inituser with the nickname, loads the user and the masters and
 		// starts story 1, which leads to the tutorial gacha.
 		[Fact]
@@ -40,7 +40,7 @@ namespace Tests.Server
 			Assert.Equal(StorySceneController.Next.TutorialGacha, System.storyNext);
 		}
 
-		// Job 3 (tutorial): the tutorial gacha, queued as StoryMainPanelManager does at the end of
+		// Tutorial: the tutorial gacha, queued as StoryMainPanelManager does at the end of
 		// story 1, adds one of the first gacha's featured characters for free, and the refreshed
 		// characters hold it.
 		[Fact]
@@ -59,7 +59,7 @@ namespace Tests.Server
 			Assert.Contains(System.masterData.UserEquipCharacter.Single(x => x.EquipId == equipId).CharacterId, new[] { 1004, 1001 });
 		}
 
-		// Job 3 (tutorial): from the tutorial gacha to home. The end of story 1 draws the tutorial
+		// Tutorial: from the tutorial gacha to home. The end of story 1 draws the tutorial
 		// gacha; after its animation the result's OK starts story 2, whose end leads through
 		// BattleTutorialScene (helpers, party in use, the tutorial quest) to the battle, which reads
 		// its waves and spends no stamina. The won battle goes to story 3, whose end leads

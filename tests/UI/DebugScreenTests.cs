@@ -7,7 +7,7 @@ namespace Tests.UI
 {
 	public class DebugScreenTests : UITest
 	{
-		// Job 19: the sound test makes one slider per game variable; moving one sets that CRI game
+		// The sound test makes one slider per game variable; moving one sets that CRI game
 		// variable to the slider's value and shows it with four decimals.
 		[Fact]
 		public void SoundTest_SliderSetsItsGameVariable()
@@ -60,7 +60,7 @@ namespace Tests.UI
 			}
 		}
 
-		// Job 19: Button1 stores in PlayerPrefs "TimeDebug" the minutes from the device clock to the
+		// Button1 stores in PlayerPrefs "TimeDebug" the minutes from the device clock to the
 		// entered time (a day ahead: 1440, less the clock's part of a second), and SystemManager.Now
 		// is then at that time; Button2 deletes it and Now is back at the device clock.
 		[Fact]
@@ -90,7 +90,7 @@ namespace Tests.UI
 			Assert.False(PlayerPrefs.HasKey("TimeDebug"));
 		}
 
-		// Job 19: the character debug screen takes the character ids from the names in the saved
+		// The character debug screen takes the character ids from the names in the saved
 		// bundle list; the stories' art (Data/stories.json, Character_Adventure_1001) gives its
 		// adventure tab the id 1001.
 		[Fact]
@@ -107,7 +107,7 @@ namespace Tests.UI
 			Assert.Equal(new[] { 1001 }, Get<int[]>(panel, "adventureIDs"));
 		}
 
-		// Job 19: the caching screen totals the sizes in the saved asset bundle list and totals it
+		// The caching screen totals the sizes in the saved asset bundle list and totals it
 		// again on update.
 		[Fact]
 		public void CachingDebug_TotalsTheSavedBundleSizes()

@@ -24,7 +24,7 @@ namespace Tests.UI
 			return panel;
 		}
 
-		// Issue 7: Push stacks a panel at the top depth + depthStep, Insert at a given depth keeps
+		// Push stacks a panel at the top depth + depthStep, Insert at a given depth keeps
 		// the rack sorted, Pop takes the top off; touches are locked while the tweens run.
 		[Fact]
 		public void PanelStack_PushInsertPopKeepDepthOrder()

@@ -48,7 +48,7 @@ namespace Tests.UI
 			return System.masterData.UserEquipCharacter.First(x => x.EquipId == equipId);
 		}
 
-		// Job 9: leaving an unchanged party passes the guard (SystemManager.DiscardPartyChange); an
+		// Leaving an unchanged party passes the guard (SystemManager.DiscardPartyChange); an
 		// edited one waits behind the discard dialog, whose yes drops the edit and moves on.
 		[Fact]
 		public void PartyEdit_GuardPassesUnchangedAndAsksForEdited()

@@ -6,7 +6,7 @@ namespace Tests.UI
 {
 	public class SceneChangeTests : UITest
 	{
-		// Issue 3: ChangeScene disables the current scene, loads the next through the engine and
+		// ChangeScene disables the current scene, loads the next through the engine and
 		// makes its controller current.
 		[Fact]
 		public void SceneChange_NewControllerCurrentOldDisabled()
@@ -34,7 +34,7 @@ namespace Tests.UI
 			Assert.False(caching.isActive);
 		}
 
-		// Issue 8: the fade's first callback runs on a black screen, before the load it starts; the
+		// The fade's first callback runs on a black screen, before the load it starts; the
 		// second once the screen is clear again, a fade time (0.3 s) later.
 		[Fact]
 		public void Fade_FirstCallbackOnBlackBeforeLoadSecondOnClear()
