@@ -89,7 +89,7 @@ public class MasterData
         return UserPartyMember.Where(x => x.PartyId == partyBase.PartyId).ToArray();
     }
 
-    public int GetActivePartyMusicId()
+    public int GetActivePartyMusicPassiveSkillId()
     {
         UserPartyBaseViewModel party = GetActivePartyBase();
 

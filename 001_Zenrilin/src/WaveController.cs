@@ -48,7 +48,7 @@ public class WaveController : Singleton<WaveController>
 	/// </summary>
 	public void WaveBGMChange()
 	{
-		int passiveSkillId = Singleton<SystemManager>.Instance.masterData.GetActivePartyMusicId();
+		int passiveSkillId = Singleton<SystemManager>.Instance.masterData.GetActivePartyMusicPassiveSkillId();
 		// 0 means the party has no passive skill with a song.
 		if (passiveSkillId == 0)
 		{
