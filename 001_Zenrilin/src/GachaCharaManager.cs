@@ -135,7 +135,7 @@ public class GachaCharaManager : MonoBehaviour {
 					                       EntityType.PLAYER,
 					                       "Player" + i);
 
-		            while (charas_list[i][j].bodyController.initialized != true)
+		            while (!charas_list[i][j].bodyController.initialized)
 		            {
 		                yield return null;
 		            }

@@ -171,7 +171,7 @@ namespace Tests.Rules
 		{
 			PlayerEntity[] members = { NewPlayer("Player1", 1), NewPlayer("Player2", 1), NewPlayer("Player3", 1) };
 			FormationController formation = NewDeck(members).formationController;
-			formation.points = new[] { "1", "2", "3", "4" }.Select(x => new GameObject("Point" + x).transform).ToArray();
+			formation.points = Enumerable.Range(1, 4).Select(i => new GameObject("Point" + i).transform).ToArray();
 			for (int i = 0; i < members.Length; i++)
 			{
 				formation.orderedFormation.Add(new FormationPoint(i, members[i]));

@@ -127,12 +127,12 @@ namespace Tests.Server
 			GachaConnection connection = new GachaConnection();
 			BonusSheetPanelManagerUI sheet = Build<BonusSheetPanelManagerUI>(null, "UI_Panel_BonusSheet");
 			BonusSheetManager manager = Build<BonusSheetManager>(sheet.gameObject, "BonusSheet");
-			manager.iconTextureList = new[] { "1", "2", "3" }.Select(x => Child<UITexture>(manager.gameObject, "Icon" + x)).ToArray();
-			manager.getIconlist = new[] { "1", "2", "3" }.Select(x => Child<UISprite>(manager.gameObject, "Get" + x)).ToArray();
+			manager.iconTextureList = Enumerable.Range(1, 3).Select(i => Child<UITexture>(manager.gameObject, "Icon" + i)).ToArray();
+			manager.getIconlist = Enumerable.Range(1, 3).Select(i => Child<UISprite>(manager.gameObject, "Get" + i)).ToArray();
 			BonusSheetTag tag = Build<BonusSheetTag>(sheet.gameObject, "Tags");
-			tag.Tags = new[] { "1", "2" }.Select(x =>
+			tag.Tags = Enumerable.Range(1, 2).Select(i =>
 			{
-				GameObject tab = Child(tag.gameObject, "Tag" + x);
+				GameObject tab = Child(tag.gameObject, "Tag" + i);
 				Child<UISprite>(tab, "Sprite");
 				Child<UILabel>(tab, "Label");
 				return tab;
