@@ -212,9 +212,7 @@ public class PassiveSkillManager : Singleton<PassiveSkillManager>
 			if(entityData.element==_passiveSkillData.element)
 			{
 				entityData.hp=(int)(entityData.hp *(_passiveSkillData.value / 100f));
-				// element is both the match key and the atk percentage. With element 3, a matching
-				// character's atk 500 becomes 15.
-				entityData.atk=(int)(entityData.atk *(_passiveSkillData.element / 100f));
+				entityData.atk=(int)(entityData.atk *(_passiveSkillData.value / 100f));
 			}
 		}
 	}
@@ -236,7 +234,7 @@ public class PassiveSkillManager : Singleton<PassiveSkillManager>
 			if(entityData.element==_passiveSkillData.element)
 			{
 				entityData.hp=(int)(entityData.hp *(_passiveSkillData.value / 100f));
-				entityData.heal=(int)(entityData.heal *(_passiveSkillData.element / 100f));
+				entityData.heal=(int)(entityData.heal *(_passiveSkillData.value / 100f));
 			}
 		}
 	}
@@ -258,7 +256,7 @@ public class PassiveSkillManager : Singleton<PassiveSkillManager>
 			if(entityData.element==_passiveSkillData.element)
 			{
 				entityData.atk=(int)(entityData.atk *(_passiveSkillData.value / 100f));
-				entityData.heal=(int)(entityData.heal *(_passiveSkillData.element / 100f));
+				entityData.heal=(int)(entityData.heal *(_passiveSkillData.value / 100f));
 			}
 		}
 	}

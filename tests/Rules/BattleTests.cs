@@ -7,7 +7,7 @@ namespace Tests.Rules
 {
 	/// <summary>
 	/// Battle: the rules of ComboController, BattleSystemManager, DeckGroupManager,
-	/// EnemyEntity and WaveController, each on GameObjects built with the fields its method reads.
+	/// EnemyEntity, WaveController and PassiveSkillManager, each on GameObjects built with the fields its method reads.
 	/// </summary>
 	public class BattleTests : RulesTest
 	{
@@ -246,6 +246,26 @@ namespace Tests.Rules
 			Assert.Equal(1, waves.GetCurrentWave());
 			Assert.False(pauseCollider.enabled);
 			Assert.Equal(PlayerStates.Transition, Singleton<PlayerTurnController>.Instance.GetState());
+		}
+
+		// Passive skills of one element (33014, 33016, 33018) raise two stats of the party's
+		// characters of that element by value %; the others keep theirs.
+		[Theory]
+		[InlineData(33014, 1200, 600, 100)]
+		[InlineData(33016, 1200, 500, 120)]
+		[InlineData(33018, 1000, 600, 120)]
+		public void Battle_ElementPassiveSkillRaisesTwoStatsOfItsElementByValue(int formula, int hp, int atk, int heal)
+		{
+			BattleSystemManager battle = NewBattleSystem();
+			EntityData match = new EntityData { element = 3, hp = 1000, atk = 500, heal = 100 };
+			EntityData other = new EntityData { element = 2, hp = 1000, atk = 500, heal = 100 };
+			Fields.Set(battle, "_characterDatas", new[] { match, other });
+			Fields.Set(battle, "_passiveSkillData", new PassiveSkillData { id_formula = formula, value = 120f, element = 3 });
+
+			Singleton<PassiveSkillManager>.Instance.SetPassiveSkill();
+
+			Assert.Equal(new[] { hp, atk, heal }, new[] { match.hp, match.atk, match.heal });
+			Assert.Equal(new[] { 1000, 500, 100 }, new[] { other.hp, other.atk, other.heal });
 		}
 
 		/// <summary>A ComboController whose window steps (protected) the test calls as OnStartComboRunning and each hit do.</summary>
