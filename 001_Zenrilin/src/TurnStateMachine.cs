@@ -21,7 +21,7 @@ public sealed class TurnStateMachine<TLabel>
     }
 
     /// <summary>
-    /// No stop callback: leaving a state runs nothing, and the sub-state resets to Start after
+    /// No stop callback: leaving a state runs nothing, and the sub-state resets to Start before
     /// OnTurnStart runs.
     /// </summary>
     public void ChangeState(TLabel newState)
@@ -29,9 +29,9 @@ public sealed class TurnStateMachine<TLabel>
         this.currentState = this.stateDictionary[newState];
         this.CurrentState = newState;
 
+        ChangeSubState(TurnSubStates.Start);
         // OnTurnStart must not be null here, unlike the other machines.
         this.currentState.OnTurnStart();
-        ChangeSubState(TurnSubStates.Start);
     }
 
     public void TurnAction()

@@ -7,7 +7,7 @@ namespace Tests.Rules
 {
 	/// <summary>
 	/// Battle: the rules of ComboController, BattleSystemManager, DeckGroupManager,
-	/// EnemyEntity, WaveController and PassiveSkillManager, each on GameObjects built with the fields its method reads.
+	/// EnemyEntity, WaveController, PassiveSkillManager and TurnStateMachine, each on GameObjects built with the fields its method reads.
 	/// </summary>
 	public class BattleTests : RulesTest
 	{
@@ -266,6 +266,23 @@ namespace Tests.Rules
 
 			Assert.Equal(new[] { hp, atk, heal }, new[] { match.hp, match.atk, match.heal });
 			Assert.Equal(new[] { 1000, 500, 100 }, new[] { other.hp, other.atk, other.heal });
+		}
+
+		// Turns: a turn's start may end the turn at once; it starts at the Start sub-state, so its
+		// TurnOver runs even though the turn before it ended in Over.
+		[Fact]
+		public void Battle_ATurnStartedByTheLastTurnsEndCanEndItself()
+		{
+			TurnStateMachine<TurnStates> turns = new TurnStateMachine<TurnStates>();
+			int enemyTurnsOver = 0;
+			turns.AddState(TurnStates.PlayerTurn, () => { }, () => { }, () => turns.ChangeState(TurnStates.EnemyTurn));
+			turns.AddState(TurnStates.EnemyTurn, () => turns.TurnOver(), null, () => enemyTurnsOver++);
+			turns.ChangeState(TurnStates.PlayerTurn);
+
+			turns.TurnOver();
+
+			Assert.Equal(1, enemyTurnsOver);
+			Assert.Equal(TurnSubStates.Over, turns.currentSubState);
 		}
 
 		/// <summary>A ComboController whose window steps (protected) the test calls as OnStartComboRunning and each hit do.</summary>
