@@ -15,9 +15,6 @@ public class SkillAnim1023 : SkillAnimationBase
         ///------アニメーション開始------///
         yield return StartCoroutine ("CutInAnimation");//--スキルの種別アイコンの表示
 
-        // Action is called here and again after the effects, so it runs twice per animation.
-        _skillBase.Action ();//-- 回復
-            
         _skillBase.entityBase.SkillMotion (); // モーション・プレイ
         Singleton<SoundController>.Instance.Effect.Play_Effect (_skillBase.skillData.se1);
         Singleton<EffectPoolManager>.Instance.Spawn (_skillBase.skillData.eff1, _skillBase.entityBase.transform.position);

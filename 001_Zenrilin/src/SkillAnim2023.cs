@@ -9,10 +9,6 @@ public class SkillAnim2023 : SkillAnimationBase {
 	protected override IEnumerator Animation() {
         yield return StartCoroutine("CutInAnimation");
 
-        // Action() is called here and again before the floating text, so the skill is applied
-        // twice per play.
-        _skillBase.Action();
-
         _skillBase.entityBase.SkillMotion();
 
         Singleton<SoundController>.Instance.Effect.Play_Effect(_skillBase.skillData.se1);

@@ -94,11 +94,11 @@ namespace Tests.Rules
 			return deck;
 		}
 
-		public static HPGauge NewHpGauge()
+		public static T NewHpGauge<T>() where T : HPGauge
 		{
 			GameObject go = new GameObject("HPGauge");
 			go.SetActive(false);
-			HPGauge gauge = go.AddComponent<HPGauge>();
+			T gauge = go.AddComponent<T>();
 			gauge.showHpNumbers = true;
 			gauge.sliderDamageTop = NewSlider("Slider_Top", go);
 			gauge.sliderDamageDown = NewSlider("Slider_Down", go);

@@ -7,7 +7,8 @@ namespace Tests.Rules
 {
 	/// <summary>
 	/// Battle: the rules of ComboController, BattleSystemManager, DeckGroupManager,
-	/// EnemyEntity, WaveController, PassiveSkillManager and TurnStateMachine, each on GameObjects built with the fields its method reads.
+	/// EnemyEntity, WaveController, PassiveSkillManager, TurnStateMachine and the enemy heal
+	/// animations, each on GameObjects built with the fields its method reads.
 	/// </summary>
 	public class BattleTests : RulesTest
 	{
@@ -195,7 +196,7 @@ namespace Tests.Rules
 			first.hp = 300;
 			second.hp = 200;
 			DeckGroupManager deck = NewDeck(first, second);
-			HPGauge gauge = NewHpGauge();
+			HPGauge gauge = NewHpGauge<HPGauge>();
 			deck.deckHpGauge = gauge;
 			deck.healFloatingTextManager = NewFloatingTextManager();
 
@@ -283,6 +284,69 @@ namespace Tests.Rules
 
 			Assert.Equal(1, enemyTurnsOver);
 			Assert.Equal(TurnSubStates.Over, turns.currentSubState);
+		}
+
+		// Enemy heal: skill 42003, played by animation 1023 or 2023, heals the enemy once per use,
+		// its heal × value, and shows that amount.
+		[Theory]
+		[InlineData(1023)]
+		[InlineData(2023)]
+		public void Battle_EnemyHealSkillHealsOncePerUse(int animation)
+		{
+			BattleSystemManager battle = NewBattleSystem();
+			Fields.Set(battle, "_enemySkillDatas", new[] { new SkillData { primary_key = 7, id = 42003, id_formula = 42003, id_anim = animation, skill_type = 2, value = 1.5f } });
+			NewDeck().healFloatingTextManager = NewFloatingTextManager();
+			new GameObject("BackgroundManager").AddComponent<BackgroundManager>()._bgControllerList = new BackGroundController[0];
+			GameplayController gameplay = new GameObject("GameplayController").AddComponent<GameplayController>();
+			gameplay.floatingTextManagerEnemyHeal = NewFloatingTextManager();
+			gameplay.gamePanel = NewSkillCutIn();
+			EnemyEntity enemy = NewEntity<EnemyEntity>("Enemy", new EntityData { primary_key = 7, Enemyflg = true, enemyAi = new[] { new EntityData.EnemyAi { enemy_skill_ids = 42003 } } });
+			enemy.hpmax = 500;
+			enemy.hp = 100;
+			enemy.heal = 20;
+			EnemyHpGauge gauge = NewHpGauge<EnemyHpGauge>();
+			gauge.CountTurn = new GameObject("Label_Turn").AddComponent<UILabel>();
+			gauge.CountTurn.gameObject.AddComponent<UIPlayTween>();
+			Fields.Set(enemy, "_enemyHpGauge", gauge);
+			Fields.Set(enemy, "_entityAnimController", enemy.gameObject.AddComponent<EntityAnimController>());
+			Fields.Set(enemy.GetComponent<EntityAnimController>(), "_animator", enemy.gameObject.AddComponent<Animator>());
+			Fields.Set(EnemiesGroupManager.Instance, "_formationController", new GameObject("Formation").AddComponent<FormationController>());
+			Fields.Set(enemy, "_myGroupController", EnemiesGroupManager.Instance);
+			EnemiesGroupManager.Instance.entities.Add(enemy);
+			enemy.gameObject.SetActive(true);
+
+			enemy.DebugUseSkill(0);
+			EngineHost.RunFrames(200);
+
+			Assert.Equal(100 + 30, enemy.hp);
+			Assert.Equal("+30", DeckGroupManager.Instance.healFloatingTextManager.GetComponentInChildren<FloatingText>(true).uiLabel.text);
+		}
+
+		/// <summary>
+		/// The battle scene's UI as a skill's cut-in reaches it: GameScene loaded, with the cut-in
+		/// panel registered in its UIManager. Returns the game panel.
+		/// </summary>
+		static UIPanelManager NewSkillCutIn()
+		{
+			Assert.True(BaseScene.LoadScene("GameScene"));
+			EngineHost.RunFrame();
+			UIManager ui = Singleton<SceneManager>.Instance.GetSceneController<GameSceneController>().sceneUI;
+			GameObject cutIn = new GameObject("UI_Panel_SkillCutIn");
+			cutIn.SetActive(false);
+			cutIn.transform.parent = ui.transform;
+			cutIn.AddComponent<UIPanel>();
+			SkillCutInPanelManagerUI panel = cutIn.AddComponent<SkillCutInPanelManagerUI>();
+			panel.illustrationTexture = cutIn.AddComponent<UITexture>();
+			panel.elementColorBack = cutIn.AddComponent<UISprite>();
+			panel.typeSprite = panel.elementColorBack;
+			panel.skillNameLabel = cutIn.AddComponent<UILabel>();
+			panel.skillTypeLabel = new GameObject("Label_Type").AddComponent<UILabel>();
+			panel.colorText = new Color[4];
+			panel.sceneUI = ui;
+			ui.RegisterPanel(panel);
+			GameObject game = new GameObject("UI_Panel_Game");
+			game.AddComponent<UIPanel>();
+			return game.AddComponent<GamePanelManager>();
 		}
 
 		/// <summary>A ComboController whose window steps (protected) the test calls as OnStartComboRunning and each hit do.</summary>
